@@ -1,0 +1,6 @@
+/// <summary>
+/// Implementers receive the character instance that died as the argument.
+/// </summary>
+public interface CharacterListener {
+    void characterDied(character characterEvent);
+}
