@@ -106,7 +106,7 @@ public class playerState : character, actionObject, movableObject
 	/// The shell particle systems are found at the scene root and moved under the player's emit
 	/// points, so they follow the player from then on.
 	/// </summary>
-	public override void Start () 
+	public virtual void Start () 
 	{	//getting particlebullets from root
 		GameObject bulletleft  = GameObject.Find("bulletparticleleft");
 		GameObject bulletright = GameObject.Find("bulletparticleright");
@@ -235,7 +235,7 @@ public class playerState : character, actionObject, movableObject
 	/// copying its parent and local transform; for dual weapons it starts on the first muzzle and
 	/// the two points are kept for switching later.
 	/// </summary>
-	public override void setFireFlash(bool useFlash)
+	public virtual void setFireFlash(bool useFlash)
 	{	if(useFlash)
 		if (weapon.getHandType()!= 3)
 		{
@@ -259,7 +259,7 @@ public class playerState : character, actionObject, movableObject
 		}
 		
 	}
-	public override void switchWeapon(int which)
+	public virtual void switchWeapon(int which)
 	{	
 	
 		// Picking up the weapon already held only refills its ammo by its base amount; the model,
@@ -381,7 +381,7 @@ public class playerState : character, actionObject, movableObject
 	/// Armour swaps the body texture, recolours the health bar and heals by 100. The next death is
 	/// absorbed instead of ending the game.
 	/// </summary>
-	public override void bonusArmure()
+	public virtual void bonusArmure()
 	{
 		meshchar.Find("corps").renderer.material.mainTexture = texturearmure;
 		healthbar.changeColor(true);
@@ -394,7 +394,7 @@ public class playerState : character, actionObject, movableObject
 	/// Sets double damage for ten seconds. Taking the bonus again starts another coroutine, and the
 	/// first one to finish resets the bonus to 1.
 	/// </summary>
-	public override void bonusDamageAdd()
+	public virtual void bonusDamageAdd()
 	{
 		bonusdamage = 2;
 		StartCoroutine(bonusDamageCoroutine());
@@ -406,17 +406,17 @@ public class playerState : character, actionObject, movableObject
 		bonusdamage = 1;
 	}
 	
-	public override void updateTextBullet()
+	public virtual void updateTextBullet()
 	{
 		nbBalle.text= string.Format("{0}", weapon.getcurrMunition().ToString());
 	}
 	
-	public override void OnDrawGizmos() {
+	public virtual void OnDrawGizmos() {
 	Gizmos.DrawLine (transform.position, transform.TransformPoint(dir * Vector3.right * weapon.getDistance()));
 	}
 	
 	// Update is called once per frame
-	public override void Update()
+	public virtual void Update()
 	{
 	if(weapon != null)
 	{
@@ -722,7 +722,7 @@ public class playerState : character, actionObject, movableObject
 	/// With one weapon a shell comes out on the side the player faces. With dual weapons each shot
 	/// alternates between the two emit points on that side.
 	/// </summary>
-	public override void bulletCase()
+	public virtual void bulletCase()
 	{
 		if(weapon.getHandType() != 3)
 		{
@@ -777,7 +777,7 @@ public class playerState : character, actionObject, movableObject
 	
 	}
 	
-	public override void doActionBullet()
+	public virtual void doActionBullet()
 	{
 		//instanciation de la balle, destruction auto a la fin de sa vie ( voir script)
 		Instantiate(prefabBullet, spawnBullet.position,Quaternion.LookRotation(spawnBullet.forward * dir));
@@ -786,7 +786,7 @@ public class playerState : character, actionObject, movableObject
 		
 		}
 		
-		public override	
+		public virtual	
 		void doActionRaycast(weapon weapon)
 		{
 		
@@ -874,7 +874,7 @@ public class playerState : character, actionObject, movableObject
 			piercemineur++;
 		}		
 	}
-	public override
+	public virtual
 	float Comparison(RaycastHit x,RaycastHit y) { 
 		
 		float xd = Mathf.Abs(x.transform.position.x -transform.position.x);
@@ -973,7 +973,7 @@ public class playerState : character, actionObject, movableObject
 	/// Facing is flipped by the sign of the mesh x scale. Dead players ignore movement so the death
 	/// pose stays.
 	/// </summary>
-	public override void beginLeft()
+	public virtual void beginLeft()
 	{
 		if(dead)
 			return;
@@ -985,7 +985,7 @@ public class playerState : character, actionObject, movableObject
 		iTween.MoveTo (camobj,iTween.Hash("position",camslideleft.transform.localPosition,"islocal",true,"time",1));
 	}
 	
-	public override void beginRight()
+	public virtual void beginRight()
 	{
 		if(dead)
 			return;
@@ -996,12 +996,12 @@ public class playerState : character, actionObject, movableObject
 		iTween.MoveTo (camobj,iTween.Hash("position",camslideright.transform.localPosition,"islocal",true,"time",1));
 	}
 	
-	public override void doActionDown()
+	public virtual void doActionDown()
 	{
 		shouldfire = true;
 	}
 	
-	public override void doActionUp()
+	public virtual void doActionUp()
 	{
 		shouldfire = false;
 	}
@@ -1010,7 +1010,7 @@ public class playerState : character, actionObject, movableObject
 	/// When the melee weapon is the one held, the melee button acts as the fire button; otherwise
 	/// it cancels the melee attack and shows the held weapon again.
 	/// </summary>
-	public override void doActionCacUp()
+	public virtual void doActionCacUp()
 	{
 	if(meshchar.animation.IsPlaying("attackbatte"))
 	meshchar.animation.Stop("attackbatte");
@@ -1034,7 +1034,7 @@ public class playerState : character, actionObject, movableObject
 	/// Shows the melee model. If it is a separate weapon, the held weapon is hidden and the melee
 	/// attack starts; if it is the held weapon, this just fires.
 	/// </summary>
-	public override void doActionCacDown()
+	public virtual void doActionCacDown()
 	{
 		rendererweaponcac.enabled = true;
 			if(rendererweaponcac != rendererweapon)
@@ -1049,24 +1049,24 @@ public class playerState : character, actionObject, movableObject
 			}
 	}
 
-	public override void beginUp() {}
-	public override void beginDown() {}
+	public virtual void beginUp() {}
+	public virtual void beginDown() {}
 
-	public override void doLeft() {}
-	public override void doRight() {}
-	public override void doUp() {}
-	public override void doDown() {}
+	public virtual void doLeft() {}
+	public virtual void doRight() {}
+	public virtual void doUp() {}
+	public virtual void doDown() {}
 
-	public override void endLeft()
+	public virtual void endLeft()
 	{
 		isMoving = false;
 		
 	}
-	public override void endRight()
+	public virtual void endRight()
 	{
 		
 		isMoving = false;
 	}
-	public override void endUp() {}
-	public override void endDown() {}
+	public virtual void endUp() {}
+	public virtual void endDown() {}
 }

@@ -146,7 +146,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		Init();
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 		GameObject gameObject = GameObject.Find("bulletparticleleft");
 		GameObject gameObject2 = GameObject.Find("bulletparticleright");
@@ -253,7 +253,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// Field order (dir as short, isMoving, shouldfire) must be identical on write and read, since
 	/// BitStream has no field tags.
 	/// </summary>
-	public override void OnSerializeNetworkView(BitStream stream, NetworkMessageInfo info)
+	public virtual void OnSerializeNetworkView(BitStream stream, NetworkMessageInfo info)
 	{
 		if (stream.isWriting)
 		{
@@ -279,7 +279,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void OnNetworkInstantiate(NetworkMessageInfo info)
+	public virtual void OnNetworkInstantiate(NetworkMessageInfo info)
 	{
 	}
 
@@ -287,7 +287,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// Flash is re-parented under the weapon's flash marker so it follows the arm. For dual-wield
 	/// both markers are kept for alternating and it starts on the right hand.
 	/// </summary>
-	public override void setFireFlash(bool useFlash)
+	public virtual void setFireFlash(bool useFlash)
 	{
 		if (useFlash)
 		{
@@ -334,13 +334,13 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// AllBuffered replays the switch to players who join later, so their copy of this character
 	/// holds the same weapon.
 	/// </summary>
-	public override void switchWeapon(int which)
+	public virtual void switchWeapon(int which)
 	{
 		networkView.RPC("DoSwitchWeapon", RPCMode.AllBuffered, which);
 	}
 
 	[RPC]
-	public override void DoSwitchWeapon(int which)
+	public virtual void DoSwitchWeapon(int which)
 	{
 		Debug.Log("switchweapon " + networkView.isMine);
 		// Picking up the weapon already held only refills ammo by its base amount; renderers,
@@ -476,13 +476,13 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// <summary>
 	/// Sent to All without buffering, so players who join later do not see the armor texture.
 	/// </summary>
-	public override void bonusArmure()
+	public virtual void bonusArmure()
 	{
 		networkView.RPC("bonusArmureRPC", RPCMode.All);
 	}
 
 	[RPC]
-	public override void bonusArmureRPC()
+	public virtual void bonusArmureRPC()
 	{
 		meshchar.transform.Find("corps").renderer.material.mainTexture = texturearmure;
 		hasArmor = true;
@@ -494,13 +494,13 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void bonusArmureLose()
+	public virtual void bonusArmureLose()
 	{
 		networkView.RPC("bonusArmureLoseRPC", RPCMode.All);
 	}
 
 	[RPC]
-	public override void bonusArmureLoseRPC()
+	public virtual void bonusArmureLoseRPC()
 	{
 		meshchar.transform.Find("corps").renderer.material.mainTexture = texturenormal;
 		hasArmor = false;
@@ -515,7 +515,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// Calling this again during the boost starts another coroutine; the first one to finish resets
 	/// the multiplier to 1 while the boost is still meant to last.
 	/// </summary>
-	public override void bonusDamageAdd()
+	public virtual void bonusDamageAdd()
 	{
 		playerStateNetwork obj = this;
 		bonusdamage = 2;
@@ -528,17 +528,17 @@ public class playerStateNetwork : character, actionObject, movableObject
 		bonusdamage = 1;
 	}
 
-	public override void updateTextBullet()
+	public virtual void updateTextBullet()
 	{
 		nbBalle.text = $"{weapon.getcurrMunition().ToString()}";
 	}
 
-	public override void OnDrawGizmos()
+	public virtual void OnDrawGizmos()
 	{
 		Gizmos.DrawLine(transform.position, transform.TransformPoint((float)dir * new Vector3(weapon.getDistance(), 0f, 0f)));
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		// Remote copies have no beginLeft/beginRight calls, so facing is rebuilt every frame from
 		// the synced dir: -1 keeps the initial scale, any other value mirrors it.
@@ -922,7 +922,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// Shells fall on the facing side. Dual-wield alternates between two spawn points per side
 	/// through alternateshell, which both sides share.
 	/// </summary>
-	public override void bulletCase()
+	public virtual void bulletCase()
 	{
 		if (weapon.getHandType() != 3)
 		{
@@ -973,13 +973,13 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void doActionBullet()
+	public virtual void doActionBullet()
 	{
 		UnityEngine.Object.Instantiate(prefabBullet, spawnBullet.position, Quaternion.LookRotation(spawnBullet.forward * dir));
 		bulletCase();
 	}
 
-	public override void doActionRaycast(weapon weapon)
+	public virtual void doActionRaycast(weapon weapon)
 	{
 		RaycastHit[] array = null;
 		float d = 10f;
@@ -1026,7 +1026,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// <summary>
 	/// Returns a signed distance difference; negative means x is closer to the player than y.
 	/// </summary>
-	public override float Comparison(RaycastHit x, RaycastHit y)
+	public virtual float Comparison(RaycastHit x, RaycastHit y)
 	{
 		float num = Mathf.Abs(x.transform.position.x - transform.position.x);
 		float num2 = Mathf.Abs(y.transform.position.x - transform.position.x);
@@ -1041,7 +1041,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	}
 
 	[RPC]
-	public override void damageRPC(float rawDamage)
+	public virtual void damageRPC(float rawDamage)
 	{
 		base.doDamage(rawDamage);
 		if (networkView.isMine)
@@ -1091,7 +1091,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	}
 
 	[RPC]
-	public override void deathEvent()
+	public virtual void deathEvent()
 	{
 		particleBlood.instance.transform.position = base.transform.position + new Vector3(0f, 8f, 0f);
 		particleBlood.instance.Play();
@@ -1119,7 +1119,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void beginLeft()
+	public virtual void beginLeft()
 	{
 		if (!dead)
 		{
@@ -1133,7 +1133,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void beginRight()
+	public virtual void beginRight()
 	{
 		if (!dead)
 		{
@@ -1147,12 +1147,12 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void doActionDown()
+	public virtual void doActionDown()
 	{
 		shouldfire = true;
 	}
 
-	public override void doActionUp()
+	public virtual void doActionUp()
 	{
 		shouldfire = false;
 	}
@@ -1161,7 +1161,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// When the melee weapon is also the current weapon, the melee button works through the normal
 	/// fire path.
 	/// </summary>
-	public override void doActionCacUp()
+	public virtual void doActionCacUp()
 	{
 		if (meshchar.animation.IsPlaying("attackbatte"))
 		{
@@ -1182,7 +1182,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void doActionCacDown()
+	public virtual void doActionCacDown()
 	{
 		rendererweaponcac.enabled = true;
 		if (rendererweaponcac != rendererweapon)
@@ -1196,45 +1196,45 @@ public class playerStateNetwork : character, actionObject, movableObject
 		}
 	}
 
-	public override void beginUp()
+	public virtual void beginUp()
 	{
 	}
 
-	public override void beginDown()
+	public virtual void beginDown()
 	{
 	}
 
-	public override void doLeft()
+	public virtual void doLeft()
 	{
 	}
 
-	public override void doRight()
+	public virtual void doRight()
 	{
 	}
 
-	public override void doUp()
+	public virtual void doUp()
 	{
 	}
 
-	public override void doDown()
+	public virtual void doDown()
 	{
 	}
 
-	public override void endLeft()
-	{
-		isMoving = false;
-	}
-
-	public override void endRight()
+	public virtual void endLeft()
 	{
 		isMoving = false;
 	}
 
-	public override void endUp()
+	public virtual void endRight()
+	{
+		isMoving = false;
+	}
+
+	public virtual void endUp()
 	{
 	}
 
-	public override void endDown()
+	public virtual void endDown()
 	{
 	}
 }

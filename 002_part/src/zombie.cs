@@ -27,7 +27,7 @@ public class zombie : character {
 	/// Runs through Invoke after death; it must undo everything deathEffect changed before the
 	/// object goes back to the pool.
 	/// </summary>
-	public override void reset()
+	public virtual void reset()
 	{
 		health = maxhealth;
 		dead = false;
@@ -45,7 +45,7 @@ public class zombie : character {
 	/// <summary>
 	/// basespeed is kept as well, so speed can be changed and later put back.
 	/// </summary>
-	public override void setStats(float damage, float speed, float maxhealth, float attackspeed)
+	public virtual void setStats(float damage, float speed, float maxhealth, float attackspeed)
 	{
 		this.damage = damage;
 		this.speed = speed;
@@ -146,7 +146,7 @@ public class zombie : character {
 		bleeding = false;
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		if (target == null)
 		{
@@ -186,7 +186,7 @@ public class zombie : character {
 		isKnocked = true;
 	}
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		// Knockback moves backwards along the last chase direction while a sine arc lifts and
 		// lowers y. accKnock grows by 10 per second and stops at 2π, about 0.63 s.

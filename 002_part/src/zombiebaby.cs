@@ -57,11 +57,11 @@ public class zombiebaby : zombie,CharacterListener {
         timerAttackAll=new timer(10f,false);
 
    }
-    override public void OnDrawGizmos() {
+    virtual public void OnDrawGizmos() {
 		Gizmos.color=Color.white;
 		Gizmos.DrawWireSphere(transform.position,10f);
 	}
-    public override void characterDied(character characterEvent) {
+    public virtual void characterDied(character characterEvent) {
         hasRandomTarget=false;
         target=playerState.player.gameObject;
         targetHit=this.target.GetComponent("character") as character;

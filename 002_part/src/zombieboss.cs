@@ -82,7 +82,7 @@ public class zombieboss : character
 
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		if(target==null)
 		{
@@ -91,10 +91,10 @@ public class zombieboss : character
 		}
 	}
 	
-	public override void canSprintReload(){ canSprint= true; }
-	public override void canJumpReload(){ canJump= true; }
+	public virtual void canSprintReload(){ canSprint= true; }
+	public virtual void canJumpReload(){ canJump= true; }
 	
-	public override void reset()
+	public virtual void reset()
 	{
 		health= maxhealth;
 		dead= false;
@@ -107,7 +107,7 @@ public class zombieboss : character
 		PoolManager.instance.PoolObject(gameObject);
 	}
 
-	public override void setStats(float damage, float speed, float maxhealth, float attackspeed)
+	public virtual void setStats(float damage, float speed, float maxhealth, float attackspeed)
 	{
 		this.damage= damage;
 		this.speed= speed;
@@ -152,7 +152,7 @@ public class zombieboss : character
 			isKnocked= true;
 	}
 	
-	public override void jumpCurve()
+	public virtual void jumpCurve()
 	{
 		if(firstframejump)
 		{
@@ -192,7 +192,7 @@ public class zombieboss : character
 		}
 		
 	}
-	public override void Update ()
+	public virtual void Update ()
 	{
 		if(isKnocked)
 		{

@@ -81,7 +81,7 @@ public class zombiejump : character
 
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		if(target==null)
 		{
@@ -90,10 +90,10 @@ public class zombiejump : character
 		}
 	}
 	
-	public override void canSprintReload(){ canSprint= true; }
-	public override void canJumpReload(){ canJump= true; }
+	public virtual void canSprintReload(){ canSprint= true; }
+	public virtual void canJumpReload(){ canJump= true; }
 	
-	public override void reset()
+	public virtual void reset()
 	{
 		health= maxhealth;
 		dead= false;
@@ -113,7 +113,7 @@ public class zombiejump : character
 		PoolManager.instance.PoolObject(gameObject);
 	}
 
-	public override void setStats(float damage, float speed, float maxhealth, float attackspeed)
+	public virtual void setStats(float damage, float speed, float maxhealth, float attackspeed)
 	{
 		this.damage= damage;
 		this.speed= speed;
@@ -159,7 +159,7 @@ public class zombiejump : character
 			isKnocked= true;
 	}
 	
-	public override void jumpCurve()
+	public virtual void jumpCurve()
 	{
 		if(firstframejump)
 		{
@@ -199,7 +199,7 @@ public class zombiejump : character
 		}
 		
 	}
-	public override void Update ()
+	public virtual void Update ()
 	{
 		if(isKnocked)
 		{

@@ -1,0 +1,42 @@
+// The start: does what the Unity player does for this game. Usage:
+//   player [--scene N] [--old-menu] [--seed N] [--prefs FILE] [SCRIPT]
+// The input script is the file SCRIPT, or standard input; the run ends on Application.Quit or
+// at the end of the script.
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Start
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int scene = 0;
+			string script = null;
+			for (int i = 0; i < args.Length; i++)
+			{
+				switch (args[i])
+				{
+					case "--scene": scene = int.Parse(args[++i]); break;
+					case "--old-menu": Scenes.oldMenu = true; break;
+					case "--seed": UnityEngine.Random.seed = int.Parse(args[++i]); break;
+					case "--prefs": PlayerPrefs.file = args[++i]; PlayerPrefs.Reload(); break;
+					default: script = args[i]; break;
+				}
+			}
+			Console.Out.Flush();
+			TextWriter output = Console.Out;
+			Session session = new Session(output);
+			try
+			{
+				session.Begin(scene);
+				using (TextReader input = script == null ? Console.In : new StreamReader(script))
+					session.Play(input);
+			}
+			catch (ArgumentException e) { Console.Error.WriteLine("player: " + e.Message); return 2; }
+			finally { Network.Disconnect(); }
+			return 0;
+		}
+	}
+}

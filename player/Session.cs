@@ -1,0 +1,147 @@
+// The start's run: loads the first scene, then plays the input script one command a line while
+// the frame loop runs, and prints what the game shows. Commands:
+//   wait S | frames N | tap NAME | tap X Y | hold NAME|X Y | move NAME|X Y | release [NAME|X Y]
+//   key Escape | type TEXT | show | quit        (# starts a comment)
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Start
+{
+	public class Session
+	{
+		readonly TextWriter output;
+		readonly List<int> held = new List<int>();
+		int nextFinger;
+		int heardShown;
+
+		public Session(TextWriter output)
+		{
+			this.output = output;
+			PlayerLoop.Reset();
+			PlayerLoop.Output = line => { lock (output) output.WriteLine(line); };
+			PlayerLoop.SceneBuilder = Scenes.Build;
+			AudioSource.heard.Clear();
+		}
+
+		public bool Ended { get { return PlayerLoop.quit; } }
+
+		/// <summary>Loads scene N, as the player does with the first scene of the build.</summary>
+		public void Begin(int level) { PlayerLoop.LoadScene(level); }
+
+		public void Frames(int n) { for (int i = 0; i < n && !PlayerLoop.quit; i++) PlayerLoop.Frame(); }
+		public void Wait(float seconds) { Frames(Math.Max(1, (int)Math.Round(seconds / PlayerLoop.step))); }
+
+		/// <summary>Plays every line of an input script.</summary>
+		public void Play(TextReader script)
+		{
+			string line;
+			while (!PlayerLoop.quit && (line = script.ReadLine()) != null) Command(line);
+		}
+
+		public void Command(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) return;
+			string[] w = line.Split(new[] { ' ' }, 2);
+			string arg = w.Length > 1 ? w[1].Trim() : "";
+			switch (w[0])
+			{
+				case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "frames": Frames(int.Parse(arg)); break;
+				case "tap":
+					{
+						Vector2 p = Point(arg);
+						int f = nextFinger++;
+						Input.mousePosition = p;
+						Input.FeedTouch(f, TouchPhase.Began, p);
+						Frames(1);
+						Input.mousePosition = p;
+						Input.FeedTouch(f, TouchPhase.Ended, p);
+						Input.FeedKeyUp("mouse 0");
+						Frames(1);
+						break;
+					}
+				case "hold":
+					{
+						Vector2 p = Point(arg);
+						int f = nextFinger++;
+						held.Add(f);
+						Input.mousePosition = p;
+						Input.FeedTouch(f, TouchPhase.Began, p);
+						Frames(1);
+						break;
+					}
+				case "move":
+					{
+						if (held.Count == 0) throw new InvalidOperationException("move: no finger is held");
+						Vector2 p = Point(arg);
+						Input.mousePosition = p;
+						Input.FeedTouch(held.Last(), TouchPhase.Moved, p);
+						Frames(1);
+						break;
+					}
+				case "release":
+					{
+						if (held.Count == 0) throw new InvalidOperationException("release: no finger is held");
+						int f = held.Last();
+						Touch t = Input.touches.FirstOrDefault(x => x.fingerId == f);
+						Vector2 p = arg.Length > 0 ? Point(arg) : t.position;
+						held.Remove(f);
+						Input.mousePosition = p;
+						Input.FeedTouch(f, TouchPhase.Ended, p);
+						Input.FeedKeyUp("mouse 0");
+						Frames(1);
+						break;
+					}
+				case "key": Input.FeedKeyUp(arg); Frames(1); break;
+				case "type": GUI.typed = arg; Frames(1); break;
+				case "show": Show(); break;
+				case "quit": PlayerLoop.quit = true; break;
+				default: throw new ArgumentException("unknown command: " + line);
+			}
+		}
+
+		/// <summary>A screen point: "X Y" in pixels, or the centre of the named on-screen element.</summary>
+		public static Vector2 Point(string arg)
+		{
+			string[] xy = arg.Split(' ');
+			float x, y;
+			if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+				return new Vector2(x, y);
+			GUIElement e = Element(arg);
+			if (e == null) throw new ArgumentException("nothing on screen is named " + arg);
+			Rect r = e.GetScreenRect();
+			return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
+		}
+
+		public static GUIElement Element(string name)
+		{
+			IEnumerable<GUIElement> all = PlayerLoop.Objects().Where(g => g.active && g.name == name)
+				.SelectMany(g => g.GetComponents<GUIElement>());
+			return all.FirstOrDefault(e => e.enabled) ?? all.FirstOrDefault();
+		}
+
+		/// <summary>What is on screen: enabled GUITexts with their text, enabled GUITextures, OnGUI labels, sounds heard.</summary>
+		public void Show()
+		{
+			List<string> lines = new List<string>();
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "[show] level {0} t={1:F2}", Application.loadedLevel, Time.realtimeSinceStartup));
+			foreach (GameObject g in PlayerLoop.Objects().Where(g => g.active))
+				foreach (GUIElement e in g.GetComponents<GUIElement>().Where(e => e.enabled))
+				{
+					GUITexture tex = e as GUITexture;
+					lines.Add(e is GUIText ? "  text " + g.name + " \"" + ((GUIText)e).text + "\""
+						: "  button " + g.name + (tex.texture != null ? " [" + tex.texture.name + "]" : ""));
+				}
+			foreach (string d in GUI.drawn) lines.Add("  " + d);
+			List<string> heard = AudioSource.heard.Skip(heardShown).ToList();
+			heardShown = AudioSource.heard.Count;
+			if (heard.Count > 0) lines.Add("  sounds " + string.Join(", ", heard.GroupBy(s => s).Select(s => s.Key + " x" + s.Count())));
+			foreach (string l in lines) PlayerLoop.Print(l);
+		}
+	}
+}
