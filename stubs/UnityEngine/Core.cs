@@ -204,6 +204,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal object waitingOn;
 		internal float wakeAt;
+		internal int frame;
 		internal bool done;
 	}
 	public sealed class WaitForSeconds : YieldInstruction

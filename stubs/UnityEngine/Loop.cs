@@ -203,7 +203,7 @@ namespace UnityEngine
 			if (y is WaitForSeconds) c.wakeAt = Time.time + ((WaitForSeconds)y).seconds;
 			else if (y is Coroutine) c.waitingOn = y;
 			else if (y is IEnumerator) c.waitingOn = StartCoroutine(c.owner, (IEnumerator)y);
-			c.wakeAt = Math.Max(c.wakeAt, Time.time + 1e-6f);
+			c.frame = Time.frameCount;
 		}
 
 		static IEnumerable<MonoBehaviour> Live()
@@ -234,7 +234,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if (c.done || c.owner.destroyed) { coroutines.Remove(c); continue; }
-				if (c.waitingOn != null && !((Coroutine)c.waitingOn).done) continue;
+				if (c.frame == Time.frameCount || (c.waitingOn != null && !((Coroutine)c.waitingOn).done)) continue;
 				if (c.waitingOn == null && Time.time + 1e-5f < c.wakeAt) continue;
 				StepCoroutine(c);
 				if (c.done) coroutines.Remove(c);
