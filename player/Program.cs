@@ -1,5 +1,6 @@
 // The start: does what the Unity player does for this game. Usage:
-//   player [--scene N] [--old-menu] [--seed N] [--prefs FILE] [SCRIPT]
+//   player [--scene N] [--old-menu] [--seed N] [--prefs FILE] [--join IP] [SCRIPT]
+// --join IP plays the LAN level (scene 2) as the client of the host at IP, as the menu's Join does.
 // The input script is the file SCRIPT, or standard input; the run ends on Application.Quit or
 // at the end of the script.
 using System;
@@ -22,6 +23,7 @@ namespace Start
 					case "--old-menu": Scenes.oldMenu = true; break;
 					case "--seed": UnityEngine.Random.seed = int.Parse(args[++i]); break;
 					case "--prefs": PlayerPrefs.file = args[++i]; PlayerPrefs.Reload(); break;
+					case "--join": staticvar.isServer = false; staticvar.ipConnect = args[++i]; scene = 2; break;
 					default: script = args[i]; break;
 				}
 			}

@@ -32,14 +32,39 @@ namespace Start
 		/// <summary>Loads scene N, as the player does with the first scene of the build.</summary>
 		public void Begin(int level) { PlayerLoop.LoadScene(level); }
 
-		public void Frames(int n) { for (int i = 0; i < n && !PlayerLoop.quit; i++) PlayerLoop.Frame(); }
+		public void Frames(int n) { for (int i = 0; i < n && !PlayerLoop.quit; i++) { PlayerLoop.Frame(); Pace(); } }
+
+		/// <summary>While connected to other processes, frames keep to real time (a step each), as the player's do.</summary>
+		public bool paceNetwork = true;
+		readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		double due;
+		bool Networked { get { return paceNetwork && Network.peerType != NetworkPeerType.Disconnected; } }
+		void Pace()
+		{
+			double now = clock.Elapsed.TotalSeconds;
+			if (!Networked || now - due > 0.25) { due = now; return; }
+			due += PlayerLoop.step;
+			if (due > now) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(due - now));
+		}
 		public void Wait(float seconds) { Frames(Math.Max(1, (int)Math.Round(seconds / PlayerLoop.step))); }
 
-		/// <summary>Plays every line of an input script.</summary>
+		/// <summary>Plays every line of an input script; while connected, frames go on as the next line is awaited.</summary>
 		public void Play(TextReader script)
 		{
+			System.Collections.Concurrent.BlockingCollection<string> lines = new System.Collections.Concurrent.BlockingCollection<string>();
+			new System.Threading.Thread(() =>
+			{
+				string l;
+				while ((l = script.ReadLine()) != null) lines.Add(l);
+				lines.CompleteAdding();
+			}) { IsBackground = true }.Start();
 			string line;
-			while (!PlayerLoop.quit && (line = script.ReadLine()) != null) Command(line);
+			while (!PlayerLoop.quit)
+			{
+				if (lines.TryTake(out line, Networked ? 0 : -1)) Command(line);
+				else if (lines.IsCompleted) break;
+				else Frames(1);
+			}
 		}
 
 		public void Command(string line)

@@ -145,7 +145,7 @@ namespace UnityEngine
 			while (true)
 			{
 				TcpClient c;
-				try { c = await l.AcceptTcpClientAsync(); }
+				try { c = await l.AcceptTcpClientAsync().ConfigureAwait(false); }
 				catch (Exception) { return; }
 				Peer p = new Peer { tcp = c, player = new NetworkPlayer(-2) };
 				p.writer = new StreamWriter(c.GetStream(), new UTF8Encoding(false));
@@ -160,7 +160,7 @@ namespace UnityEngine
 			try
 			{
 				string line;
-				while ((line = await r.ReadLineAsync()) != null) inbox.Enqueue(new KeyValuePair<Peer, string>(p, line));
+				while ((line = await r.ReadLineAsync().ConfigureAwait(false)) != null) inbox.Enqueue(new KeyValuePair<Peer, string>(p, line));
 			}
 			catch (Exception) { }
 			inbox.Enqueue(new KeyValuePair<Peer, string>(p, "CLOSED"));
@@ -190,6 +190,7 @@ namespace UnityEngine
 			player = new NetworkPlayer(0);
 			buffered.Clear();
 			connecting = null;
+			lastPing = 0;
 			KeyValuePair<Peer, string> dropped;
 			while (inbox.TryDequeue(out dropped)) { }
 			if (wasClient) events.Add("OnDisconnectedFromServer");
@@ -199,23 +200,33 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
 		{
-			string name = prefabs.Where(kv => kv.Value == prefab).Select(kv => kv.Key).FirstOrDefault();
+			string name = prefabs.Where(kv => Root(kv.Value) == Root(prefab)).Select(kv => kv.Key).FirstOrDefault();
 			if (name == null) throw new ArgumentException("Network.Instantiate: the prefab is not registered in Network.prefabs: " + prefab.name);
 			int first = (player.index + 1) * 100000 + nextView;
 			string line = Join("INST", player.index, name, Enc(position), Enc(rotation), group, first);
-			Object made = MakeInstance(name, position, rotation, first, player);
+			Object made = MakeInstance(prefab, position, rotation, first, player);
 			nextView += 100;
 			Send(line, first, null);
 			return made;
 		}
 
-		static Object MakeInstance(string name, Vector3 position, Quaternion rotation, int firstView, NetworkPlayer owner)
+		static GameObject Root(Object o) { return o is Component ? ((Component)o).gameObject : o as GameObject; }
+
+		/// <summary>Copies the prefab; its views get their numbers before the copy wakes, so Awake sees isMine.</summary>
+		static Object MakeInstance(Object prefab, Vector3 position, Quaternion rotation, int firstView, NetworkPlayer owner)
 		{
-			Object made = Object.Instantiate(prefabs[name], position, rotation);
-			GameObject go = made is Component ? ((Component)made).gameObject : (GameObject)made;
-			int n = firstView;
-			foreach (Transform t in go.transform.SelfAndDescendants())
-				foreach (NetworkView v in t.gameObject.components.OfType<NetworkView>()) v.id = new NetworkViewID(n++);
+			Object made;
+			GameObject go;
+			PlayerLoop.BeginDefer();
+			try
+			{
+				made = Object.Instantiate(prefab, position, rotation);
+				go = Root(made);
+				int n = firstView;
+				foreach (Transform t in go.transform.SelfAndDescendants())
+					foreach (NetworkView v in t.gameObject.components.OfType<NetworkView>()) v.id = new NetworkViewID(n++);
+			}
+			finally { PlayerLoop.EndDefer(); }
 			NetworkMessageInfo info = new NetworkMessageInfo { sender = owner, timestamp = Time.realtimeSinceStartup };
 			foreach (Transform t in go.transform.SelfAndDescendants()) PlayerLoop.Send(t.gameObject, "OnNetworkInstantiate", new object[] { info });
 			return made;
@@ -331,7 +342,7 @@ namespace UnityEngine
 				case "PING": from.Write(Join("PONG", f[1])); break;
 				case "PONG": from.ping = (int)((DateTime.UtcNow.Ticks - long.Parse(f[1])) / TimeSpan.TicksPerMillisecond); break;
 				case "INST":
-					MakeInstance(f[2], (Vector3)Dec(f[3]), (Quaternion)Dec(f[4]), int.Parse(f[6]), new NetworkPlayer(int.Parse(f[1])));
+					MakeInstance(prefabs[f[2]], (Vector3)Dec(f[3]), (Quaternion)Dec(f[4]), int.Parse(f[6]), new NetworkPlayer(int.Parse(f[1])));
 					if (isServer) Send(line, int.Parse(f[6]), from);
 					break;
 				case "DESTROY":
@@ -376,7 +387,7 @@ namespace UnityEngine
 		/// <summary>Called by the loop after each frame: owners send their observed scripts' state.</summary>
 		internal static void SendStates()
 		{
-			if (peerType == NetworkPeerType.Disconnected || peers.Count == 0) return;
+			if (!isServer && !isClient || peers.Count == 0) return;
 			if (Time.frameCount - lastState < Math.Max(1, (int)(1 / PlayerLoop.step / sendRate))) return;
 			lastState = Time.frameCount;
 			foreach (NetworkView v in Views().Where(v => v.isMine && v.observed != null && v.enabled && v.stateSynchronization != NetworkStateSynchronization.Off && v.gameObject.active))
