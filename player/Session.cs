@@ -150,13 +150,20 @@ namespace Start
 			return all.FirstOrDefault(e => e.enabled) ?? all.FirstOrDefault();
 		}
 
+		/// <summary>An element some of whose rectangle lies on the screen (menus slide hidden buttons off it).</summary>
+		static bool OnScreen(GUIElement e)
+		{
+			Rect r = e.GetScreenRect();
+			return r.xMax > 0 && r.x < Screen.width && r.yMax > 0 && r.y < Screen.height;
+		}
+
 		/// <summary>What is on screen: enabled GUITexts with their text, enabled GUITextures, OnGUI labels, sounds heard.</summary>
 		public void Show()
 		{
 			List<string> lines = new List<string>();
 			lines.Add(string.Format(CultureInfo.InvariantCulture, "[show] level {0} t={1:F2}", Application.loadedLevel, Time.realtimeSinceStartup));
 			foreach (GameObject g in PlayerLoop.Objects().Where(g => g.active))
-				foreach (GUIElement e in g.GetComponents<GUIElement>().Where(e => e.enabled))
+				foreach (GUIElement e in g.GetComponents<GUIElement>().Where(e => e.enabled && OnScreen(e)))
 				{
 					GUITexture tex = e as GUITexture;
 					lines.Add(e is GUIText ? "  text " + g.name + " \"" + ((GUIText)e).text + "\""
