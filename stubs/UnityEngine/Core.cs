@@ -54,10 +54,14 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Clone.Make(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Make(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Make(original, null, null); }
+		/// <summary>Active scene objects of that type (GameObjects themselves for GameObject), in an array of that type.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return PlayerLoop.SceneObjects().Where(g => g.active).SelectMany(g => g.components)
-				.Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
+			IEnumerable<GameObject> live = PlayerLoop.SceneObjects().Where(g => g.active);
+			Object[] found = (type == typeof(GameObject) ? live.Cast<Object>() : live.SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c))).ToArray();
+			Array typed = Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
 		}
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 	}
