@@ -204,10 +204,10 @@ namespace UnityEngine
 			if (name == null) throw new ArgumentException("Network.Instantiate: the prefab is not registered in Network.prefabs: " + prefab.name);
 			int first = (player.index + 1) * 100000 + nextView;
 			string line = Join("INST", player.index, name, Enc(position), Enc(rotation), group, first);
-			Object made = MakeInstance(prefab, position, rotation, first, player);
 			nextView += 100;
+			// The copy is announced first, so what it sends as it wakes reaches peers that have it.
 			Send(line, first, null);
-			return made;
+			return MakeInstance(prefab, position, rotation, first, player);
 		}
 
 		static GameObject Root(Object o) { return o is Component ? ((Component)o).gameObject : o as GameObject; }
