@@ -87,7 +87,7 @@ namespace Start
 			mesh.uv2 = new[] { new Vector2(0, 0), new Vector2(0.5f, 0) };
 			Start.Build.Obj("limiteinf", null, new Vector3(-100, 0, 0));
 			Start.Build.Obj("limitesup", null, new Vector3(100, 0, 0));
-			Start.Build.Obj("basespawncaisse", null, new Vector3(0, 50, 0), typeof(spawnCaisse)).GetComponent<spawnCaisse>().range = 50;
+			Start.Build.Obj("basespawncaisse", null, new Vector3(0, 50, 0), typeof(spawnCaisse)).GetComponent<spawnCaisse>().range = 40;
 
 			GameObject settings = Start.Build.Obj("camerasettings", null, new Vector3(0, 0, -70), typeof(Camera));
 			settings.camera.enabled = false;

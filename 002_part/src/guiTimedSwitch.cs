@@ -39,6 +39,7 @@ public class guiTimedSwitch : UnityEngine.MonoBehaviour
 	{
 		this.timer = new timer(delayBetween, true);
 		timerShow = new timer(delayShow);
+		StartCoroutine(switchtexturecoroutine());
 	}
 	
 	/// <summary>

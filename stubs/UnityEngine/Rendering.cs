@@ -168,8 +168,8 @@ namespace UnityEngine
 			drawn.Add("textfield \"" + text + "\"");
 			return text;
 		}
-		public static void DrawTexture(Rect r, Texture t) { }
-		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect uv) { }
+		public static void DrawTexture(Rect r, Texture t) { drawn.Add(string.Format("texture {0} {1:F0}x{2:F0}", t == null ? "none" : t.name, r.width, r.height)); }
+		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect uv) { DrawTexture(r, t); }
 	}
 	public static class GUILayout
 	{

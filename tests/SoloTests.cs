@@ -1,0 +1,266 @@
+// Scene 1, the solo survival level (jobs S1-S10), played through the start, then the rules the
+// jobs rest on: damage and pierce, ammo, crates, combos and their bonuses, armour, the score.
+using System.Linq;
+using Start;
+using UnityEngine;
+using Xunit;
+
+public class SoloTests
+{
+	static Play Level(int perso = 0, int seed = 7, string prefs = null)
+	{
+		staticvar.choosenPerso = perso;
+		staticvar.hasSound = true;
+		UnityEngine.Random.seed = seed;
+		return new Play(1, prefs);
+	}
+
+	static playerState Player { get { return playerState.player; } }
+	static float X { get { return Player.transform.position.x; } }
+
+	/// <summary>A zombie taken from its pool and set down at x, counted by the level as a wave's would be.</summary>
+	static character Zombie(string pool, float x)
+	{
+		GameObject g = PoolManager.instance.GetObjectForType(pool, true);
+		g.transform.position = new Vector3(x, 0, 0);
+		character z = (character)g.GetComponent("character");
+		z.addListening(mapmanager.instance);
+		return z;
+	}
+
+	static string Tap(GameObject g)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position + new Vector3(0, 3, 0));
+		return "tap " + (int)p.x + " " + (int)p.y;
+	}
+
+	[Fact]
+	public void S1_TheChosenCharacterStartsWithTheBatAndTheHud()
+	{
+		using (Play play = Level(perso: 2))
+		{
+			string shown = play.Do("wait 0.5", "show");
+			Assert.Equal("perso2", Player.meshchar.Find("corps").renderer.material.mainTexture.name);
+			Assert.Equal("Player", Player.name);
+			foreach (string s in new[] { "text nombreballe \"--\"", "button viepleine", "button typearmeicone [iconebatte]", "text nbkillzombie \"0\"", "text timerniveau \"0m00\"", "label \"fps: " })
+				Assert.Contains(s, shown);
+			Renderer fading = GameObject.Find("fadingplane").renderer;
+			Assert.InRange(fading.material.color.a, 0.5f, 0.8f);
+			play.Do("wait 1.5");
+			Assert.False(fading.enabled);
+		}
+	}
+
+	[Fact]
+	public void S2_ThePadMovesTheCharacterWithinTheLimitsSlowerWhileHit()
+	{
+		using (Play play = Level())
+		{
+			play.Do("hold key-r", "wait 1");
+			Assert.InRange(X, 19, 21);
+			play.Do("move key-l", "wait 0.5");
+			Assert.InRange(X, 9, 11);
+			play.Do("wait 10");
+			Assert.Equal(-100, X, 3);
+			play.Do("release");
+			Zombie("zombiebonesattack 1", -103);
+			play.Do("wait 0.1", "hold key-r", "wait 1", "release");
+			Assert.InRange(X, -91, -89);
+		}
+	}
+
+	[Fact]
+	public void S3_FireShootsTheZombieAheadWithBloodAndCountsAmmoDown()
+	{
+		using (Play play = Level())
+		{
+			play.Do("wait 0.1");
+			Player.switchWeapon(1);
+			character z = Zombie("zombiebonesattack 1", -30);
+			string shown = play.Do("hold boutonfire", "wait 0.1", "show");
+			Assert.Contains("text nombreballe \"29\"", shown);
+			Assert.Equal(10, z.health, 3);
+			Assert.Contains("sounds son x1", shown);
+			Assert.Contains(PoolManager.instance.GetPoolForType("sang1"), g => g.active);
+			shown = play.Do("wait 0.5", "release", "show");
+			Assert.Contains("text nombreballe \"28\"", shown);
+			Assert.Contains("text nbkillzombie \"1\"", shown);
+		}
+	}
+
+	[Fact]
+	public void S4_PunchSwingsTheBatAfterItsDelayAndKnocksTheZombieBack()
+	{
+		using (Play play = Level())
+		{
+			play.Do("wait 0.1");
+			Player.switchWeapon(1);
+			character z = Zombie("zombiebonesattack 1", -7);
+			play.Do("hold boutoncac", "wait 0.5");
+			Assert.Equal(100, z.health, 3);
+			Assert.True(GameObject.Find("persobatte").renderer.enabled && !GameObject.Find("persom145").renderer.enabled);
+			play.Do("wait 0.4");
+			Assert.Equal(50, z.health, 3);
+			play.Do("release", "wait 0.7");
+			Assert.True(z.transform.position.x < -10);
+			Assert.True(GameObject.Find("persom145").renderer.enabled);
+		}
+	}
+
+	[Fact]
+	public void S5_ATappedCrateGivesItsWeapon()
+	{
+		using (Play play = Level(seed: 3))
+		{
+			play.Do("wait 5.5");
+			caisseFall[] crates = Object.FindObjectsOfType(typeof(caisseFall)).Cast<caisseFall>().ToArray();
+			Assert.Equal(2, crates.Length);
+			Assert.All(crates, c => Assert.False(c.enabled));
+			int type = crates[0].getType();
+			string shown = play.Do(Tap(crates[0].gameObject), "show");
+			Assert.Equal(type, Player.weapon.getWeaponId());
+			Assert.Contains("text nombreballe \"" + Player.weapon.getBaseMunition() + "\"", shown);
+			Assert.Single(Object.FindObjectsOfType(typeof(caisseFall)));
+		}
+	}
+
+	static GameObject[] Active(string pool) { return PoolManager.instance.GetPoolForType(pool).Where(g => g.active).ToArray(); }
+
+	static void GodMode(Play play)
+	{
+		play.Do("wait 0.1");
+		Player.maxhealth = Player.health = 1000000;
+	}
+
+	[Fact]
+	public void S6_WavesChaseAttackDieAndGrowStrongerUntilTheBoss()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			play.Do("wait 5.2");
+			GameObject[] wave = Active("zombiebonesattack 1").Concat(Active("zombiebonesattack 2")).ToArray();
+			Assert.NotEmpty(wave);
+			Assert.All(wave, g => Assert.InRange(Mathf.Abs(g.transform.position.x), 60, 110));
+			float far = wave.Max(g => Mathf.Abs(g.transform.position.x));
+			play.Do("wait 12");
+			Assert.True(wave.Max(g => Mathf.Abs(g.transform.position.x)) < far - 30);
+			Assert.True(Player.health < 1000000);
+			character dead = wave[0].GetComponent<character>();
+			dead.doDamage(1000);
+			play.Do("wait 3.1");
+			Assert.False(dead.gameObject.active);
+			play.Do("wait 15");
+			Assert.Equal(new[] { 200f, 100f }, PoolManager.instance.GetPoolForType("zombiebonesattack 1").Take(2).Select(g => g.GetComponent<character>().maxhealth));
+			play.Do("wait 15");
+			Assert.NotEmpty(Active("zombiefast"));
+			Assert.Empty(Active("zombieboss"));
+			play.Do("wait 125");
+			Assert.Single(Active("zombieboss"));
+			Assert.DoesNotContain("Exception", play.Output);
+		}
+	}
+
+	[Fact]
+	public void S7_KillsWithinFiveSecondsMakeACombo()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			Player.switchWeapon(6);
+			Zombie("zombiebonesattack 1", -15);
+			Zombie("zombiebonesattack 2", -25);
+			string shown = play.Do("hold boutonfire", "wait 1", "release", "show");
+			Assert.Contains("text nbkillzombie \"2\"", shown);
+			Assert.Contains("text textcombo \"2x combo!\"", shown);
+			Assert.DoesNotContain("button boutonbonus", shown);
+			Assert.DoesNotContain("textcombo", play.Do("wait 5", "show"));
+		}
+	}
+
+	[Fact]
+	public void S8_PauseStopsTimeUntilResumeAndItsMenuGoesBackToTheMenu()
+	{
+		using (Play play = Level())
+		{
+			string shown = play.Do("wait 1", "key Escape", "wait 2.5", "show");
+			Assert.Contains("button boutonresume", shown);
+			Assert.Contains("button boutonmenu", shown);
+			Assert.Contains("text timerniveau \"0m01\"", shown);
+			Assert.Equal(0, Time.timeScale);
+			Assert.True(GameObject.Find("planepause").renderer.enabled);
+			shown = play.Do("tap boutonresume", "wait 1.5", "show");
+			Assert.DoesNotContain("boutonresume", shown);
+			Assert.Equal(1, Time.timeScale);
+			Assert.Contains("text timerniveau \"0m02\"", play.Do("wait 1", "show"));
+			Assert.Contains("[scene] loading level 0", play.Do("tap boutonpause", "wait 2.5", "tap boutonmenu", "wait 1.5"));
+			Assert.Equal(1, Time.timeScale);
+		}
+	}
+
+	[Fact]
+	public void S9_DeathShowsTheResultsSavesTheBestAndOffersSubmitReplayAndMenu()
+	{
+		using (Play play = Level())
+		{
+			string shown = play.Do("wait 30", "show");
+			string time = GameObject.Find("texttime").guiText.text, score = GameObject.Find("textscore").guiText.text;
+			Assert.Matches("^0:[12][0-9]$", time);
+			Assert.Contains("text textkill", shown);
+			Assert.Contains("text textcombokill", shown);
+			Assert.Contains("text textbestscore \"" + score + "\"", shown);
+			Assert.Contains("button newhighscore", shown);
+			Assert.Null(GameObject.Find("Player"));
+			Assert.Contains("survivalscorelvl1=" + score, play.Prefs);
+			Assert.Contains("survivalscorelvltime1=" + System.Uri.EscapeDataString(time), play.Prefs);
+			Assert.Contains("Heyzap: score " + score + " (" + score + " points) submitted for fiG", play.Do("tap boutonsubmit", "wait 2.5"));
+			Assert.Contains("[scene] loading level 1", play.Do("tap boutonreplay", "wait 2.5"));
+			play.Do("wait 40");
+			Assert.Contains("[scene] loading level 0", play.Do("tap boutonmenu", "wait 2.5"));
+			shown = play.Do("wait 2.5", "tap Solo", "wait 2.5", "tap Survival", "wait 2.5", "tap choosePerso", "show");
+			Assert.Contains("text LevelStats \"Best Score: " + PlayerPrefs.GetInt("survivalscorelvl1") + "\"", shown);
+		}
+	}
+
+	[Fact]
+	public void S10_ScenePiecesRun()
+	{
+		using (Play play = Level())
+		{
+			string shown = play.Do("wait 0.1", "show");
+			Assert.Contains("texture cadrehaut 800x58", shown);
+			Assert.Contains("button aidepad [aidepad-clignote]", shown);
+			Assert.Contains("button aidepad [aidepad]", play.Do("wait 1.2", "show"));
+			Assert.Equal(0.95f, GameObject.Find("nbkillzombie").transform.position.y, 3);
+			Assert.Equal(new Vector2(0.5f, 0), GameObject.Find("sol").GetComponent<MeshFilter>().mesh.uv[1]);
+			Camera cam = Camera.main;
+			Assert.Equal(TransparencySortMode.Orthographic, cam.transparencySortMode);
+			Assert.Equal(-70, cam.transform.localPosition.z, 3);
+			Assert.Equal(50, cam.fieldOfView);
+			Assert.Null(GameObject.Find("camerasettings"));
+			Assert.Matches("label \"fps: (49|50|51)\"", play.Do("wait 1", "show"));
+			Renderer title = GameObject.Find("titreniveau").renderer;
+			Assert.InRange(title.material.color.a, 0.1f, 0.4f);
+			play.Do("wait 2");
+			Assert.False(title.enabled);
+
+			Player.switchWeapon(1);
+			character z = Zombie("zombiebonesattack 1", -20);
+			play.Do("tap boutonfire");
+			GameObject bleed = PoolManager.instance.GetPoolForType("sang1").Single(g => g.active);
+			Assert.Contains(PoolManager.instance.GetPoolForType("sang3"), g => g.active);
+			play.Do("wait 1");
+			Assert.False(bleed.active);
+			Assert.Contains(PoolManager.instance.GetPoolForType("sang2"), g => g.active);
+			play.Do("tap boutonfire");
+			Assert.True(z.dead && particleBlood.instance.isPlaying);
+			Assert.Equal(8, particleBlood.instance.transform.position.y, 3);
+			GameObject eye = GameObject.Find("oeil(Clone)");
+			Vector3 from = eye.transform.position;
+			play.Do("wait 1");
+			Assert.True((eye.transform.position - from).magnitude > 1);
+			play.Do("wait 4");
+			Assert.Null(GameObject.Find("oeil(Clone)"));
+		}
+	}
+}
