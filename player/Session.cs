@@ -1,7 +1,8 @@
 // The start's run: loads the first scene, then plays the input script one command a line while
 // the frame loop runs, and prints what the game shows. Commands:
 //   wait S | frames N | tap NAME | tap X Y | hold NAME|X Y | move NAME|X Y | release [NAME|X Y]
-//   key Escape | type TEXT | show | quit        (# starts a comment)
+//   key Escape | type TEXT | show | look | quit        (# starts a comment)
+// A NAME is an on-screen GUI element, or a thing of the world with a collider (seen by the camera).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -125,6 +126,7 @@ namespace Start
 				case "key": Input.FeedKeyUp(arg); Frames(1); break;
 				case "type": GUI.typed = arg; Frames(1); break;
 				case "show": Show(); break;
+				case "look": Look(); break;
 				case "quit": PlayerLoop.quit = true; break;
 				default: throw new ArgumentException("unknown command: " + line);
 			}
@@ -138,9 +140,34 @@ namespace Start
 			if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
 				return new Vector2(x, y);
 			GUIElement e = Element(arg);
-			if (e == null) throw new ArgumentException("nothing on screen is named " + arg);
+			if (e == null)
+			{
+				// A thing of the world (a crate, say): where the main camera shows its collider's centre.
+				Collider c = PlayerLoop.Objects().Where(g => g.active && (g.name == arg || g.name == arg + "(Clone)"))
+					.Select(g => g.collider).FirstOrDefault(x => x != null);
+				if (c == null || Camera.main == null) throw new ArgumentException("nothing on screen is named " + arg);
+				Vector3 p = Camera.main.WorldToScreenPoint(c.bounds.center);
+				return new Vector2(p.x, p.y);
+			}
 			Rect r = e.GetScreenRect();
 			return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
+		}
+
+		/// <summary>What the main camera shows of the world: each top object with a visible textured part, where it stands, what it wears.</summary>
+		public void Look()
+		{
+			Camera cam = Camera.main;
+			List<string> lines = new List<string> { "[look]" + (cam == null ? " no camera" : "") };
+			if (cam != null)
+				foreach (GameObject g in PlayerLoop.Objects().Where(g => g.active && g.transform.parent == null))
+				{
+					Renderer r = g.GetComponentsInChildren(typeof(Renderer)).Cast<Renderer>()
+						.FirstOrDefault(x => x.enabled && x.gameObject.active && x.sharedMaterial.mainTexture != null);
+					Vector3 p = g.transform.position, s = cam.WorldToScreenPoint(p);
+					if (r == null || s.z <= 0 || s.x < 0 || s.x > Screen.width || s.y < 0 || s.y > Screen.height) continue;
+					lines.Add(string.Format(CultureInfo.InvariantCulture, "  sees {0} at {1:F1},{2:F1} [{3}]", g.name, p.x, p.y, r.sharedMaterial.mainTexture.name));
+				}
+			foreach (string l in lines) PlayerLoop.Print(l);
 		}
 
 		public static GUIElement Element(string name)

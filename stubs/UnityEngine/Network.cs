@@ -136,7 +136,8 @@ namespace UnityEngine
 			player = new NetworkPlayer(0);
 			nextPlayer = 1; nextView = 0;
 			Accept(listener);
-			events.Add("OnServerInitialized");
+			// As in Unity, the server is up before InitializeServer returns: scripts hear it at once.
+			PlayerLoop.Broadcast("OnServerInitialized");
 			return NetworkConnectionError.NoError;
 		}
 
@@ -171,8 +172,14 @@ namespace UnityEngine
 			if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
 			peerType = NetworkPeerType.Connecting;
 			listenPort = port;
-			TcpClient c = new TcpClient();
-			connecting = c.ConnectAsync(ip, port).ContinueWith(t => { if (t.IsFaulted) { c.Dispose(); throw t.Exception; } return c; });
+			// Any failure, an address that is not one included, comes back as OnFailedToConnect.
+			connecting = Task.Run(async () =>
+			{
+				TcpClient c = new TcpClient();
+				try { await c.ConnectAsync(ip, port).ConfigureAwait(false); }
+				catch (Exception) { c.Dispose(); throw; }
+				return c;
+			});
 			return NetworkConnectionError.NoError;
 		}
 
