@@ -197,7 +197,7 @@ public class ScreenTouchNetwork : MonoBehaviour {
 					else if(boutoncac.isHit(touch.position))
 					{
 						boutoncac.setTouched();
-						playerState.player.doActionCacDown();
+						playerStateNetwork.player.doActionCacDown();
 					}
 					else
 					{
@@ -233,7 +233,7 @@ public class ScreenTouchNetwork : MonoBehaviour {
 					{
 						
 						boutoncac.setOff();
-						playerState.player.doActionCacUp();
+						playerStateNetwork.player.doActionCacUp();
 					}
 					if(boutonfire.isTouched())
 					{

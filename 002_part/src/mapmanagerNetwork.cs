@@ -258,10 +258,11 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 
 	public virtual void checkGameEnd(){
 		bool b = true;
-		// The game ends only when every player in playerList is dead. If the list is empty, it
-		// ends at once.
+		// The game ends only when every player in playerList is dead; players gone with an earlier
+		// level or a left peer stay in the list, destroyed, and do not count. If the list is empty,
+		// it ends at once.
 		foreach(playerStateNetwork a in playerStateNetwork.playerList){
-			if(!a.dead){
+			if(a != null && !a.dead){
 				b = false;
 				break;
 			}

@@ -173,7 +173,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		meshchar = meshPerso.FindChild("meshchar");
 		soundManager = transform.FindChild("son").gameObject.GetComponents<AudioSource>();
 		nbBalle = GameObject.Find("nombreballe").guiText;
-		nbBalle.text = weapon.getcurrMunition().ToString();
+		if (networkView.isMine) nbBalle.text = weapon.getcurrMunition().ToString();
 		limiteinf = GameObject.Find("limiteinf").transform.position.x;
 		limitesup = GameObject.Find("limitesup").transform.position.x;
 		isMoving = false;
@@ -463,6 +463,8 @@ public class playerStateNetwork : character, actionObject, movableObject
 			timerWeapon = new timer(weapon.getReloadTime());
 			setFireFlash(weapon.getType() == TypeWeapon.balle);
 		}
+		// The ammo text is the local player's HUD: a remote copy's switch leaves it alone.
+		if (!networkView.isMine) return;
 		if (weapon.getType() != TypeWeapon.cac)
 		{
 			updateTextBullet();

@@ -33,6 +33,8 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
+		/// <summary>The renderer this copy was made for; a copy of that renderer shares it until it asks for its own.</summary>
+		internal Renderer owner;
 		public Material() { name = "material"; }
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; }
 	}
@@ -41,14 +43,13 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material shared = new Material();
-		bool instanced;
-		/// <summary>As in Unity, reading material gives this renderer its own copy of the shared one.</summary>
+		/// <summary>As in Unity, reading material gives this renderer its own copy of the shared one (an Instantiate copy shares it until then).</summary>
 		public Material material
 		{
-			get { if (!instanced) { shared = new Material(shared); instanced = true; } return shared; }
-			set { shared = value; instanced = true; }
+			get { if (shared.owner != this) shared = new Material(shared) { owner = this }; return shared; }
+			set { shared = value; if (value != null) value.owner = this; }
 		}
-		public Material sharedMaterial { get { return shared; } set { shared = value; instanced = false; } }
+		public Material sharedMaterial { get { return shared; } set { shared = value; } }
 		public Material[] materials { get { return new[] { material }; } }
 	}
 	public class MeshRenderer : Renderer { }
