@@ -15,6 +15,9 @@ namespace Start
 		{
 			int scene = 0;
 			string script = null;
+			// The LAN host the game dials unless the join screen says otherwise: this machine. The
+			// address written in staticvar names a LAN that these machines may not reach.
+			staticvar.ipConnect = "127.0.0.1";
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
