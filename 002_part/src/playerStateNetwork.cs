@@ -1102,17 +1102,18 @@ public class playerStateNetwork : character, actionObject, movableObject
 		// Disabling the component stops Update, so a dead character no longer moves or fires.
 		enabled = false;
 		dead = true;
+		// The server checks the end, so the end screens show its totals.
+		if (Network.isServer) mapmanagerNetwork.instance.checkGameEnd();
 	}
 
 	public override void deathEffect()
 	{
-		// Only the owner decides death, so the death RPC and game-end check run once.
+		// Only the owner decides death, so the death RPC runs once.
 		if (networkView.isMine)
 		{
 			if (!hasArmor)
 			{
 				networkView.RPC("deathEvent", RPCMode.All);
-				mapmanagerNetwork.instance.checkGameEnd();
 			}
 			else
 			{
