@@ -10,6 +10,9 @@ namespace Start
 	{
 		public static void Build()
 		{
+			// The project's layer collision matrix: crates (15) meet neither crates nor zombies (12).
+			Physics.IgnoreLayerCollision(Actors.LayerCrate, Actors.LayerCrate);
+			Physics.IgnoreLayerCollision(Actors.LayerZombie, Actors.LayerCrate);
 			Level(typeof(playerState), "GUI", typeof(ScreenTouchSolo), "GUIPause", typeof(guipause));
 
 			playerspawnmanager spawn = Start.Build.Obj("playerspawnmanager", typeof(playerspawnmanager)).GetComponent<playerspawnmanager>();

@@ -126,6 +126,11 @@ public class SoloTests
 
 	static GameObject[] Active(string pool) { return PoolManager.instance.GetPoolForType(pool).Where(g => g.active).ToArray(); }
 
+	static void KillAll()
+	{
+		foreach (character z in Object.FindObjectsOfType(typeof(character)).Where(z => z != Player)) z.doDamage(100000);
+	}
+
 	static void GodMode(Play play)
 	{
 		play.Do("wait 0.1");
@@ -261,6 +266,223 @@ public class SoloTests
 			Assert.True((eye.transform.position - from).magnitude > 1);
 			play.Do("wait 4");
 			Assert.Null(GameObject.Find("oeil(Clone)"));
+		}
+	}
+
+	// ---- Rules the jobs rest on ----
+
+	[Fact]
+	public void AShotHitsTheNearestAheadWithinRangeUpToItsPierceAndDoubledByTheDamageBonus()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			Player.switchWeapon(4);
+			character[] z = new[] { -10f, -20f, -30f, -44f, 10f, -60f }.Select(x => Zombie("zombiebonesattack 1", x)).ToArray();
+			foreach (character c in z) { c.maxhealth = c.health = 1000; c.speed = 0; }
+			play.Do("tap boutonfire");
+			Assert.Equal(new[] { 950f, 950f, 950f, 1000f, 1000f, 1000f }, z.Select(c => c.health));
+			Player.switchWeapon(1);
+			Player.bonusDamageAdd();
+			play.Do("tap boutonfire", "wait 10", "tap boutonfire");
+			Assert.Equal(new[] { 680f, 950f }, z.Take(2).Select(c => c.health));
+			Player.switchWeapon(7);
+			play.Do("wait 1", "tap boutonfire");
+			Assert.Equal(new[] { 580f, 850f, 950f }, z.Take(3).Select(c => c.health));
+		}
+	}
+
+	[Fact]
+	public void AmmoCountsDownToTheBatAndTheSameWeaponRefills()
+	{
+		using (Play play = Level())
+		{
+			play.Do("wait 0.1");
+			Player.switchWeapon(2);
+			Player.weapon.currMunition = 3;
+			Assert.Contains("text nombreballe \"2\"", play.Do("tap boutonfire", "show"));
+			Transform crate = (Transform)Object.Instantiate(mapmanager.instance.prefabcaisse[1], new Vector3(20, 0, 0), Quaternion.identity);
+			Assert.Contains("text nombreballe \"92\"", play.Do(Tap(crate.gameObject), "show"));
+			Player.weapon.currMunition = 2;
+			string shown = play.Do("hold boutonfire", "wait 0.5", "release", "show");
+			Assert.Contains("text nombreballe \"--\"", shown);
+			Assert.Contains("button typearmeicone [iconebatte]", shown);
+			Assert.Equal(3, Player.weapon.getWeaponId());
+			Assert.True(GameObject.Find("persobatte").renderer.enabled && !GameObject.Find("persoak47").renderer.enabled);
+		}
+	}
+
+	[Fact]
+	public void DualWeaponsAlternateHands()
+	{
+		using (Play play = Level())
+		{
+			play.Do("wait 0.1");
+			Player.switchWeapon(8);
+			Assert.True(GameObject.Find("persodualuzi1").renderer.enabled && GameObject.Find("persodualuzi2").renderer.enabled);
+			System.Collections.Generic.HashSet<string> flash = new System.Collections.Generic.HashSet<string>(), shell = new System.Collections.Generic.HashSet<string>();
+			play.Do("hold boutonfire");
+			for (int i = 0; i < 20; i++)
+			{
+				play.Do("frames 1");
+				flash.Add(Player.flash.transform.parent.name);
+				shell.Add(Player.particleBulletShellLeft.transform.parent.name);
+			}
+			Assert.Equal(new[] { "persodualuzi1", "persodualuzi2" }, flash.OrderBy(n => n));
+			Assert.Equal(new[] { "bulletparticleleftpos", "bulletparticleleftpos2" }, shell.OrderBy(n => n));
+		}
+	}
+
+	static readonly string[] pools = { "zombiebonesattack 1", "zombiebonesattack 2", "zombiefast", "zombiebonesfast", "zombiejump", "zombiebaby" };
+
+	/// <summary>Kills n zombies, one every `every` seconds, and gives their points.</summary>
+	static int Kill(Play play, int n, float every = 0.25f)
+	{
+		int points = 0;
+		for (int i = 0; i < n; i++)
+		{
+			character z = Zombie(pools.First(p => PoolManager.instance.GetPoolForType(p).Any(g => !g.active)), -30);
+			points += (int)z.maxhealth;
+			z.doDamage(100000);
+			play.Do("wait " + every);
+		}
+		return points;
+	}
+
+	[Fact]
+	public void CombosOf20_45_70GiveNapalmArmourAndTheGatling()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			character target = Zombie("zombiebonesattack 2", -20);
+			((zombie)target).setStats(0, 0, 1000, 1);
+			Kill(play, 19);
+			Assert.DoesNotContain("boutonbonus", play.Do("show"));
+			Kill(play, 1);
+			Assert.Contains("button boutonbonus", play.Do("show"));
+			play.Do("tap boutonbonus", "wait 0.5");
+			Assert.NotNull(GameObject.Find("napalm(Clone)"));
+			play.Do("wait 3");
+			GameObject fire = GameObject.Find("feunapalm(Clone)");
+			float flip = fire.transform.localScale.x;
+			play.Do("wait 0.12");
+			Assert.Equal(-flip, fire.transform.localScale.x);
+			float burnt = 1000 - target.health;
+			Assert.True(burnt % 70 == 0 && burnt > 0);
+			play.Do("wait 1");
+			Assert.Equal(burnt + 70, 1000 - target.health);
+			Kill(play, 24);
+			Assert.DoesNotContain("boutonbonus", play.Do("show"));
+			Kill(play, 1);
+			play.Do("tap boutonbonus");
+			Assert.Equal(Color.blue, GameObject.Find("viepleine").guiTexture.color);
+			Assert.True(fire == null);
+			Kill(play, 25);
+			Assert.Contains("text nombreballe \"320\"", play.Do("tap boutonbonus", "show"));
+			Assert.Equal(10, Player.weapon.getWeaponId());
+			Player.maxhealth = 100;
+			Player.health = 10;
+			Player.doDamage(20);
+			Assert.False(Player.dead);
+			Assert.Equal(90, Player.health);
+			Assert.NotEqual(Color.blue, GameObject.Find("viepleine").guiTexture.color);
+			Player.doDamage(100);
+			Assert.True(Player.dead);
+		}
+	}
+
+	[Fact]
+	public void ScoreIsTimeAndPointsWithEachStreaksAddonAndOnlyAHigherOneIsSaved()
+	{
+		using (Play play = Level(prefs: "survivalscorelvl1=100000"))
+		{
+			GodMode(play);
+			play.Do("wait 55");
+			int first = Kill(play, 12, 0.1f);
+			play.Do("wait 5.5");
+			int second = Kill(play, 3, 0.1f);
+			Player.maxhealth = 100;
+			Player.health = 1;
+			Player.doDamage(10);
+			string shown = play.Do("wait 10", "show");
+			string[] time = GameObject.Find("texttime").guiText.text.Split(':');
+			int score = int.Parse(time[0]) * 6000 + int.Parse(time[1]) * 100 + first + second + first * 2 + second;
+			Assert.Contains("text textscore \"" + score + "\"", shown);
+			Assert.Contains("text textkill \"15\"", shown);
+			Assert.Contains("text textcombokill \"12\"", shown);
+			Assert.Contains("text textbestscore \"\"", shown);
+			Assert.DoesNotContain("newhighscore", shown);
+			Assert.Contains("survivalscorelvl1=100000", play.Prefs);
+		}
+	}
+
+	[Fact]
+	public void CratesFallEvery20sWithBonusOnesEveryThirdTimeAndRarerWeaponsLater()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			for (int cycle = 0; cycle < 6; cycle++)
+			{
+				play.Do("wait " + (cycle * 20 + 6 - Time.time));
+				caisseFall[] crates = Object.FindObjectsOfType(typeof(caisseFall)).Cast<caisseFall>().ToArray();
+				Assert.Equal(cycle % 3 == 2 ? 4 : 2, crates.Length);
+				Assert.Equal(cycle % 3 == 2 ? 2 : 0, crates.Count(c => c.isBonus));
+				Assert.Equal(cycle == 5, crates.Any(c => !c.isBonus && c.getType() > 5));
+				// Taps pick the front crate where two overlap, so each tap is checked against the one it took.
+				KillAll();
+				System.Collections.Generic.List<caisseFall> left = crates.OrderBy(c => c.isBonus).ToList();
+				while (left.Count > 0)
+				{
+					float health = Player.health = Player.maxhealth - 100;
+					play.Do(Tap(left[0].gameObject));
+					caisseFall got = left.Single(c => c == null);
+					left.Remove(got);
+					Assert.Equal(got.isBonus && got.getType() == 1 ? health + 50 : health, Player.health);
+					if (!got.isBonus) Assert.Equal(got.getType(), Player.weapon.getWeaponId());
+				}
+			}
+		}
+	}
+
+	[Fact]
+	public void ZombiesClimbLeapSprintAndBabiesPickAnotherTarget()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			character climber = Zombie("zombiebonesattack 1", 95), jumper = Zombie("zombiejump", -45);
+			character baby = Zombie("zombiebaby", -30), other = Zombie("zombiebonesattack 2", -33);
+			float climbed = 0, leapt = 0;
+			bool climbing = false;
+			for (int i = 0; i < 250; i++)
+			{
+				play.Do("frames 1");
+				climbing |= climber.GetComponent<zombiespawnbehaviour>().enabled && !climber.enabled;
+				climbed = Mathf.Max(climbed, climber.transform.position.y);
+				leapt = Mathf.Max(leapt, jumper.transform.position.y);
+			}
+			Assert.True(climbing, "climbing");
+			Assert.Equal(12, climbed);
+			Assert.True(leapt > 10, "leapt " + leapt);
+			Assert.True(climber.enabled && climber.transform.position.x < 77);
+			Assert.Equal(0, climber.transform.position.y, 3);
+			Assert.Equal(0, jumper.transform.position.y, 3);
+			play.Do("wait 5.5");
+			Assert.Same(other.gameObject, ((zombiebaby)baby).target);
+			other.doDamage(100000);
+			Assert.Same(Player.gameObject, ((zombiebaby)baby).target);
+
+			KillAll();
+			zombieboss boss = (zombieboss)Zombie("zombieboss", X - 58);
+			play.Do("frames 2");
+			Assert.Equal(12, boss.speed);
+			play.Do("wait 2.5", "hold key-r", "wait 1", "release");
+			Assert.Equal(6, boss.speed);
+			float top = 0;
+			for (int i = 0; i < 200; i++) { play.Do("frames 1"); top = Mathf.Max(top, boss.transform.position.y); }
+			Assert.True(top > 5);
 		}
 	}
 }

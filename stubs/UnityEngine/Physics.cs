@@ -104,6 +104,20 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+		static readonly HashSet<int> ignored = new HashSet<int>();
+
+		/// <summary>The layer collision matrix of the project's physics settings: these two layers never collide.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			int key = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
+			if (ignore) ignored.Add(key); else ignored.Remove(key);
+		}
+		static bool Ignored(Collider a, Collider b)
+		{
+			int l1 = a.gameObject.layer, l2 = b.gameObject.layer;
+			return ignored.Contains(Math.Min(l1, l2) * 32 + Math.Max(l1, l2));
+		}
 
 		static List<Collider> Colliders(int mask)
 		{
@@ -181,7 +195,7 @@ namespace UnityEngine
 			for (int i = 0; i < cs.Count; i++)
 				for (int j = i + 1; j < cs.Count; j++)
 				{
-					if ((rbs[i] == null && rbs[j] == null) || (rbs[i] != null && rbs[i] == rbs[j]) || !bs[i].Intersects(bs[j])) continue;
+					if ((rbs[i] == null && rbs[j] == null) || (rbs[i] != null && rbs[i] == rbs[j]) || !bs[i].Intersects(bs[j]) || Ignored(cs[i], cs[j])) continue;
 					Tuple<Collider, Collider> pair = Tuple.Create(cs[i], cs[j]);
 					now.Add(pair);
 					if (touching.Contains(pair)) continue;
