@@ -1,7 +1,6 @@
 // Scene 1, the solo survival level (jobs S1-S10), played through the start, then the rules the
 // jobs rest on: damage and pierce, ammo, crates, combos and their bonuses, armour, the score.
 using System.Linq;
-using Start;
 using UnityEngine;
 using Xunit;
 
