@@ -24,7 +24,7 @@ namespace Start
 			B.Box(ground, new Vector3(400, 10, 40));
 			B.Obj("limiteinf", null, new Vector3(-80, 0, 0));
 			B.Obj("limitesup", null, new Vector3(80, 0, 0));
-			B.Obj("basespawncaisse", null, new Vector3(0, 40, 0), typeof(spawnCaisse)).GetComponent<spawnCaisse>().range = 60;
+			B.Obj("basespawncaisse", null, new Vector3(0, 40, 0), typeof(spawnCaisse)).GetComponent<spawnCaisse>().range = 40;
 			B.Obj("particleblood", typeof(ParticleSystem), typeof(particleBlood));
 			PoolManager pool = B.Obj("PoolManager").AddComponent<PoolManager>();
 			pool.objectPrefabs = Actors.Blood();
