@@ -1,5 +1,6 @@
 // Scene 0, the main menu (jobs M1–M5), played through the start as a player would.
 using System;
+using System.Reflection;
 using System.Linq;
 using System.Threading;
 using Start;
@@ -117,7 +118,7 @@ public class MenuTests : IDisposable
 			Assert.Contains("textfield \"\"", play.Do("wait 2.5", "tap Multi", "wait 2.5", "tap Join", "show"));
 			// A host announces itself on loopback as landiscovery does; the join screen hears it.
 			AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaObject host = new AndroidJavaObject("com.galvarex.battletank.ServerUdp", activity, 24000, 1);
+			AndroidJavaObject host = new AndroidJavaObject("ServerUdp", activity, 24000, 1);
 			string shown = "";
 			try
 			{
@@ -128,7 +129,12 @@ public class MenuTests : IDisposable
 			// Leaving the join screen stops the listener; coming back, the address is typed.
 			Assert.Contains("text Join", play.Do("key Escape", "show"));
 			Assert.Contains("textfield \"127.0.0.1\"", play.Do("tap Join", "type 127.0.0.1", "show"));
+			// Go leaves the join screen's listener open (the menu stops it only on Escape): stopped
+			// here, so that it takes no announcement meant for a later test's process.
+			AndroidJavaObject listener = (AndroidJavaObject)typeof(mainmenu2).GetField("plugin", BindingFlags.Instance | BindingFlags.NonPublic)
+				.GetValue(UnityEngine.Object.FindObjectOfType(typeof(mainmenu2)));
 			Assert.Contains("[scene] loading level 2", play.Do("tap Go"));
+			listener.Call("stop");
 			Assert.False(staticvar.isServer);
 			Assert.Equal("127.0.0.1", staticvar.ipConnect);
 		}
