@@ -172,7 +172,7 @@ namespace UnityEngine
 			if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
 			peerType = NetworkPeerType.Connecting;
 			listenPort = port;
-			// Any failure, an address that is not one included, comes back as OnFailedToConnect.
+			// Any failure, a bad address included, comes back as OnFailedToConnect.
 			connecting = Task.Run(async () =>
 			{
 				TcpClient c = new TcpClient();
