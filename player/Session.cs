@@ -81,29 +81,8 @@ namespace Start
 			{
 				case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "frames": Frames(int.Parse(arg)); break;
-				case "tap":
-					{
-						Vector2 p = Point(arg);
-						int f = nextFinger++;
-						Input.mousePosition = p;
-						Input.FeedTouch(f, TouchPhase.Began, p);
-						Frames(1);
-						Input.mousePosition = p;
-						Input.FeedTouch(f, TouchPhase.Ended, p);
-						Input.FeedKeyUp("mouse 0");
-						Frames(1);
-						break;
-					}
-				case "hold":
-					{
-						Vector2 p = Point(arg);
-						int f = nextFinger++;
-						held.Add(f);
-						Input.mousePosition = p;
-						Input.FeedTouch(f, TouchPhase.Began, p);
-						Frames(1);
-						break;
-					}
+				case "tap": Hold(Point(arg)); Release(""); break;
+				case "hold": Hold(Point(arg)); break;
 				case "move":
 					{
 						if (held.Count == 0) throw new InvalidOperationException("move: no finger is held");
@@ -113,19 +92,7 @@ namespace Start
 						Frames(1);
 						break;
 					}
-				case "release":
-					{
-						if (held.Count == 0) throw new InvalidOperationException("release: no finger is held");
-						int f = held.Last();
-						Touch t = Input.touches.FirstOrDefault(x => x.fingerId == f);
-						Vector2 p = arg.Length > 0 ? Point(arg) : t.position;
-						held.Remove(f);
-						Input.mousePosition = p;
-						Input.FeedTouch(f, TouchPhase.Ended, p);
-						Input.FeedKeyUp("mouse 0");
-						Frames(1);
-						break;
-					}
+				case "release": Release(arg); break;
 				case "key": Input.FeedKeyUp(arg); Frames(1); break;
 				case "type": GUI.typed = arg; Frames(1); break;
 				case "show": Show(); break;
@@ -133,6 +100,30 @@ namespace Start
 				case "quit": PlayerLoop.quit = true; break;
 				default: throw new ArgumentException("unknown command: " + line);
 			}
+		}
+
+		/// <summary>A new finger goes down at the point for a frame.</summary>
+		void Hold(Vector2 p)
+		{
+			int f = nextFinger++;
+			held.Add(f);
+			Input.mousePosition = p;
+			Input.FeedTouch(f, TouchPhase.Began, p);
+			Frames(1);
+		}
+
+		/// <summary>The last finger down lifts, where it is or at the named point, for a frame: a touch end and a mouse 0 release.</summary>
+		void Release(string arg)
+		{
+			if (held.Count == 0) throw new InvalidOperationException("release: no finger is held");
+			int f = held.Last();
+			Touch t = Input.touches.FirstOrDefault(x => x.fingerId == f);
+			Vector2 p = arg.Length > 0 ? Point(arg) : t.position;
+			held.Remove(f);
+			Input.mousePosition = p;
+			Input.FeedTouch(f, TouchPhase.Ended, p);
+			Input.FeedKeyUp("mouse 0");
+			Frames(1);
 		}
 
 		/// <summary>A screen point: "X Y" in pixels, or the centre of the named on-screen element.</summary>
