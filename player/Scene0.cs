@@ -10,8 +10,6 @@ namespace Start
 {
 	public static class Scene0
 	{
-		/// <summary>Characters on the slider, in the order of the level's player prefabs (staticvar.choosenPerso).</summary>
-		public const int Characters = 3;
 		/// <summary>One preview a level; level i loads scene i + 1, and its best score is "survivalscorelvl" + (i + 1).</summary>
 		static readonly string[] levels = { "Level 1: Survival", "Level 2: LAN map" };
 
@@ -41,8 +39,8 @@ namespace Start
 			GameObject fin = Start.Build.Obj("posfinslide", slide.transform, new Vector3(0, 0, 0));
 			GameObject gauche = Start.Build.Obj("posfinslidegauche", slide.transform, new Vector3(-70, 0, 0));
 			GameObject slider = Start.Build.Obj("slider", slide.transform, Vector3.zero);
-			GameObject[] perso = new GameObject[Characters];
-			for (int i = 0; i < Characters; i++)
+			GameObject[] perso = new GameObject[Actors.Characters];
+			for (int i = 0; i < Actors.Characters; i++)
 			{
 				Transform parent = oldMenu ? Start.Build.Obj("persoholder" + (i + 1), slide.transform, depart.transform.localPosition).transform : slider.transform;
 				perso[i] = Character("perso" + (i + 1), parent, oldMenu ? Vector3.zero : new Vector3(70 * i, 0, 0), !oldMenu);
