@@ -10,7 +10,7 @@ namespace Boo.Lang.Runtime
 		public static bool EqualityOperator(object lhs, object rhs)
 		{
 			if (lhs is UnityEngine.Object || rhs is UnityEngine.Object)
-				return (lhs as UnityEngine.Object) == (rhs as UnityEngine.Object) && (lhs == null || lhs is UnityEngine.Object) && (rhs == null || rhs is UnityEngine.Object);
+				return (lhs == null || lhs is UnityEngine.Object) && (rhs == null || rhs is UnityEngine.Object) && (UnityEngine.Object)lhs == (UnityEngine.Object)rhs;
 			if (lhs == null || rhs == null) return lhs == null && rhs == null;
 			if (lhs is IConvertible && rhs is IConvertible && !(lhs is string) && !(rhs is string))
 				try { return Convert.ToDouble(lhs) == Convert.ToDouble(rhs); } catch (FormatException) { } catch (InvalidCastException) { }

@@ -353,7 +353,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		static bool IsEngine(Type t) { return t.Assembly == typeof(Object).Assembly && !typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine"; }
+		/// <summary>Engine parts and plain data classes are copied whole; a script keeps only what Unity serializes.</summary>
+		static bool IsEngine(Type t) { return !typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine"; }
 
 		internal static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
