@@ -1,6 +1,5 @@
 // Scene 0, the main menu (jobs M1–M5), played through the start as a player would.
 using System;
-using System.Reflection;
 using System.Linq;
 using System.Threading;
 using Start;
@@ -115,28 +114,33 @@ public class MenuTests : IDisposable
 	{
 		using (Play play = new Play(0))
 		{
-			Assert.Contains("textfield \"\"", play.Do("wait 2.5", "tap Multi", "wait 2.5", "tap Join", "show"));
 			// A host announces itself on loopback as landiscovery does; the join screen hears it.
 			AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaObject host = new AndroidJavaObject("ServerUdp", activity, 24000, 1);
-			string shown = "";
-			try
+			Func<string> joinHearingAHost = () =>
 			{
-				for (int i = 0; i < 100 && !shown.Contains("found server"); i++) { Thread.Sleep(20); shown = play.Do("frames 1", "show"); }
-			}
-			finally { host.Call("stop"); }
-			Assert.Contains("textfield \"127.0.0.1\"", shown);
+				Assert.Contains("textfield \"\"", play.Do("wait 2.5", "tap Multi", "wait 2.5", "tap Join", "show"));
+				AndroidJavaObject host = new AndroidJavaObject("ServerUdp", activity, 24000, 1);
+				string shown = "";
+				try
+				{
+					for (int i = 0; i < 100 && !shown.Contains("found server"); i++) { Thread.Sleep(20); shown = play.Do("frames 1", "show"); }
+				}
+				finally { host.Call("stop"); }
+				return shown;
+			};
+			Assert.Contains("textfield \"127.0.0.1\"", joinHearingAHost());
 			// Leaving the join screen stops the listener; coming back, the address is typed.
 			Assert.Contains("text Join", play.Do("key Escape", "show"));
 			Assert.Contains("textfield \"127.0.0.1\"", play.Do("tap Join", "type 127.0.0.1", "show"));
-			// Go leaves the join screen's listener open (the menu stops it only on Escape): stopped
-			// here, so that it takes no announcement meant for a later test's process.
-			AndroidJavaObject listener = (AndroidJavaObject)typeof(mainmenu2).GetField("plugin", BindingFlags.Instance | BindingFlags.NonPublic)
-				.GetValue(UnityEngine.Object.FindObjectOfType(typeof(mainmenu2)));
 			Assert.Contains("[scene] loading level 2", play.Do("tap Go"));
-			listener.Call("stop");
 			Assert.False(staticvar.isServer);
 			Assert.Equal("127.0.0.1", staticvar.ipConnect);
+			// No host there: back to the menu, where a new Join hears the host that starts now.
+			string back = "";
+			for (int i = 0; i < 100 && !back.Contains("[scene] loading level 0"); i++) { Thread.Sleep(20); back += play.Do("frames 1"); }
+			Assert.Contains("Could not connect to server: ConnectionFailed", back);
+			Assert.Contains("textfield \"127.0.0.1\"", joinHearingAHost());
+			play.Do("key Escape");
 		}
 	}
 

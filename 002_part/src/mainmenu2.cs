@@ -500,6 +500,7 @@ public class mainmenu2 : MonoBehaviour {
 							// The address is copied into static state so that it survives the
 							// scene load.
 							staticvar.ipConnect = this.ipToConnect;
+							this.setMenuLanJoin(false);
 							Application.LoadLevel(System.Convert.ToInt32(2));
 						}
 					}
