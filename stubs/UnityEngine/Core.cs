@@ -18,7 +18,6 @@ namespace UnityEngine
 	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public enum Space { World, Self }
-	public enum PrimitiveType { Cube }
 
 	public class Object
 	{
@@ -28,7 +27,6 @@ namespace UnityEngine
 		internal readonly int instanceId = nextId++;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return instanceId; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -46,11 +44,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { PlayerLoop.Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { PlayerLoop.Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
-			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-		}
 		public static Object Instantiate(Object original) { return Clone.Make(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Make(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Make(original, null, null); }
@@ -71,7 +64,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool selfActive = true;
 		internal bool isPrefab;
-		internal bool keepOnLoad;
 		public int layer;
 		public string tag = "Untagged";
 
@@ -96,8 +88,6 @@ namespace UnityEngine
 			get { return selfActive && !destroyed; }
 			set { PlayerLoop.SetActive(this, value); }
 		}
-		public bool activeSelf { get { return selfActive; } }
-		public bool activeInHierarchy { get { return active; } }
 		public void SetActive(bool value) { SetActiveRecursively(value); }
 		public void SetActiveRecursively(bool state)
 		{
@@ -148,12 +138,10 @@ namespace UnityEngine
 			}
 			return PlayerLoop.SceneObjects().FirstOrDefault(g => g.active && g.name == name);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return PlayerLoop.SceneObjects().Where(g => g.active && g.tag == tag).ToArray();
 		}
-		public bool CompareTag(string t) { return tag == t; }
 	}
 
 	public class Component : Object
@@ -168,10 +156,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-		public Component GetComponentInChildren(Type type)
-		{
-			return transform.SelfAndDescendants().Where(t => t.gameObject.active).Select(t => t.gameObject.GetComponent(type)).FirstOrDefault(c => c != null);
-		}
 		public Component[] GetComponentsInChildren(Type type)
 		{
 			return transform.SelfAndDescendants().SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
@@ -223,8 +207,7 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public void Invoke(string method, float time) { PlayerLoop.AddInvoke(this, method, time, -1); }
-		public void InvokeRepeating(string method, float time, float rate) { PlayerLoop.AddInvoke(this, method, time, rate); }
+		public void Invoke(string method, float time) { PlayerLoop.AddInvoke(this, method, time); }
 		public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string method) { PlayerLoop.CancelInvoke(this, method); }
 		public bool IsInvoking(string method) { return PlayerLoop.IsInvoking(this, method); }
@@ -235,7 +218,6 @@ namespace UnityEngine
 			MethodInfo m = PlayerLoop.FindMethod(GetType(), method, 0);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -261,7 +243,6 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
@@ -280,7 +261,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public Transform Find(string path)
 		{
@@ -293,7 +273,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
 			yield return this;
@@ -309,7 +288,6 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space space) { position += space == Space.World ? v : TransformDirection(v); }
@@ -317,14 +295,11 @@ namespace UnityEngine
 		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
 		public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { PlayerLoop.Print(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawRay(Vector3 a, Vector3 d) { }
@@ -336,7 +311,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		internal static float scaledTime, unscaledTime, frameStep;
 		public static float deltaTime { get { return frameStep * timeScale; } }
-		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static float time { get { return scaledTime; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
@@ -380,7 +354,6 @@ namespace UnityEngine
 		}
 		/// <summary>Forgets what was read, so the next call reads the file again.</summary>
 		public static void Reload() { values = null; }
-		public static bool HasKey(string key) { return Values().ContainsKey(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
@@ -395,7 +368,6 @@ namespace UnityEngine
 		}
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static void DeleteAll() { Values().Clear(); Save(); }
 		static void Set(string key, string value) { Values()[key] = value; Save(); }
 		public static void Save()
 		{

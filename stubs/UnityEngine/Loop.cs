@@ -27,7 +27,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 		static int deferDepth;
 		static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
-		class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
+		class Invocation { public MonoBehaviour owner; public string method; public float due; }
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -171,9 +171,9 @@ namespace UnityEngine
 			foreach (GameObject go in SceneObjects()) if (go.active) Send(go, name, args);
 		}
 
-		internal static void AddInvoke(MonoBehaviour m, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour m, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = m, method = method, due = Time.time + time, rate = rate });
+			invokes.Add(new Invocation { owner = m, method = method, due = Time.time + time });
 		}
 		internal static void CancelInvoke(MonoBehaviour m, string method)
 		{
@@ -188,7 +188,6 @@ namespace UnityEngine
 			if (!c.done) coroutines.Add(c);
 			return c;
 		}
-		internal static void StopCoroutines(MonoBehaviour m) { coroutines.RemoveAll(c => c.owner == m); }
 
 		static void StepCoroutine(Coroutine c)
 		{
@@ -228,7 +227,7 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToList())
 			{
 				if (i.due > Time.time + 1e-5f || !invokes.Contains(i)) continue;
-				if (i.rate < 0) invokes.Remove(i); else i.due += Math.Max(i.rate, 1e-4f);
+				invokes.Remove(i);
 				if (!i.owner.destroyed) Call(i.owner, i.method);
 			}
 			foreach (Coroutine c in coroutines.ToList())
@@ -255,7 +254,7 @@ namespace UnityEngine
 		/// <summary>Destroys the current scene and builds scene N, whose objects wake once it all stands.</summary>
 		public static void LoadScene(int level)
 		{
-			foreach (GameObject go in all.ToList()) if (!go.keepOnLoad && go.transform.parent == null) DestroyNow(go);
+			foreach (GameObject go in all.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			toDestroy.Clear();
 			loadedLevel = level;
 			Print("[scene] loading level " + level);

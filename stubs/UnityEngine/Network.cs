@@ -39,7 +39,6 @@ namespace UnityEngine
 	{
 		internal int id;
 		internal NetworkViewID(int id) { this.id = id; }
-		public static NetworkViewID unassigned { get { return new NetworkViewID(0); } }
 		public NetworkPlayer owner { get { return new NetworkPlayer(id >= 100000 ? id / 100000 - 1 : 0); } }
 		public bool isMine { get { return owner == Network.player; } }
 		public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
@@ -62,7 +61,6 @@ namespace UnityEngine
 		public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
 		public int group;
 		internal NetworkViewID id;
-		public NetworkViewID viewID { get { return id; } set { id = value; } }
 		public NetworkPlayer owner { get { return id.owner; } }
 		public bool isMine { get { return id.isMine; } }
 		public void RPC(string name, RPCMode mode, params object[] args) { Network.SendRPC(this, name, mode.ToString(), args); }
@@ -75,7 +73,6 @@ namespace UnityEngine
 		internal readonly List<object> values = new List<object>();
 		int read;
 		public bool isWriting { get; internal set; }
-		public bool isReading { get { return !isWriting; } }
 		void Pass<T>(ref T v) { if (isWriting) values.Add(v); else if (read < values.Count) v = (T)values[read++]; }
 		public void Serialize(ref float v) { Pass(ref v); }
 		public void Serialize(ref int v) { Pass(ref v); }

@@ -50,7 +50,6 @@ namespace UnityEngine
 			set { shared = value; if (value != null) value.owner = this; }
 		}
 		public Material sharedMaterial { get { return shared; } set { shared = value; } }
-		public Material[] materials { get { return new[] { material }; } }
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -188,7 +187,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool mute, loop, playOnAwake = true;
-		public float volume = 1, time;
+		public float time;
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every sound that was heard (played while not muted), by object name, for the start's `show`.</summary>
@@ -223,7 +222,6 @@ namespace UnityEngine
 		public AnimationBlendMode blendMode;
 		public AnimationClip clip;
 		internal readonly List<Transform> mixing = new List<Transform>();
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 		public void AddMixingTransform(Transform mix) { mixing.Add(mix); }
 		public void AddMixingTransform(Transform mix, bool recursive) { mixing.Add(mix); }
 	}
@@ -256,7 +254,6 @@ namespace UnityEngine
 			if (!s.enabled) { s.enabled = true; s.time = 0; }
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers); }
 		public AnimationState PlayQueued(string name, QueueMode mode)
 		{
