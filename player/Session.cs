@@ -62,12 +62,11 @@ namespace Start
 			string line;
 			while (!PlayerLoop.quit)
 			{
-				int level = PlayerLoop.loadedLevel;
 				if (lines.TryTake(out line, Networked ? 0 : -1)) Command(line);
 				else if (lines.IsCompleted) break;
-				// A scene just loaded gets its first frame at once, as in the player (the LAN level starts or joins there).
-				if (PlayerLoop.loadedLevel != level) Frames(1);
-				else Frames(1);
+				// Each pass runs a frame: while connected the game goes on between input lines, and a scene
+				// just loaded gets its first frame at once, as in the player (the LAN level starts or joins there).
+				Frames(1);
 			}
 		}
 
