@@ -50,7 +50,7 @@ namespace UnityEngine
 		/// <summary>Active scene objects of that type (GameObjects themselves for GameObject), in an array of that type.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			IEnumerable<GameObject> live = PlayerLoop.SceneObjects().Where(g => g.active);
+			IEnumerable<GameObject> live = PlayerLoop.Objects().Where(g => g.active);
 			Object[] found = (type == typeof(GameObject) ? live.Cast<Object>() : live.SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c))).ToArray();
 			Array typed = Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), found.Length);
 			Array.Copy(found, typed, found.Length);
@@ -128,7 +128,7 @@ namespace UnityEngine
 			if (name.Contains("/"))
 			{
 				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject g in PlayerLoop.SceneObjects())
+				foreach (GameObject g in PlayerLoop.Objects())
 					if (g.active && g.transform.parent == null && g.name == parts[0])
 					{
 						Transform t = g.transform.Find(parts[1]);
@@ -136,11 +136,11 @@ namespace UnityEngine
 					}
 				return null;
 			}
-			return PlayerLoop.SceneObjects().FirstOrDefault(g => g.active && g.name == name);
+			return PlayerLoop.Objects().FirstOrDefault(g => g.active && g.name == name);
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			return PlayerLoop.SceneObjects().Where(g => g.active && g.tag == tag).ToArray();
+			return PlayerLoop.Objects().Where(g => g.active && g.tag == tag).ToArray();
 		}
 	}
 

@@ -43,15 +43,18 @@ namespace UnityEngine
 			Input.Clear(); GUI.Clear(); Physics.Clear();
 		}
 
-		internal static IEnumerable<GameObject> SceneObjects() { return all.Where(g => !g.isPrefab && !g.destroyed).ToList(); }
-		public static IEnumerable<GameObject> Objects() { return SceneObjects(); }
+		/// <summary>The scene's objects (prefabs and destroyed ones left out), as a list taken now.</summary>
+		public static IEnumerable<GameObject> Objects() { return all.Where(g => !g.isPrefab && !g.destroyed).ToList(); }
 
 		internal static void Register(GameObject go) { all.Add(go); }
+
+		/// <summary>The GameObject itself, or the one a component is on.</summary>
+		internal static GameObject GameObjectOf(Object o) { return o is Component ? ((Component)o).gameObject : o as GameObject; }
 
 		/// <summary>Takes a built hierarchy out of the scene: it becomes a prefab that only Instantiate copies.</summary>
 		public static T Prefab<T>(T root) where T : Object
 		{
-			GameObject go = root is Component ? ((Component)(Object)root).gameObject : root as GameObject;
+			GameObject go = GameObjectOf(root);
 			foreach (Transform t in go.transform.SelfAndDescendants())
 			{
 				t.gameObject.isPrefab = true;
@@ -168,7 +171,7 @@ namespace UnityEngine
 		/// <summary>A message to every script of the scene (OnServerInitialized, OnPlayerConnected, ...).</summary>
 		public static void Broadcast(string name, params object[] args)
 		{
-			foreach (GameObject go in SceneObjects()) if (go.active) Send(go, name, args);
+			foreach (GameObject go in Objects()) if (go.active) Send(go, name, args);
 		}
 
 		internal static void AddInvoke(MonoBehaviour m, string method, float time)
@@ -207,7 +210,7 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Live()
 		{
-			return all.Where(g => !g.isPrefab && !g.destroyed).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			return Objects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		}
 		static bool Running(MonoBehaviour m) { return !m.destroyed && m.awoken && m.isEnabled && m.go.active; }
 
@@ -238,7 +241,7 @@ namespace UnityEngine
 				StepCoroutine(c);
 				if (c.done) coroutines.Remove(c);
 			}
-			foreach (Animation a in all.Where(g => !g.isPrefab && g.active).SelectMany(g => g.components.OfType<Animation>()).ToList())
+			foreach (Animation a in Objects().Where(g => g.active).SelectMany(g => g.components.OfType<Animation>()).ToList())
 				a.Advance(Time.deltaTime);
 			foreach (MonoBehaviour m in Live()) if (Running(m) && m.started) Call(m, "LateUpdate");
 			GUI.Clear();
@@ -315,7 +318,7 @@ namespace UnityEngine
 	{
 		internal static Object Make(Object original, Vector3? position, Quaternion? rotation)
 		{
-			GameObject src = original is Component ? ((Component)original).gameObject : (GameObject)original;
+			GameObject src = PlayerLoop.GameObjectOf(original);
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			PlayerLoop.BeginDefer();
 			try

@@ -99,9 +99,15 @@ namespace UnityEngine
 		class Peer
 		{
 			public NetworkPlayer player;
-			public TcpClient tcp;
-			public StreamWriter writer;
+			public readonly TcpClient tcp;
+			readonly StreamWriter writer;
 			public int ping;
+			public Peer(TcpClient tcp, int index)
+			{
+				this.tcp = tcp;
+				player = new NetworkPlayer(index);
+				writer = new StreamWriter(tcp.GetStream(), new UTF8Encoding(false));
+			}
 			public void Write(string line) { try { lock (this) { writer.WriteLine(line); writer.Flush(); } } catch (IOException) { } catch (ObjectDisposedException) { } }
 		}
 		static TcpListener listener;
@@ -145,8 +151,7 @@ namespace UnityEngine
 				TcpClient c;
 				try { c = await l.AcceptTcpClientAsync().ConfigureAwait(false); }
 				catch (Exception) { return; }
-				Peer p = new Peer { tcp = c, player = new NetworkPlayer(-2) };
-				p.writer = new StreamWriter(c.GetStream(), new UTF8Encoding(false));
+				Peer p = new Peer(c, -2);
 				inbox.Enqueue(new KeyValuePair<Peer, string>(p, "JOIN"));
 				Read(p);
 			}
@@ -204,7 +209,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
 		{
-			string name = prefabs.Where(kv => Root(kv.Value) == Root(prefab)).Select(kv => kv.Key).FirstOrDefault();
+			string name = prefabs.Where(kv => PlayerLoop.GameObjectOf(kv.Value) == PlayerLoop.GameObjectOf(prefab)).Select(kv => kv.Key).FirstOrDefault();
 			if (name == null) throw new ArgumentException("Network.Instantiate: the prefab is not registered in Network.prefabs: " + prefab.name);
 			int first = (player.index + 1) * 100000 + nextView;
 			string line = Join("INST", player.index, name, Enc(position), Enc(rotation), group, first);
@@ -213,8 +218,6 @@ namespace UnityEngine
 			Send(line, first, null);
 			return MakeInstance(prefab, position, rotation, first, player);
 		}
-
-		static GameObject Root(Object o) { return o is Component ? ((Component)o).gameObject : o as GameObject; }
 
 		/// <summary>Copies the prefab; its views get their numbers before the copy wakes, so Awake sees isMine.</summary>
 		static Object MakeInstance(Object prefab, Vector3 position, Quaternion rotation, int firstView, NetworkPlayer owner)
@@ -225,7 +228,7 @@ namespace UnityEngine
 			try
 			{
 				made = Object.Instantiate(prefab, position, rotation);
-				go = Root(made);
+				go = PlayerLoop.GameObjectOf(made);
 				int n = firstView;
 				foreach (Transform t in go.transform.SelfAndDescendants())
 					foreach (NetworkView v in t.gameObject.components.OfType<NetworkView>()) v.id = new NetworkViewID(n++);
@@ -307,8 +310,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					Peer p = new Peer { tcp = t.Result, player = new NetworkPlayer(0) };
-					p.writer = new StreamWriter(p.tcp.GetStream(), new UTF8Encoding(false));
+					Peer p = new Peer(t.Result, 0);
 					lock (peers) peers.Add(p);
 					Read(p);
 				}

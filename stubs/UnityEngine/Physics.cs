@@ -110,14 +110,10 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
-			int key = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
-			if (ignore) ignored.Add(key); else ignored.Remove(key);
+			if (ignore) ignored.Add(Pair(layer1, layer2)); else ignored.Remove(Pair(layer1, layer2));
 		}
-		static bool Ignored(Collider a, Collider b)
-		{
-			int l1 = a.gameObject.layer, l2 = b.gameObject.layer;
-			return ignored.Contains(Math.Min(l1, l2) * 32 + Math.Max(l1, l2));
-		}
+		static int Pair(int layer1, int layer2) { return Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2); }
+		static bool Ignored(Collider a, Collider b) { return ignored.Contains(Pair(a.gameObject.layer, b.gameObject.layer)); }
 
 		static List<Collider> Colliders(int mask)
 		{
