@@ -17,7 +17,7 @@ sealed class Peer : IDisposable
 	readonly Process process;
 	readonly StringBuilder output = new StringBuilder();
 	public readonly string prefs = Path.Combine(Path.GetTempPath(), "lan-" + Guid.NewGuid().ToString("N") + ".txt");
-	int read;
+	int read, shows;
 
 	public Peer(string args)
 	{
@@ -38,6 +38,7 @@ sealed class Peer : IDisposable
 	{
 		foreach (string c in commands) process.StandardInput.WriteLine(c);
 		process.StandardInput.Flush();
+		shows += commands.Count(c => c == "show");
 		return this;
 	}
 
@@ -58,6 +59,10 @@ sealed class Peer : IDisposable
 	/// <summary>Runs the commands, then gives what they printed, then what is shown and seen.</summary>
 	public string Screen(params string[] commands)
 	{
+		// A screen asked for earlier and not printed yet (Shows asks again while it waits) is left behind.
+		Stopwatch w = Stopwatch.StartNew();
+		while (Regex.Matches(Output, @"^\[show\]", RegexOptions.Multiline).Count < shows && w.Elapsed.TotalSeconds < 20) Thread.Sleep(20);
+		read = Math.Max(read, Output.LastIndexOf("[show]", StringComparison.Ordinal) + 1);
 		Do(commands).Do("show", "look", "show");
 		return Fresh(Until("[show]", 20)) + Until("[show]");
 	}
