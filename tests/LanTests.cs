@@ -312,6 +312,7 @@ public class LanTests
 			string hosting = game.host.Do("show");
 			Assert.Contains("text nbkillzombie \"20\"", hosting);
 			Assert.Contains("text textcombo \"20x combo!\"", hosting);
+			Assert.Equal(20, game.Map.getKillCombo()); // the end screen's best combo
 			Assert.Contains("button boutonbonus", hosting);
 			game.host.Do("tap boutonbonus");
 			joined = game.Joined("wait 0.3");

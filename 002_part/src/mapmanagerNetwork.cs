@@ -55,7 +55,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 	/**26	Hold the explosive napalm Prefab*/
 	public Transform napalmprefab;
 	[NonSerialized] public static  mapmanagerNetwork instance;
-	/**28	No longer used.*/
+	/**28	Best combo of this player, shown in the endscene.*/
 	private int bestCombo;
 	private int overallpoint;
 	/**30	Time it took to complete the level */
@@ -250,6 +250,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 		else{
 			combotext.enabled = true;
 			currCombo++;
+			if(currCombo > bestCombo) bestCombo = currCombo;
 			getBonus();
 			combotext.text = string.Format("{0}x combo!", currCombo);
 			timerCombo.resetTimer();
