@@ -14,8 +14,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class RPC : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public enum Space { World, Self }
 
@@ -88,7 +86,6 @@ namespace UnityEngine
 			get { return selfActive && !destroyed; }
 			set { PlayerLoop.SetActive(this, value); }
 		}
-		public void SetActive(bool value) { SetActiveRecursively(value); }
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (Transform t in transform.SelfAndDescendants().ToList()) PlayerLoop.SetActive(t.gameObject, state);
@@ -109,8 +106,6 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() where T : class { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
 		public Component[] GetComponentsInChildren(Type type) { return transform.GetComponentsInChildren(type); }
-		public void SendMessage(string method) { PlayerLoop.Send(this, method, null); }
-		public void SendMessage(string method, object value) { PlayerLoop.Send(this, method, new[] { value }); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -160,8 +155,6 @@ namespace UnityEngine
 		{
 			return transform.SelfAndDescendants().SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
 		}
-		public void SendMessage(string method) { go.SendMessage(method); }
-		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
@@ -208,9 +201,6 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 
 		public void Invoke(string method, float time) { PlayerLoop.AddInvoke(this, method, time); }
-		public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string method) { PlayerLoop.CancelInvoke(this, method); }
-		public bool IsInvoking(string method) { return PlayerLoop.IsInvoking(this, method); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string method)
@@ -242,7 +232,6 @@ namespace UnityEngine
 			set { localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
@@ -292,9 +281,6 @@ namespace UnityEngine
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space space) { position += space == Space.World ? v : TransformDirection(v); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 
 	public static class Debug
@@ -302,8 +288,6 @@ namespace UnityEngine
 		public static void Log(object message) { PlayerLoop.Print(message == null ? "Null" : message.ToString()); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public static class Time
@@ -359,12 +343,6 @@ namespace UnityEngine
 		{
 			string v; int i;
 			return Values().TryGetValue(key, out v) && int.TryParse(v, out i) ? i : defaultValue;
-		}
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue)
-		{
-			string v;
-			return Values().TryGetValue(key, out v) ? v : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetString(string key, string value) { Set(key, value); }

@@ -11,9 +11,8 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -31,9 +30,7 @@ namespace UnityEngine
 		/// <summary>A finger goes down, moves or lifts at a screen point during the next frame.</summary>
 		public static void FeedTouch(int fingerId, TouchPhase phase, Vector2 position)
 		{
-			Touch old;
-			Vector2 delta = fingers.TryGetValue(fingerId, out old) ? position - old.position : Vector2.zero;
-			fingers[fingerId] = new Touch { fingerId = fingerId, phase = phase, position = position, deltaPosition = delta, tapCount = 1 };
+			fingers[fingerId] = new Touch { fingerId = fingerId, phase = phase, position = position };
 		}
 		/// <summary>A key ("Escape", "mouse 0") is released during the next frame.</summary>
 		public static void FeedKeyUp(string name) { keysUp.Add(name); }
@@ -44,7 +41,7 @@ namespace UnityEngine
 			foreach (Touch t in fingers.Values.ToList())
 			{
 				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) fingers.Remove(t.fingerId);
-				else { Touch s = t; s.phase = TouchPhase.Stationary; s.deltaPosition = Vector2.zero; fingers[t.fingerId] = s; }
+				else { Touch s = t; s.phase = TouchPhase.Stationary; fingers[t.fingerId] = s; }
 			}
 		}
 		internal static void Clear() { fingers.Clear(); keysUp.Clear(); }

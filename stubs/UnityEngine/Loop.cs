@@ -178,11 +178,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { owner = m, method = method, due = Time.time + time });
 		}
-		internal static void CancelInvoke(MonoBehaviour m, string method)
-		{
-			invokes.RemoveAll(i => i.owner == m && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour m, string method) { return invokes.Any(i => i.owner == m && i.method == method); }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator routine)
 		{

@@ -51,7 +51,6 @@ namespace UnityEngine
 	public struct NetworkMessageInfo
 	{
 		public NetworkPlayer sender;
-		public double timestamp;
 		public NetworkView networkView;
 	}
 
@@ -59,7 +58,6 @@ namespace UnityEngine
 	{
 		public Component observed;
 		public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
-		public int group;
 		internal NetworkViewID id;
 		public NetworkPlayer owner { get { return id.owner; } }
 		public bool isMine { get { return id.isMine; } }
@@ -74,15 +72,10 @@ namespace UnityEngine
 		int read;
 		public bool isWriting { get; internal set; }
 		void Pass<T>(ref T v) { if (isWriting) values.Add(v); else if (read < values.Count) v = (T)values[read++]; }
-		public void Serialize(ref float v) { Pass(ref v); }
-		public void Serialize(ref int v) { Pass(ref v); }
 		public void Serialize(ref bool v) { Pass(ref v); }
 		public void Serialize(ref short v) { Pass(ref v); }
-		public void Serialize(ref char v) { Pass(ref v); }
 		public void Serialize(ref Vector3 v) { Pass(ref v); }
 		public void Serialize(ref Quaternion v) { Pass(ref v); }
-		public void Serialize(ref NetworkPlayer v) { Pass(ref v); }
-		public void Serialize(ref NetworkViewID v) { Pass(ref v); }
 	}
 
 	public static class Network
@@ -234,7 +227,7 @@ namespace UnityEngine
 					foreach (NetworkView v in t.gameObject.components.OfType<NetworkView>()) v.id = new NetworkViewID(n++);
 			}
 			finally { PlayerLoop.EndDefer(); }
-			NetworkMessageInfo info = new NetworkMessageInfo { sender = owner, timestamp = Time.realtimeSinceStartup };
+			NetworkMessageInfo info = new NetworkMessageInfo { sender = owner };
 			foreach (Transform t in go.transform.SelfAndDescendants()) PlayerLoop.Send(t.gameObject, "OnNetworkInstantiate", new object[] { info });
 			return made;
 		}
@@ -406,7 +399,7 @@ namespace UnityEngine
 
 		static void Serialize(NetworkView v, BitStream s, NetworkPlayer sender)
 		{
-			NetworkMessageInfo info = new NetworkMessageInfo { sender = sender, timestamp = Time.realtimeSinceStartup, networkView = v };
+			NetworkMessageInfo info = new NetworkMessageInfo { sender = sender, networkView = v };
 			if (v.observed is Transform)
 			{
 				Vector3 p = v.observed.transform.position; Quaternion r = v.observed.transform.rotation;
@@ -428,7 +421,7 @@ namespace UnityEngine
 
 		static void Invoke(NetworkView v, string name, object[] args, NetworkPlayer sender)
 		{
-			NetworkMessageInfo info = new NetworkMessageInfo { sender = sender, timestamp = Time.realtimeSinceStartup, networkView = v };
+			NetworkMessageInfo info = new NetworkMessageInfo { sender = sender, networkView = v };
 			foreach (MonoBehaviour m in v.gameObject.components.OfType<MonoBehaviour>().ToList())
 			{
 				if (m.destroyed) continue;
@@ -445,13 +438,10 @@ namespace UnityEngine
 			if (a is float) return "f" + F((float)a);
 			if (a is int) return "i" + a;
 			if (a is short) return "h" + a;
-			if (a is char) return "c" + (int)(char)a;
 			if (a is bool) return (bool)a ? "b1" : "b0";
 			if (a is string) return "s" + Uri.EscapeDataString((string)a);
 			if (a is Vector3) { Vector3 v = (Vector3)a; return "v" + F(v.x) + "," + F(v.y) + "," + F(v.z); }
 			if (a is Quaternion) { Quaternion q = (Quaternion)a; return "q" + F(q.x) + "," + F(q.y) + "," + F(q.z) + "," + F(q.w); }
-			if (a is NetworkPlayer) return "p" + ((NetworkPlayer)a).index;
-			if (a is NetworkViewID) return "n" + ((NetworkViewID)a).id;
 			throw new ArgumentException("Network: cannot send a " + (a == null ? "null" : a.GetType().Name));
 		}
 		static object Dec(string s)
@@ -463,13 +453,10 @@ namespace UnityEngine
 				case 'f': return float.Parse(b, CultureInfo.InvariantCulture);
 				case 'i': return int.Parse(b);
 				case 'h': return short.Parse(b);
-				case 'c': return (char)int.Parse(b);
 				case 'b': return b == "1";
 				case 's': return Uri.UnescapeDataString(b);
 				case 'v': return new Vector3(part(0), part(1), part(2));
-				case 'q': return new Quaternion(part(0), part(1), part(2), part(3));
-				case 'p': return new NetworkPlayer(int.Parse(b));
-				default: return new NetworkViewID(int.Parse(b));
+				default: return new Quaternion(part(0), part(1), part(2), part(3));
 			}
 		}
 	}

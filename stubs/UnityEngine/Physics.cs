@@ -8,8 +8,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public struct Bounds
 	{
 		public Vector3 min, max;
@@ -57,16 +55,10 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag;
+		public float mass = 1;
 		public bool useGravity = true, isKinematic;
 		internal Vector3 force, torque;
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(Vector3 f, ForceMode mode)
-		{
-			if (mode == ForceMode.Force) force += f / mass;
-			else if (mode == ForceMode.Acceleration) force += f;
-			else velocity += mode == ForceMode.Impulse ? f / mass : f;
-		}
+		public void AddForce(Vector3 f) { force += f / mass; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
 		public void AddRelativeForce(float x, float y, float z) { AddRelativeForce(new Vector3(x, y, z)); }
@@ -77,7 +69,6 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
 	}
 
 	public class Collision
@@ -85,7 +76,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Rigidbody rigidbody;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
 	}
@@ -101,7 +91,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		static readonly HashSet<int> ignored = new HashSet<int>();
@@ -151,23 +140,18 @@ namespace UnityEngine
 			}
 			return hits.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return RaycastAll(new Ray(origin, direction), distance, layerMask); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return RaycastAll(origin, direction, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
 			RaycastHit[] hits = RaycastAll(ray, distance, layerMask).OrderBy(h => h.distance).ToArray();
 			hit = hits.FirstOrDefault();
 			return hits.Length > 0;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, distance, layerMask); }
 		public static Collider[] OverlapSphere(Vector3 center, float radius, int layerMask)
 		{
 			return Colliders(layerMask).Where(c => (c.bounds.ClosestPoint(center) - center).magnitude <= radius).ToArray();
 		}
-		public static Collider[] OverlapSphere(Vector3 center, float radius) { return OverlapSphere(center, radius, DefaultRaycastLayers); }
 
 		/// <summary>Moves the rigidbodies by their forces and gravity, then reports colliders that began to overlap.</summary>
 		internal static void Step(float dt)
@@ -178,7 +162,6 @@ namespace UnityEngine
 				{
 					r.velocity += (r.force + (r.useGravity ? gravity : Vector3.zero)) * dt;
 					r.angularVelocity += r.torque * dt;
-					r.velocity *= Math.Max(0, 1 - r.drag * dt);
 					r.transform.position += r.velocity * dt;
 					if (r.angularVelocity.sqrMagnitude > 0) r.transform.rotation = Quaternion.Euler(r.angularVelocity * dt * Mathf.Rad2Deg) * r.transform.rotation;
 				}
@@ -209,8 +192,7 @@ namespace UnityEngine
 			Collision c = new Collision
 			{
 				collider = other, rigidbody = otherBody,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } },
-				relativeVelocity = (otherBody != null ? otherBody.velocity : Vector3.zero) - (selfBody != null ? selfBody.velocity : Vector3.zero)
+				contacts = new[] { new ContactPoint { point = point, normal = normal } }
 			};
 			string message = self.isTrigger || other.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter";
 			object arg = message == "OnTriggerEnter" ? (object)other : c;

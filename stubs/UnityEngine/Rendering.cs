@@ -14,7 +14,6 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum AnimationBlendMode { Blend, Additive }
 	public enum QueueMode { CompleteOthers, PlayNow }
-	public enum PlayMode { StopSameLayer, StopAll }
 
 	public class Texture : Object
 	{
@@ -32,11 +31,10 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
 		/// <summary>The renderer this copy was made for; a copy of that renderer shares it until it asks for its own.</summary>
 		internal Renderer owner;
 		public Material() { name = "material"; }
-		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; }
+		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 	}
 
 	public class Renderer : Component
@@ -56,7 +54,6 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector2[] uv = new Vector2[0], uv2 = new Vector2[0];
-		public Vector3[] vertices = new Vector3[0];
 	}
 	public class MeshFilter : Component
 	{
@@ -64,7 +61,7 @@ namespace UnityEngine
 		bool instanced;
 		public Mesh mesh
 		{
-			get { if (!instanced) { shared = new Mesh { name = shared.name, uv = shared.uv, uv2 = shared.uv2, vertices = shared.vertices }; instanced = true; } return shared; }
+			get { if (!instanced) { shared = new Mesh { name = shared.name, uv = shared.uv, uv2 = shared.uv2 }; instanced = true; } return shared; }
 			set { shared = value; instanced = true; }
 		}
 		public Mesh sharedMesh { get { return shared; } set { shared = value; instanced = false; } }
@@ -94,7 +91,6 @@ namespace UnityEngine
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Vector2 pixelOffset;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
 		public int fontSize = 16;
 		public Material material = new Material();
@@ -103,7 +99,7 @@ namespace UnityEngine
 			string[] lines = (text ?? "").Split('\n');
 			float w = Math.Max(1, lines.Max(l => l.Length)) * fontSize * 0.6f, h = lines.Length * fontSize * 1.2f;
 			Vector3 p = transform.position;
-			float x = p.x * Screen.width + pixelOffset.x, y = p.y * Screen.height + pixelOffset.y;
+			float x = p.x * Screen.width, y = p.y * Screen.height;
 			int col = (int)anchor % 3, row = (int)anchor / 3;
 			return new Rect(x - w * col / 2f, y - h + h * row / 2f, w, h);
 		}
@@ -111,8 +107,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, orthographicSize = 5, depth, nearClipPlane = 0.3f, farClipPlane = 1000;
-		public bool orthographic;
+		public float fieldOfView = 60, depth;
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public TransparencySortMode transparencySortMode;
@@ -128,27 +123,21 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			float nx = p.x / Screen.width * 2 - 1, ny = p.y / Screen.height * 2 - 1;
-			if (orthographic)
-				return new Ray(transform.position + transform.right * (nx * orthographicSize * aspect) + transform.up * (ny * orthographicSize), transform.forward);
 			float t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 			return new Ray(transform.position, transform.forward + transform.right * (nx * t * aspect) + transform.up * (ny * t));
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w)
 		{
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			if (orthographic)
-				return new Vector3((l.x / (orthographicSize * aspect) + 1) / 2 * Screen.width, (l.y / orthographicSize + 1) / 2 * Screen.height, l.z);
 			float t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * Math.Max(l.z, 1e-4f);
 			return new Vector3((l.x / (t * aspect) + 1) / 2 * Screen.width, (l.y / t + 1) / 2 * Screen.height, l.z);
 		}
 	}
 
-	public class GUIStyleState { public Color textColor = Color.white; public Texture2D background; }
 	public class GUIStyle
 	{
 		public int fontSize;
 		public TextAnchor alignment;
-		public GUIStyleState normal = new GUIStyleState();
 	}
 
 	/// <summary>What OnGUI drew this frame, kept for the start's `show`.</summary>
@@ -216,7 +205,7 @@ namespace UnityEngine
 	{
 		public string name;
 		public int layer;
-		public float speed = 1, time, weight = 1, length;
+		public float speed = 1, time, length;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
@@ -244,13 +233,12 @@ namespace UnityEngine
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-		public bool Play(string name, PlayMode mode)
+		public bool Play(string name)
 		{
 			AnimationState s = this[name];
 			if (s == null) return false;
 			foreach (AnimationState o in states)
-				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
+				if (o != s && o.layer == s.layer) { o.enabled = false; o.time = 0; }
 			if (!s.enabled) { s.enabled = true; s.time = 0; }
 			return true;
 		}
@@ -286,7 +274,7 @@ namespace UnityEngine
 		{
 			states = src.states.Select(s => new AnimationState
 			{
-				name = s.name, layer = s.layer, speed = s.speed, time = s.time, weight = s.weight, length = s.length, enabled = s.enabled,
+				name = s.name, layer = s.layer, speed = s.speed, time = s.time, length = s.length, enabled = s.enabled,
 				wrapMode = s.wrapMode, blendMode = s.blendMode, clip = s.clip
 			}).ToList();
 		}
