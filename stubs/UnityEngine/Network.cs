@@ -439,7 +439,6 @@ namespace UnityEngine
 			if (a is int) return "i" + a;
 			if (a is short) return "h" + a;
 			if (a is bool) return (bool)a ? "b1" : "b0";
-			if (a is string) return "s" + Uri.EscapeDataString((string)a);
 			if (a is Vector3) { Vector3 v = (Vector3)a; return "v" + F(v.x) + "," + F(v.y) + "," + F(v.z); }
 			if (a is Quaternion) { Quaternion q = (Quaternion)a; return "q" + F(q.x) + "," + F(q.y) + "," + F(q.z) + "," + F(q.w); }
 			throw new ArgumentException("Network: cannot send a " + (a == null ? "null" : a.GetType().Name));
@@ -454,7 +453,6 @@ namespace UnityEngine
 				case 'i': return int.Parse(b);
 				case 'h': return short.Parse(b);
 				case 'b': return b == "1";
-				case 's': return Uri.UnescapeDataString(b);
 				case 'v': return new Vector3(part(0), part(1), part(2));
 				default: return new Quaternion(part(0), part(1), part(2), part(3));
 			}

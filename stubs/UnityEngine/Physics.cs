@@ -147,7 +147,6 @@ namespace UnityEngine
 			hit = hits.FirstOrDefault();
 			return hits.Length > 0;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, distance, layerMask); }
 		public static Collider[] OverlapSphere(Vector3 center, float radius, int layerMask)
 		{
 			return Colliders(layerMask).Where(c => (c.bounds.ClosestPoint(center) - center).magnitude <= radius).ToArray();
