@@ -65,6 +65,16 @@ public class SoloTests
 			Zombie("zombiebonesattack 1", -103);
 			play.Do("wait 0.1", "hold key-r", "wait 1", "release");
 			Assert.InRange(X, -91, -89);
+			// A touch the system cancels ends its arrow and lets its half take a new finger.
+			play.Do("hold key-r", "wait 0.5");
+			Touch held = Input.touches.Single();
+			Input.FeedTouch(held.fingerId, TouchPhase.Canceled, held.position);
+			play.Do("frames 1");
+			float stopped = X;
+			play.Do("wait 0.5");
+			Assert.Equal(stopped, X, 3);
+			play.Do("hold key-l", "wait 0.5", "release");
+			Assert.True(X < stopped - 5);
 		}
 	}
 
@@ -197,6 +207,12 @@ public class SoloTests
 			Assert.DoesNotContain("boutonresume", shown);
 			Assert.Equal(1, Time.timeScale);
 			Assert.Contains("text timerniveau \"0m02\"", play.Do("wait 1", "show"));
+			// Fire held when Back pauses is let go; its half takes new touches after the resume.
+			Player.switchWeapon(1);
+			play.Do("hold boutonfire", "wait 0.1", "key Escape", "wait 2.5", "tap boutonresume", "wait 1.5");
+			string ammo = GameObject.Find("nombreballe").guiText.text;
+			play.Do("wait 1");
+			Assert.Equal(ammo, GameObject.Find("nombreballe").guiText.text);
 			Assert.Contains("[scene] loading level 0", play.Do("tap boutonpause", "wait 2.5", "tap boutonmenu", "wait 1.5"));
 			Assert.Equal(1, Time.timeScale);
 		}

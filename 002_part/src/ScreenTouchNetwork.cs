@@ -70,8 +70,8 @@ public class ScreenTouchNetwork : MonoBehaviour {
 			if(play!=null)
 			{
 				Debug.Log("camcanon not null");
-				objtomove=play.GetComponent("movableObject") as movableObject;
-				objaction=play.GetComponent("actionObject") as actionObject;
+				objtomove=play.GetComponent(typeof(movableObject)) as movableObject;
+				objaction=play.GetComponent(typeof(actionObject)) as actionObject;
 				if(objtomove==null)
 					Debug.Log("obj to move null");
 				else
@@ -214,7 +214,7 @@ public class ScreenTouchNetwork : MonoBehaviour {
 			}
 			// Only the finger that opened a zone releases it. Held arrows and buttons are ended so
 			// the player stops moving, firing or striking.
-			if (touch.phase == TouchPhase.Ended) {
+			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 				if (touchZoneLeft.IsActivated && (touchZoneLeft.fingerId==touch.fingerId)) {
 					touchZoneLeft.resetZone();
 					if(guileft.isTouched())
@@ -262,7 +262,8 @@ public class ScreenTouchNetwork : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Shows the pause overlay and releases any held arrow so the character stops. Touch input
+	/// Shows the pause overlay, releases any held arrow or button and frees both zones, so the
+	/// character stops moving, firing or striking. Touch input
 	/// stays off until the pause menu enables this script again.
 	/// </summary>
 	public virtual void  pauseOn(){
@@ -278,6 +279,16 @@ public class ScreenTouchNetwork : MonoBehaviour {
 			guileft.setOff();
 		    objtomove.endLeft();
 		}
+		if(boutonfire.isTouched()){
+			boutonfire.setOff();
+		    objaction.doActionUp();
+		}
+		if(boutoncac.isTouched()){
+			boutoncac.setOff();
+		    playerStateNetwork.player.doActionCacUp();
+		}
+		touchZoneLeft.resetZone();
+		touchZoneRight.resetZone();
 		enabled=false;
 						
 	}

@@ -126,9 +126,9 @@ public class ScreenTouchSolo : MonoBehaviour
         {
             print("camcanon not null");
             // l'objet a bien été trouvé, on cherche l'objet qui est gere les mouvements du joueur.
-            objtomove = camcanon.GetComponent("movableObject") as movableObject;
+            objtomove = camcanon.GetComponent(typeof(movableObject)) as movableObject;
             // on cherche l'objet qui gere les actions du joueur (lancer de balles par exemple.)
-            objaction = camcanon.GetComponent("actionObject") as actionObject;
+            objaction = camcanon.GetComponent(typeof(actionObject)) as actionObject;
             if (objtomove == null)
                 print("obj to move null");
             else
@@ -184,8 +184,8 @@ public class ScreenTouchSolo : MonoBehaviour
     }
 
     /// <summary>
-    /// Each zone is owned by at most one finger, from its Began until its Ended. Other fingers
-    /// touching an active zone are ignored.
+    /// Each zone is owned by at most one finger, from its Began until its Ended or Canceled.
+    /// Other fingers touching an active zone are ignored.
     /// </summary>
     public virtual void Update()
     {
@@ -305,7 +305,7 @@ public class ScreenTouchSolo : MonoBehaviour
                         }
                     }
                 }
-                else if (touch.phase == TouchPhase.Ended)
+                else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     // cas ou le virtual pad ou le fire a ete relaché. on desactive les zones.
                     if (touchZoneLeft.IsActivated && touchZoneLeft.fingerId == touch.fingerId)
@@ -359,7 +359,8 @@ public class ScreenTouchSolo : MonoBehaviour
 
     /// <summary>
     /// Shows the pause overlay and freezes game time with a timeScale of 0. It also ends movement
-    /// so the player does not keep walking after resuming. Disabling the component stops Update
+    /// and held actions and frees both zones, so the player does not keep walking or firing after
+    /// resuming. Disabling the component stops Update
     /// from reading touches until something enables it again.
     /// </summary>
     public virtual void pauseOn()
@@ -380,6 +381,18 @@ public class ScreenTouchSolo : MonoBehaviour
             guileft.setOff();
             objtomove.endLeft();
         }
+        if (boutonfire.isTouched())
+        {
+            boutonfire.setOff();
+            objaction.doActionUp();
+        }
+        if (boutoncac.isTouched())
+        {
+            boutoncac.setOff();
+            playerState.player.doActionCacUp();
+        }
+        touchZoneLeft.resetZone();
+        touchZoneRight.resetZone();
 
         this.enabled = false;
     }
