@@ -490,14 +490,47 @@ public class SoloTests
 			Assert.Same(Player.gameObject, ((zombiebaby)baby).target);
 
 			KillAll();
+			// A baby knocked back within reach does not bite until the knock is over.
+			character knocked = Zombie("zombiebaby", X - 20);
+			play.Do("frames 2");
+			knocked.transform.position = new Vector3(X - 4, 0, 0);
+			float health = Player.health;
+			knocked.knockback();
+			play.Do("wait 0.5");
+			Assert.Equal(health, Player.health);
+			knocked.doDamage(100000);
 			zombieboss boss = (zombieboss)Zombie("zombieboss", X - 58);
 			play.Do("frames 2");
 			Assert.Equal(12, boss.speed);
 			play.Do("wait 2.5", "hold key-r", "wait 1", "release");
 			Assert.Equal(6, boss.speed);
 			float top = 0;
-			for (int i = 0; i < 200; i++) { play.Do("frames 1"); top = Mathf.Max(top, boss.transform.position.y); }
+			for (int i = 0; i < 200 && top <= 5; i++) { play.Do("frames 1"); top = Mathf.Max(top, boss.transform.position.y); }
 			Assert.True(top > 5);
+			// A boss that dies mid-leap comes back from its pool on the ground, walking.
+			boss.doDamage(100000);
+			play.Do("wait 3.1");
+			Assert.Same(boss, Zombie("zombieboss", X - 100));
+			for (int i = 0; i < 50; i++) { play.Do("frames 1"); Assert.Equal(0, boss.transform.position.y, 3); }
+		}
+	}
+
+	[Fact]
+	public void ZombiesBiteAtTheAttackSpeedTheirSpawnerGives()
+	{
+		using (Play play = Level())
+		{
+			GodMode(play);
+			zombie bones = (zombie)Zombie("zombiebonesattack 1", X - 3);
+			bones.setStats(10, 4, 1000, 1);
+			zombiejump jumper = (zombiejump)Zombie("zombiejump", X + 3);
+			jumper.setStats(10, 8, 1000, 1);
+			zombieboss boss = (zombieboss)Zombie("zombieboss", X - 3);
+			boss.setStats(10, 6, 1000, 1);
+			float health = Player.health;
+			play.Do("wait 2.5");
+			// Each bites at once, then once a second: three bites each.
+			Assert.Equal(90, health - Player.health, 3);
 		}
 	}
 }

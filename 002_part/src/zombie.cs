@@ -53,6 +53,7 @@ public class zombie : character {
 		this.maxhealth = maxhealth;
 		health = maxhealth;
 		this.attackspeed = attackspeed;
+		timerattack.setTimeout(attackspeed);
 	}
 	
 	/// <summary>

@@ -117,7 +117,7 @@ public class zombiebaby : zombie,CharacterListener {
         
         
         //zombie logic
-        if(followTarget && !meshchar.animation.IsPlaying("attack")){
+        else if(followTarget && !meshchar.animation.IsPlaying("attack")){
             dir=target.transform.position-transform.position;
             // Movement is limited to the x axis of the side-scrolling plane.
             dir.y=0;

@@ -104,6 +104,13 @@ public class zombieboss : character
 		listeListener.Clear();
 		bleeding= false;
 		rendererzombie.material.mainTexture= textnormal;
+		// Jump state is cleared too, so a pooled boss that died mid-leap comes back with
+		// jumpState 0 and jumping allowed.
+		isJumping= false;
+		firstframejump= true;
+		accjump= 0;
+		canJump= true;
+		jumpState= 0;
 		PoolManager.instance.PoolObject(gameObject);
 	}
 
@@ -115,6 +122,7 @@ public class zombieboss : character
 		this.maxhealth= maxhealth;
 		this.health= maxhealth;
 		this.attackspeed= attackspeed;
+		timerattack.setTimeout(attackspeed);
 	}
 	
 	public override void deathEffect()

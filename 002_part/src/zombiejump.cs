@@ -121,6 +121,7 @@ public class zombiejump : character
 		this.maxhealth= maxhealth;
 		this.health= maxhealth;
 		this.attackspeed= attackspeed;
+		timerattack.setTimeout(attackspeed);
 	}
 	
 	public override void deathEffect()
