@@ -417,6 +417,8 @@ public class SoloTests
 			int first = Kill(play, 12, 0.1f);
 			play.Do("wait 5.5");
 			int second = Kill(play, 3, 0.1f);
+			// Asking for the score does not bank the open streak: asked twice, it is the same.
+			Assert.Equal(mapmanager.instance.getScore(), mapmanager.instance.getScore());
 			Player.maxhealth = 100;
 			Player.health = 1;
 			Player.doDamage(10);

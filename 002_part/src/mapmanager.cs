@@ -207,14 +207,13 @@ public class mapmanager : MonoBehaviour, CharacterListener, caisseListener {
 		var minutes = (GameObject.Find("timerniveau").GetComponent("timerniveau") as timerniveau).getmin();
 		var sec = (GameObject.Find("timerniveau").GetComponent("timerniveau") as timerniveau).getsec();
 		
-		// This adds the open streak to overallpoint itself, so each call raises the stored total
-		// again.
+		// The open streak is counted in the score without being banked, so every call gives the
+		// same total.
 		var comboaddon = currComboPoint * (1+currCombo/10);
-		overallpoint += comboaddon;
 		
 		// Survival time is worth 100 points per second, e.g. 2 min 15 s gives 12000 + 1500 = 13500
 		// before kill points.
-		return minutes * 6000 + sec*100 + overallpoint;
+		return minutes * 6000 + sec*100 + overallpoint + comboaddon;
 	}
 	
 	public void caissePickedUp(caisseFall caisse) {
