@@ -193,6 +193,7 @@ namespace UnityEngine
 			buffered.Clear();
 			connecting = null;
 			lastPing = 0;
+			lastState = 0; // the next session counts its frames from 0
 			KeyValuePair<Peer, string> dropped;
 			while (inbox.TryDequeue(out dropped)) { }
 			if (wasClient) events.Add("OnDisconnectedFromServer");
