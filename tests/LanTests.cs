@@ -321,4 +321,31 @@ public class LanTests
 			Assert.DoesNotContain("boutonbonus", joined);
 		}
 	}
+
+	static float[] ZombiesSeen(string look)
+	{
+		look = look.Substring(look.LastIndexOf("[look]", StringComparison.Ordinal));
+		return Regex.Matches(look, @"sees zombie[^(]*\(Clone\) at (-?[\d.]+)").Cast<Match>()
+			.Select(m => float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+	}
+
+	[Fact]
+	public void BetweenTheServersStatesTheClientMovesItsZombiesOnTheWayTheyWalk()
+	{
+		using (Game game = new Game())
+		{
+			game.host.Do("wait 5.5");
+			game.Map.timer.setTimer(100);
+			game.host.Do("wait 4");
+			zombienetwork[] walking = UnityEngine.Object.FindObjectsOfType(typeof(zombienetwork)).Cast<zombienetwork>().Where(z => z.enabled && !z.dead).ToArray();
+			Assert.NotEmpty(walking);
+			for (int i = 0; i < walking.Length; i++) walking[i].transform.position = new Vector3(-30 - 3 * i, 0, 0);
+			game.host.Do("frames 10");
+			// The host's frames stop: no state comes, and the client's copies walk on to the right.
+			float[] before = ZombiesSeen(game.join.Do("wait 0.5", "look", "show").Until("[show]"));
+			float[] after = ZombiesSeen(game.join.Do("wait 1", "look", "show").Until("[show]"));
+			Assert.NotEmpty(before);
+			Assert.True(after.Average() > before.Average() + 2, before.Average() + " then " + after.Average());
+		}
+	}
 }

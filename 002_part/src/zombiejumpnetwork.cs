@@ -161,7 +161,7 @@ public class zombiejumpnetwork : character {
         this.maxhealth = maxhealth;
         this.health = maxhealth;
         this.attackspeed = attackspeed;
-        
+        timerattack.setTimeout(attackspeed);
     }
     
     public override void deathEffect(){
@@ -190,6 +190,7 @@ public class zombiejumpnetwork : character {
     public virtual void doDamageRPCnoblood(float rawDamage, NetworkMessageInfo info){
         
         //on lance la condition de dommmage de la classe rpg
+        bool wasdead = dead;
         base.doDamage(rawDamage);
         
         //envoi de l'animation directional touché
@@ -197,7 +198,7 @@ public class zombiejumpnetwork : character {
         
         
         //verification de mort à cause du degat
-        if(Network.isServer && dead){ //on rajoute aux kills dans les stats du joueur le zombie
+        if(Network.isServer && dead && !wasdead){ //on rajoute aux kills dans les stats du joueur le zombie
             mapmanagerNetwork.instance.addKill(info.sender);
         }
         
@@ -259,13 +260,14 @@ public class zombiejumpnetwork : character {
         
                 
         //on lance la condition de dommmage de la classe rpg
+        bool wasdead = dead;
         base.doDamage(rawDamage);
         
         //envoi de l'animation directional touché
         if(!meshchar.animation.IsPlaying("hit")) meshchar.animation.Play("hit");
         
         //verification de mort à cause du degat
-        if(Network.isServer && dead){ //on rajoute aux kills dans les stats du joueur le zombie
+        if(Network.isServer && dead && !wasdead){ //on rajoute aux kills dans les stats du joueur le zombie
             mapmanagerNetwork.instance.addKill(info.sender);
         }
         
@@ -461,7 +463,7 @@ public class zombiejumpnetwork : character {
             if(!isAttacking){
                 if(!meshchar.animation.IsPlaying("walk")) meshchar.animation.Play("walk");
                 
-                if(networkinterpolated.shouldExtrapolate) transform.Translate(Time.deltaTime*new Vector3(dirFacing,0,0)*speed,Space.World); //extrapolation
+                if(networkinterpolated.shouldExtrapolate) transform.Translate(Time.deltaTime*new Vector3(-dirFacing,0,0)*speed,Space.World); //extrapolation
             }else{
                 if(!meshchar.animation.IsPlaying("attack")) meshchar.animation.Play("attack");
             }

@@ -137,7 +137,7 @@ public class zombienetwork : character {
         this.maxhealth = maxhealth;
         this.health = maxhealth;
         this.attackspeed = attackspeed;
-        
+        timerattack.setTimeout(attackspeed);
     }
     
     public override void deathEffect(){
@@ -180,6 +180,7 @@ public class zombienetwork : character {
     public virtual void doDamageRPCnoblood(float rawDamage, NetworkMessageInfo info){
         
         //on lance la condition de dommmage de la classe rpg
+        bool wasdead = dead;
         base.doDamage(rawDamage);
         
         //envoi de l'animation directional touché
@@ -201,7 +202,7 @@ public class zombienetwork : character {
         }
         
         //verification de mort à cause du degat
-        if(Network.isServer && dead){ //on rajoute aux kills dans les stats du joueur le zombie
+        if(Network.isServer && dead && !wasdead){ //on rajoute aux kills dans les stats du joueur le zombie
             mapmanagerNetwork.instance.addKill(info.sender);
         }
         
@@ -263,6 +264,7 @@ public class zombienetwork : character {
         
                 
         //on lance la condition de dommmage de la classe rpg
+        bool wasdead = dead;
         base.doDamage(rawDamage);
         
         //envoi de l'animation directional touché
@@ -284,7 +286,7 @@ public class zombienetwork : character {
         }
         
         //verification de mort à cause du degat
-        if(Network.isServer && dead){ //on rajoute aux kills dans les stats du joueur le zombie
+        if(Network.isServer && dead && !wasdead){ //on rajoute aux kills dans les stats du joueur le zombie
             mapmanagerNetwork.instance.addKill(info.sender);
         }
         
@@ -437,7 +439,7 @@ public class zombienetwork : character {
             if(!isAttacking){
                 if(!meshchar.animation.IsPlaying("walk")) meshchar.animation.Play("walk");
                 
-                if(networkinterpolated.shouldExtrapolate) transform.Translate(Time.deltaTime*new Vector3(dirFacing,0,0)*speed,Space.World); //extrapolation
+                if(networkinterpolated.shouldExtrapolate) transform.Translate(Time.deltaTime*new Vector3(-dirFacing,0,0)*speed,Space.World); //extrapolation
             }else{
                 if(!meshchar.animation.IsPlaying("attack")) meshchar.animation.Play("attack");
             }
