@@ -90,6 +90,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 	public Texture textureDead;
 
 	private float bonusdamage = 1;
+	private int bonusdamagecount;
 
 	public GameObject camobj;
 
@@ -185,9 +186,9 @@ public class playerStateNetwork : character, actionObject, movableObject
 		GameObject gameObject3 = transform.Find("fireflash").gameObject;
 		flash = gameObject3.GetComponent("weaponflash") as weaponflash;
 		weaponcac = new weaponbatte();
-		// Melee model renderer is found by "perso" plus the melee weapon name, matching the naming
-		// used in DoSwitchWeapon.
-		rendererweaponcac = GameObject.Find("perso" + weaponcac.getWeaponName()).renderer;
+		// Melee model renderer is found by "perso" plus the melee weapon name in this player's own
+		// right hand, matching the naming used in DoSwitchWeapon.
+		rendererweaponcac = meshchar.Find("Armature/corps_0/brasdroit/maindroite/perso" + weaponcac.getWeaponName()).renderer;
 		timerswitchflash = new timer(1f);
 		timerWeapon = new timer(weapon.getReloadTime());
 		timerWeaponCac = new timer(weaponcac.getReloadTime());
@@ -514,20 +515,22 @@ public class playerStateNetwork : character, actionObject, movableObject
 	}
 
 	/// <summary>
-	/// Calling this again during the boost starts another coroutine; the first one to finish resets
-	/// the multiplier to 1 while the boost is still meant to last.
+	/// Calling this again during the boost starts another coroutine; the multiplier goes back to 1
+	/// only when the last one ends.
 	/// </summary>
 	public virtual void bonusDamageAdd()
 	{
 		playerStateNetwork obj = this;
 		bonusdamage = 2;
+		bonusdamagecount++;
 		StartCoroutine(obj.bonusDamageCoroutine());
 	}
 
 	private IEnumerator bonusDamageCoroutine()
 	{
 		yield return new WaitForSeconds(10f);
-		bonusdamage = 1;
+		if (--bonusdamagecount == 0)
+			bonusdamage = 1;
 	}
 
 	public virtual void updateTextBullet()
@@ -993,9 +996,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		// from the player; pierce counting below relies on this order.
 		Array.Sort(array, delegate(RaycastHit x, RaycastHit y)
 		{
-			// The float difference is truncated to int, so two hits less than 1 unit apart in
-			// distance compare as equal and keep no defined order between them.
-			return (int)Comparison(x, y);
+			return Math.Sign(Comparison(x, y));
 		});
 		int num2 = 0;
 		for (int i = 0; i < array.Length; i++)
