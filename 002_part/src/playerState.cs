@@ -81,6 +81,7 @@ public class playerState : character, actionObject, movableObject
 	
 	//damage bonus
 	private float bonusdamage = 1;
+	private int bonusdamagecount;
 	
 	//camera slide on move
 	public GameObject camobj;
@@ -397,13 +398,15 @@ public class playerState : character, actionObject, movableObject
 	public virtual void bonusDamageAdd()
 	{
 		bonusdamage = 2;
+		bonusdamagecount++;
 		StartCoroutine(bonusDamageCoroutine());
 	}
 	
 	private IEnumerator bonusDamageCoroutine()
 	{
 		yield return new WaitForSeconds(10);
-		bonusdamage = 1;
+		if (--bonusdamagecount == 0)
+			bonusdamage = 1;
 	}
 	
 	public virtual void updateTextBullet()
