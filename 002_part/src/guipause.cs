@@ -68,7 +68,7 @@ public class guipause : MonoBehaviour
 			while (num2 < num)
 			{
 				Touch touch = Input.GetTouch(num2);
-				if (touch.phase == TouchPhase.Ended)
+				if (touch.phase == TouchPhase.Ended && !flickering)
 				{
 					menuboutonvar menuboutonvar = null;
 					if (boutonmenu.HitTest(touch.position))

@@ -59,7 +59,7 @@ public class guipausenetwork : MonoBehaviour {
 	for (int i = 0; i < numTouches; i++) {
 		Touch touch = Input.GetTouch(i);	
 		menuboutonvar tmp=null;
-		if (touch.phase ==  TouchPhase.Ended) {
+		if (touch.phase ==  TouchPhase.Ended && !flickering) {
 			if(boutonmenu.HitTest(touch.position))
 			{
 				StartCoroutine(coroutineMenu(boutonmenu));
