@@ -67,6 +67,8 @@ public class caisseFallNetwork : MonoBehaviour
 		{
 			listens.caissePickedUp(this);
 		}
+		// Already told: OnDestroy, which follows, does not tell them again.
+		listeListener.Clear();
 	}
 	
 	public virtual void  askForCaisse() {
