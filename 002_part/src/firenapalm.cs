@@ -14,7 +14,7 @@ public class firenapalm : UnityEngine.MonoBehaviour
 	public virtual void OnCollisionEnter (UnityEngine.Collision hit)
 	{
 		// Children are unparented before the destroy so they outlive this object.
-		foreach (object child in (base.transform as UnityEngine.Component).transform) {
+		foreach (object child in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>((base.transform as UnityEngine.Component).transform))) {
 			UnityEngine.Transform t = ((UnityEngine.Transform)(child as UnityEngine.Transform));
 			t.parent = null;
 		}
