@@ -1,5 +1,5 @@
-// Scene 2, the LAN level (jobs L1-L4), each played by processes of the start on loopback (port
-// 25000), then the rules the jobs rest on, with this process hosting and one process joining.
+// Scene 2, the LAN level, each played by processes of the start on loopback (port
+// 25000), then the rules its play rests on, with this process hosting and one process joining.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -108,7 +108,7 @@ public class LanTests
 	}
 
 	[Fact]
-	public void L1_CreateAnnouncesJoinConnectsBothStartTogetherLeavingDisconnects()
+	public void CreateAnnouncesJoinConnectsBothStartTogetherLeavingDisconnects()
 	{
 		using (Peer host = new Peer("--scene 0"))
 		{
@@ -142,7 +142,7 @@ public class LanTests
 	}
 
 	[Fact]
-	public void L2_BothMoveFireAndSeeEachOtherTheServersCratesAndZombies()
+	public void BothMoveFireAndSeeEachOtherTheServersCratesAndZombies()
 	{
 		using (Peer host = Host("--seed 1"), join = new Peer("--join 127.0.0.1").Do("frames 1"))
 		{
@@ -206,7 +206,7 @@ public class LanTests
 	}
 
 	[Fact]
-	public void L3_WhenEveryPlayerIsDeadBothShowTheServersTotalsAndSaveTheBest()
+	public void WhenEveryPlayerIsDeadBothShowTheServersTotalsAndSaveTheBest()
 	{
 		// A host player left from an earlier level stays in the list, alive: it does not count.
 		staticvar.isServer = true;
@@ -238,7 +238,7 @@ public class LanTests
 	}
 
 	[Fact]
-	public void L4_PauseShowsResumeAndMenuWithoutStoppingTime()
+	public void PauseShowsResumeAndMenuWithoutStoppingTime()
 	{
 		using (Peer host = Host(""), join = new Peer("--join 127.0.0.1").Do("frames 1"))
 		{

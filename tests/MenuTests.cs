@@ -1,4 +1,4 @@
-// Scene 0, the main menu (jobs M1–M5), played through the start as a player would.
+// Scene 0, the main menu, played through the start as a player would.
 using System;
 using System.Linq;
 using System.Threading;
@@ -25,7 +25,7 @@ public class MenuTests : IDisposable
 	static bool Shown(GameObject go) { return go.renderer.enabled; }
 
 	[Fact]
-	public void M1_SoloSurvivalLoadsTheLevelWithTheChosenCharacter()
+	public void SoloSurvivalLoadsTheLevelWithTheChosenCharacter()
 	{
 		using (Play play = new Play(0))
 		{
@@ -41,7 +41,7 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M1_OldMenuPlayCharacterLevelLoadsTheLevelAndEscapeStepsBack()
+	public void OldMenuPlayCharacterLevelLoadsTheLevelAndEscapeStepsBack()
 	{
 		Scenes.oldMenu = true;
 		using (Play play = new Play(0))
@@ -56,7 +56,7 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M2_MusicOffMutesTheMenuMusicAndSoundOffSilencesBips()
+	public void MusicOffMutesTheMenuMusicAndSoundOffSilencesBips()
 	{
 		using (Play play = new Play(0))
 		{
@@ -97,7 +97,7 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M3_CreateHostsTheLanLevel()
+	public void CreateHostsTheLanLevel()
 	{
 		using (Play play = new Play(0))
 		{
@@ -110,7 +110,7 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M3_JoinFillsTheAddressFromDiscoveryOrTypingAndGoJoins()
+	public void JoinFillsTheAddressFromDiscoveryOrTypingAndGoJoins()
 	{
 		using (Play play = new Play(0))
 		{
@@ -145,7 +145,7 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M4_HeyzapButtonsWorkOnlyOnTheMainScreen()
+	public void HeyzapButtonsWorkOnlyOnTheMainScreen()
 	{
 		using (Play play = new Play(0))
 		{
@@ -157,7 +157,7 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M5_CameraLoopsItsPointsCharactersIdleAndRateOpensTheStore()
+	public void CameraLoopsItsPointsCharactersIdleAndRateOpensTheStore()
 	{
 		using (Play play = new Play(0))
 		{

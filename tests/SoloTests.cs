@@ -1,5 +1,5 @@
-// Scene 1, the solo survival level (jobs S1-S10), played through the start, then the rules the
-// jobs rest on: damage and pierce, ammo, crates, combos and their bonuses, armour, the score.
+// Scene 1, the solo survival level, played through the start, then the rules the
+// level rests on: damage and pierce, ammo, crates, combos and their bonuses, armour, the score.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -34,7 +34,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S1_TheChosenCharacterStartsWithTheBatAndTheHud()
+	public void TheChosenCharacterStartsWithTheBatAndTheHud()
 	{
 		using (Play play = Level(perso: 2))
 		{
@@ -51,7 +51,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S2_ThePadMovesTheCharacterWithinTheLimitsSlowerWhileHit()
+	public void ThePadMovesTheCharacterWithinTheLimitsSlowerWhileHit()
 	{
 		using (Play play = Level())
 		{
@@ -79,7 +79,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S3_FireShootsTheZombieAheadWithBloodAndCountsAmmoDown()
+	public void FireShootsTheZombieAheadWithBloodAndCountsAmmoDown()
 	{
 		using (Play play = Level())
 		{
@@ -98,7 +98,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S4_PunchSwingsTheBatAfterItsDelayAndKnocksTheZombieBack()
+	public void PunchSwingsTheBatAfterItsDelayAndKnocksTheZombieBack()
 	{
 		using (Play play = Level())
 		{
@@ -117,7 +117,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S5_ATappedCrateGivesItsWeapon()
+	public void ATappedCrateGivesItsWeapon()
 	{
 		using (Play play = Level(seed: 3))
 		{
@@ -147,7 +147,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S6_WavesChaseAttackDieAndGrowStrongerUntilTheBoss()
+	public void WavesChaseAttackDieAndGrowStrongerUntilTheBoss()
 	{
 		using (Play play = Level())
 		{
@@ -176,7 +176,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S7_KillsWithinFiveSecondsMakeACombo()
+	public void KillsWithinFiveSecondsMakeACombo()
 	{
 		using (Play play = Level())
 		{
@@ -193,7 +193,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S8_PauseStopsTimeUntilResumeAndItsMenuGoesBackToTheMenu()
+	public void PauseStopsTimeUntilResumeAndItsMenuGoesBackToTheMenu()
 	{
 		using (Play play = Level())
 		{
@@ -219,7 +219,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S9_DeathShowsTheResultsSavesTheBestAndOffersSubmitReplayAndMenu()
+	public void DeathShowsTheResultsSavesTheBestAndOffersSubmitReplayAndMenu()
 	{
 		using (Play play = Level())
 		{
@@ -243,7 +243,7 @@ public class SoloTests
 	}
 
 	[Fact]
-	public void S10_ScenePiecesRun()
+	public void ScenePiecesRun()
 	{
 		using (Play play = Level())
 		{
@@ -284,7 +284,7 @@ public class SoloTests
 		}
 	}
 
-	// ---- Rules the jobs rest on ----
+	// ---- Rules the level rests on ----
 
 	[Fact]
 	public void AShotHitsTheNearestAheadWithinRangeUpToItsPierceAndDoubledByTheDamageBonus()
