@@ -87,7 +87,7 @@ public class zombie : character {
 		if (randeoil == 0)
 		Instantiate(prefaboeil, transform.position, Quaternion.identity);
 		// The body stays for 3 seconds before reset returns it to the pool.
-		Invoke("reset", (float)3);
+		Invoke("reset", 3);
 		// Disabling stops Update, but the Invoke above still runs.
 		enabled = false;
 	}
@@ -99,7 +99,7 @@ public class zombie : character {
 	/// </summary>
 	public	zombie()
 	{
-		distattack = (float)6;
+		distattack = 6;
 		firstframeknock = true;
 	}
 	
@@ -113,7 +113,7 @@ public class zombie : character {
 			targetHit = target.GetComponent("character") as character;
 		}
 		scaleinit = transform.localScale;
-		rendererzombie = (meshchar.transform.Find("corps") as Transform).renderer;
+		rendererzombie = meshchar.transform.Find("corps").renderer;
 		// The armature bone is named "corps_0" in some meshes and "corps" in others; both are
 		// tried.
 		var armature = meshchar.Find("Armature/corps_0"); //get the mixIn bone
@@ -138,10 +138,10 @@ public class zombie : character {
 		meshchar.animation["deathtete"].layer = 4;
 		meshchar.animation["death3"].layer = 4;
 		followTarget = true;
-		maxhealth = (float)100;
+		maxhealth = 100;
 		health = maxhealth;
 		damage = 10;
-		attackspeed = (float)2;
+		attackspeed = 2;
 		// The attack timer starts done, so the first attack in range hits at once.
 		timerattack = new timer(attackspeed);
 		bleeding = false;
@@ -160,7 +160,7 @@ public class zombie : character {
 	{
 		base.doDamage(rawDamage);
 		// A new hit animation starts only when none is playing, so rapid hits do not restart it.
-		if (!(meshchar.animation.IsPlaying("hit")) && !(meshchar.animation.IsPlaying("hit2")) && !(meshchar.animation.IsPlaying("hit3")))
+		if (!meshchar.animation.IsPlaying("hit") && !meshchar.animation.IsPlaying("hit2") && !meshchar.animation.IsPlaying("hit3"))
 		{
 			int idhit;
 			idhit = UnityEngine.Random.RandomRange(1, 4);
@@ -215,7 +215,7 @@ public class zombie : character {
 			else
 			transform.Translate(Time.deltaTime*-dir*10+Time.deltaTime*new Vector3(0, 3, 0)*Mathf.Sin(accKnock));
 		}
-		else if (followTarget && !(meshchar.animation.IsPlaying("attack")))
+		else if (followTarget && !meshchar.animation.IsPlaying("attack"))
 		{
 			dir = target.transform.position - transform.position;
 			dir.y = 0;
@@ -226,7 +226,7 @@ public class zombie : character {
 			// Only the x distance is compared against distattack; height and depth are ignored.
 			if (!(Mathf.Abs(target.transform.position.x-transform.position.x)<=distattack))
 			{
-				if (!(meshchar.animation.IsPlaying("walk")))
+				if (!meshchar.animation.IsPlaying("walk"))
 				meshchar.animation.Play("walk");
 				Vector3 scale = transform.localScale;
 				// The model faces left at its starting scale, so the sign of x is flipped when the
@@ -244,7 +244,7 @@ public class zombie : character {
 				// Damage lands as the attack starts, not when the animation ends; attackspeed 2
 				// gives one hit every 2 seconds.
 				targetHit.doDamage(damage);
-				if (!(meshchar.animation.IsPlaying("attack")))
+				if (!meshchar.animation.IsPlaying("attack"))
 				meshchar.animation.Play("attack");
 				timerattack.resetTimer();
 			}
