@@ -49,14 +49,14 @@ public class zombieboss : character
 		}
 		scaleinit= transform.localScale;
 		rendererzombie= meshchar.transform.Find("corps").renderer;
-		Transform jtest= meshchar.Find("Armature/corps_0");
-		if(jtest==null)
-			jtest= meshchar.Find("Armature/corps");
+		Transform bone= meshchar.Find("Armature/corps_0");
+		if(bone==null)
+			bone= meshchar.Find("Armature/corps");
 		// The hit clip is additive on layer 1 and limited to the body bone, so it plays over
 		// walking instead of replacing it.
 		meshchar.animation["hit"].blendMode= AnimationBlendMode.Additive;
 		meshchar.animation["hit"].layer= 1;
-		meshchar.animation["hit"].AddMixingTransform(jtest);
+		meshchar.animation["hit"].AddMixingTransform(bone);
 		
 		meshchar.animation["attack"].layer=1;
 		meshchar.animation["death"].layer=4;
@@ -131,12 +131,12 @@ public class zombieboss : character
 		collider.enabled= false;
 		dead= true;
 		rendererzombie.material.mainTexture= textdead;
-		// Random.Range with ints excludes the maximum, so num is 0 or 1 and the drop happens half
+		// Random.Range with ints excludes the maximum, so randeoil is 0 or 1 and the drop happens half
 		// the time.
-		int num= Random.Range(0, 2);
+		int randeoil= Random.Range(0, 2);
 		meshchar.animation.Play("death");
 		
-		if(num== 0)
+		if(randeoil== 0)
 			Instantiate(prefaboeil, transform.position, Quaternion.identity);
 		
 		// Invoke still fires while the component is disabled, so reset runs 3 seconds after death
@@ -186,10 +186,9 @@ public class zombieboss : character
 				Time.deltaTime*new Vector3(0, 50, 0)*Mathf.Sin(accjump));	
 			// Per-frame sine steps never sum to exactly zero, so the start height is restored to
 			// stop vertical drift.
-			float y= beginyjump;
-			Vector3 tet= transform.position;
-			tet.y= y;
-			transform.position= tet;
+			Vector3 jumppos= transform.position;
+			jumppos.y= beginyjump;
+			transform.position= jumppos;
 			isJumping= false;
 
 			firstframejump= true;
@@ -222,10 +221,9 @@ public class zombieboss : character
 				accKnock= Mathf.PI*2;
 				transform.Translate(Time.deltaTime*-dir*10 +
 					Time.deltaTime*new Vector3(0, 3, 0)*Mathf.Sin(accKnock));
-				float y= beginyknock;
-				Vector3 tet= transform.position;
-				tet.y= y;
-				transform.position= tet;
+				Vector3 knockpos= transform.position;
+				knockpos.y= beginyknock;
+				transform.position= knockpos;
 				isKnocked= false;
 				firstframeknock= true;
 				accKnock= 0;

@@ -53,14 +53,14 @@ public class zombiejump : character
 		}
 		scaleinit= transform.localScale;
 		rendererzombie= meshchar.transform.Find("corps").renderer;
-		Transform jtest= meshchar.Find("Armature/corps_0");
-		if(jtest==null)
-			jtest= meshchar.Find("Armature/corps");
+		Transform bone= meshchar.Find("Armature/corps_0");
+		if(bone==null)
+			bone= meshchar.Find("Armature/corps");
 		// The additive hit clip sits on layer 2 and is limited to the body bone, so it blends over
 		// walk and over attack on layer 1.
 		meshchar.animation["hit"].blendMode= AnimationBlendMode.Additive;
 		meshchar.animation["hit"].layer= 2;
-		meshchar.animation["hit"].AddMixingTransform(jtest);
+		meshchar.animation["hit"].AddMixingTransform(bone);
 		
 		meshchar.animation["attack"].layer=1;
 		meshchar.animation["death"].layer=4;
@@ -133,10 +133,10 @@ public class zombiejump : character
 		// Stop clears any playing or queued jump clip before death plays.
 		meshchar.animation.Stop();
 		meshchar.animation.Play("death");
-		// num is 0 or 1, so the drop happens half the time.
-		int num= Random.Range(0, 2);
+		// randeoil is 0 or 1, so the drop happens half the time.
+		int randeoil= Random.Range(0, 2);
 		
-		if(num== 0)
+		if(randeoil== 0)
 			Instantiate(prefaboeil, transform.position, Quaternion.identity);
 		
 		// Invoke still fires on a disabled component, so reset pools the zombie after 3 s.
@@ -185,10 +185,9 @@ public class zombiejump : character
 				Time.deltaTime*new Vector3(0, 50, 0)*Mathf.Sin(accjump));	
 			// Restoring the start height cancels the drift left by summing sine steps frame by
 			// frame.
-			float y= beginyjump;
-			Vector3 tet= transform.position;
-			tet.y= y;
-			transform.position= tet;
+			Vector3 jumppos= transform.position;
+			jumppos.y= beginyjump;
+			transform.position= jumppos;
 			isJumping= false;
 
 			firstframejump= true;
@@ -221,10 +220,9 @@ public class zombiejump : character
 				accKnock= Mathf.PI*2;
 				transform.Translate(Time.deltaTime*-dir*10 +
 					Time.deltaTime*new Vector3(0, 3, 0)*Mathf.Sin(accKnock));
-				float y= beginyknock;
-				Vector3 tet= transform.position;
-				tet.y= y;
-				transform.position= tet;
+				Vector3 knockpos= transform.position;
+				knockpos.y= beginyknock;
+				transform.position= knockpos;
 				isKnocked= false;
 				firstframeknock= true;
 				accKnock= 0;
