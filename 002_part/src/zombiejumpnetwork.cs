@@ -252,11 +252,10 @@ public class zombiejumpnetwork : character {
 		}
 		
 		//on ajoute le bleedDebit a la liste = sur le moment basique
-		character ctemp = this as character;
         
         
         
-        if(bleedDebit != null) ctemp.addBleed(bleedDebit);
+        if(bleedDebit != null) addBleed(bleedDebit);
         
                 
         //on lance la condition de dommmage de la classe rpg
@@ -399,15 +398,13 @@ public class zombiejumpnetwork : character {
                         
                         if(dir.x<=0){
                             //le -x inverse le zombie pour le faire retourner
-                            float t1 = -scaleinit.x;
-                            Vector3 v1 = transform.localScale;
-                            v1.x=t1;
-                            transform.localScale = v1;
+                            Vector3 scale = transform.localScale;
+                            scale.x=-scaleinit.x;
+                            transform.localScale = scale;
                         }else{
-                            float t2 = scaleinit.x;
-                            Vector3 v2 = transform.localScale;
-                            v2.x=t2;
-                            transform.localScale = v2;
+                            Vector3 scale = transform.localScale;
+                            scale.x=scaleinit.x;
+                            transform.localScale = scale;
                         }
                         transform.Translate(Time.deltaTime*dir*this.speed,Space.World);
                     
@@ -449,15 +446,13 @@ public class zombiejumpnetwork : character {
             
             
             if(dirFacing == -1){
-                float t1 = scaleinit.x;
-                Vector3 v1 = transform.localScale;
-                v1.x=t1;
-                transform.localScale = v1;
+                Vector3 scale = transform.localScale;
+                scale.x=scaleinit.x;
+                transform.localScale = scale;
             }else{
-                float t2 = -scaleinit.x;
-                Vector3 v2 = transform.localScale;
-                v2.x=t2;
-                transform.localScale = v2;
+                Vector3 scale = transform.localScale;
+                scale.x=-scaleinit.x;
+                transform.localScale = scale;
             }
             
             if(!isAttacking){
