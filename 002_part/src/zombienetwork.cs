@@ -150,11 +150,11 @@ public class zombienetwork : character {
         
         //jouer une animation aléatoire pour la mort == easy :D
         
-        int rand = Random.RandomRange(1,4);
+        int randanim = Random.RandomRange(1,4);
         
         rendererzombie.material.mainTexture = textdead;
         
-        switch(rand){
+        switch(randanim){
             case 1:
                 meshchar.animation.Play("death");
             break;
@@ -168,8 +168,8 @@ public class zombienetwork : character {
         }              
         
         //random
-        int rand2 = Random.Range(0,2);
-        if(rand2 == 0) Instantiate(prefaboeil, transform.position, Quaternion.identity);
+        int randeoil = Random.Range(0,2);
+        if(randeoil == 0) Instantiate(prefaboeil, transform.position, Quaternion.identity);
         
         Invoke("reset",3);
         
@@ -185,9 +185,9 @@ public class zombienetwork : character {
         
         //envoi de l'animation directional touché
         if(!meshchar.animation.IsPlaying("hit") && !meshchar.animation.IsPlaying("hit2") && !meshchar.animation.IsPlaying("hit3")){
-            int t1 = Random.RandomRange(1,4);
+            int idhit = Random.RandomRange(1,4);
         
-            switch(t1){
+            switch(idhit){
                 case 1:
                     meshchar.animation.Play("hit");
                 break;
@@ -256,11 +256,10 @@ public class zombienetwork : character {
 		}
 		
 		//on ajoute le bleedDebit a la liste = sur le moment basique
-		character ctemp = this as character;
         
         
         
-        if(bleedDebit != null) ctemp.addBleed(bleedDebit);
+        if(bleedDebit != null) addBleed(bleedDebit);
         
                 
         //on lance la condition de dommmage de la classe rpg
@@ -269,9 +268,9 @@ public class zombienetwork : character {
         
         //envoi de l'animation directional touché
         if(!meshchar.animation.IsPlaying("hit") && !meshchar.animation.IsPlaying("hit2") && !meshchar.animation.IsPlaying("hit3")){
-            int t2 = Random.RandomRange(1,4);
+            int idhit = Random.RandomRange(1,4);
         
-            switch(t2){
+            switch(idhit){
                 case 1:
                     meshchar.animation.Play("hit");
                 break;
@@ -342,26 +341,26 @@ public class zombienetwork : character {
                 if(checkTargetTimer.isDone()){
                     //on verifie la distance avec tout les joueurs ( on utilise la distance rapide, pas de racine carré
 	                float smallestdist = Mathf.Infinity;
-	                GameObject tempgo = null;
+	                GameObject nearestplayer = null;
 	                
 	                
-	                float tempdist;
+	                float sqrdist;
 	                
 	                foreach(playerStateNetwork plystt in playerStateNetwork.playerList){
 	                	if(plystt == null || plystt.dead) continue;
 	                  	
 	                	// on recupere la distance entre le joueur et le zombie, puis en verifie si elle est plus petite que celle en cours
-	                	tempdist = (transform.position - plystt.transform.position).sqrMagnitude;
-	                	if(tempdist < smallestdist){
+	                	sqrdist = (transform.position - plystt.transform.position).sqrMagnitude;
+	                	if(sqrdist < smallestdist){
 	                		//si plus petit, on enregistre
-	                		smallestdist = tempdist;
-	                		tempgo = plystt.gameObject;
+	                		smallestdist = sqrdist;
+	                		nearestplayer = plystt.gameObject;
 	                	}
 	                }
 	                
 	                //on met a jours le target
-	                if(tempgo != null){
-						target = tempgo;
+	                if(nearestplayer != null){
+						target = nearestplayer;
 						targetHit = target.GetComponent("character") as character;
 					}
 					
@@ -388,15 +387,13 @@ public class zombienetwork : character {
                         
                         if(dir.x<=0){
                             //le -x inverse le zombie pour le faire retourner
-                            float t1 = -scaleinit.x;
-                            Vector3 v1 = transform.localScale;
-                            v1.x=t1;
-                            transform.localScale = v1;
+                            Vector3 scale = transform.localScale;
+                            scale.x=-scaleinit.x;
+                            transform.localScale = scale;
                         }else{
-                            float t2 = scaleinit.x;
-                            Vector3 v2 = transform.localScale;
-                            v2.x=t2;
-                            transform.localScale = v2;
+                            Vector3 scale = transform.localScale;
+                            scale.x=scaleinit.x;
+                            transform.localScale = scale;
                         }
                         transform.Translate(Time.deltaTime*dir*this.speed,Space.World);
                     
@@ -425,15 +422,13 @@ public class zombienetwork : character {
             
             
             if(dirFacing == -1){
-                float t1 = scaleinit.x;
-                Vector3 v1 = transform.localScale;
-                v1.x=t1;
-                transform.localScale = v1;
+                Vector3 scale = transform.localScale;
+                scale.x=scaleinit.x;
+                transform.localScale = scale;
             }else{
-                float t2 = -scaleinit.x;
-                Vector3 v2 = transform.localScale;
-                v2.x=t2;
-                transform.localScale = v2;
+                Vector3 scale = transform.localScale;
+                scale.x=-scaleinit.x;
+                transform.localScale = scale;
             }
             
             if(!isAttacking){
@@ -450,8 +445,8 @@ public class zombienetwork : character {
     
     public virtual void OnDestroy(){
         //mettre a jour la liste des sang controller global
-        foreach(sangBleedDebut xttemp in listesang){
-            xttemp.stopBleeding();
+        foreach(sangBleedDebut sang in listesang){
+            sang.stopBleeding();
         }
     }
 }
