@@ -29,9 +29,9 @@ public class sangBleedDebut : MonoBehaviour {
 	public virtual void Awake()
 	{
 		acc = 0;
-		delay = (float)0.5;
-		bleeddelay = (float)0.2;
-		bleednumber = (int)3;
+		delay = 0.5f;
+		bleeddelay = 0.2f;
+		bleednumber = 3;
 		cpt = 0;
 		accbleed = bleeddelay + 1;
 		finish = false;
@@ -47,18 +47,16 @@ public class sangBleedDebut : MonoBehaviour {
 	public virtual void reset()
 	{
 		acc = 0;
-		delay = (float)0.5;
-		bleeddelay = (float)0.2;
-		bleednumber = (int)3;
+		delay = 0.5f;
+		bleeddelay = 0.2f;
+		bleednumber = 3;
 		cpt = 0;
 		accbleed = bleeddelay + 1;
 		finish = false;
 		renderer.enabled = true;
 		if (follow != null)
 		{
-			GameObject toDestroy;
-			toDestroy = follow.gameObject;
-			Destroy(toDestroy);
+			Destroy(follow.gameObject);
 			
 		}
 		 
@@ -80,8 +78,8 @@ public class sangBleedDebut : MonoBehaviour {
 	public virtual void Update()
 	{
 		if (follow != null)
-		transform.position = follow.position - new Vector3((int)0, (int)0, (int)1);
-		if (!(finish))
+		transform.position = follow.position - new Vector3(0, 0, 1);
+		if (!finish)
 		{
 			// Shows the renderer only for the first half second, then hides it while the drops go
 			// on.
@@ -105,7 +103,7 @@ public class sangBleedDebut : MonoBehaviour {
 				// the pool.
 				if (b != null)
 				{
-					(b.transform).position = (transform).position + new Vector3((int)0, (int)3, Random.Range((int)(-3), (int)3));
+					b.transform.position = transform.position + new Vector3(0, 3, Random.Range(-3, 3));
 					cpt = cpt + 1;
 				}
 				else

@@ -18,14 +18,14 @@ public class sangBleedEnd : MonoBehaviour {
 	public virtual void Awake()
 	{
 		acc = 0;
-		delay = (float)7;
+		delay = 7;
 		
 	}
 	
 	public virtual void reset()
 	{
 		acc = 0;
-		delay = (float)7;
+		delay = 7;
 	}
 	
 	public virtual void Update()

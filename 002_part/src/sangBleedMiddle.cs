@@ -23,8 +23,8 @@ public class sangBleedMiddle : MonoBehaviour {
 	/// </summary>
 	public virtual void Awake()
 	{
-		speed = (float)30;
-		ttl = (float)5;
+		speed = 30;
+		ttl = 5;
 		
 		//Timer
 		timer = new timer(ttl, false);
@@ -33,7 +33,7 @@ public class sangBleedMiddle : MonoBehaviour {
 	
 	public virtual void Update()
 	{
-		transform.Translate(new Vector3((int)0, -speed, (int)0) * Time.deltaTime);
+		transform.Translate(new Vector3(0, -speed, 0) * Time.deltaTime);
 		if (timer.isDone())
 		{
 			timer.resetTimer();
@@ -56,9 +56,9 @@ public class sangBleedMiddle : MonoBehaviour {
 		b = PoolManager.instance.GetObjectForType("sang2", true);
 		if (b != null)
 		{
-			(b.transform).position = hit.contacts[0].point;
-			(b.transform).forward = -hit.contacts[0].normal;
-			(b.transform).Translate((float)0, (float)0, (float)(-1));
+			b.transform.position = hit.contacts[0].point;
+			b.transform.forward = -hit.contacts[0].normal;
+			b.transform.Translate(0, 0, -1);
 		}
 		PoolManager.instance.PoolObject(gameObject);
 	}
