@@ -41,9 +41,9 @@ public class zombiespawnbehaviour : MonoBehaviour
 			// player's plane.
 			if(currTarget==targets.Length)
 			{
-				Transform tt= playerState.player.transform.Find("perso");
-				target.y= tt.position.y;
-				target.z= tt.position.z;
+				Transform meshperso= playerState.player.transform.Find("perso");
+				target.y= meshperso.position.y;
+				target.z= meshperso.position.z;
 			}
 			isFinished= false;
 		}
