@@ -97,8 +97,7 @@ public class sangBleedDebut : MonoBehaviour {
 			// pools itself on the tick after the third.
 			if (cpt < bleednumber)
 			{
-				GameObject b;
-				b = PoolManager.instance.GetObjectForType("sang3", true);
+				GameObject b = PoolManager.instance.GetObjectForType("sang3", true);
 				// When the "sang3" pool yields nothing, the effect gives up and returns itself to
 				// the pool.
 				if (b != null)

@@ -52,8 +52,7 @@ public class sangBleedMiddle : MonoBehaviour {
 	{
 		// The timer is reset before pooling so a reused drop gets its full lifetime.
 		timer.resetTimer();
-		GameObject b;
-		b = PoolManager.instance.GetObjectForType("sang2", true);
+		GameObject b = PoolManager.instance.GetObjectForType("sang2", true);
 		if (b != null)
 		{
 			b.transform.position = hit.contacts[0].point;

@@ -24,8 +24,7 @@ public class triggerClimb : MonoBehaviour {
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		zombiespawnbehaviour zomb;
-		zomb = collision.gameObject.GetComponent("zombiespawnbehaviour") as zombiespawnbehaviour;
+		zombiespawnbehaviour zomb = collision.gameObject.GetComponent("zombiespawnbehaviour") as zombiespawnbehaviour;
 		if (zomb == null)
 			print ("zombie null");
 		else

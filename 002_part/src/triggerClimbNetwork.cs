@@ -27,8 +27,7 @@ public class triggerClimbNetwork : MonoBehaviour {
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		zombiespawnbehaviourNetwork zomb;
-		zomb = collision.gameObject.GetComponent("zombiespawnbehaviourNetwork") as zombiespawnbehaviourNetwork;
+		zombiespawnbehaviourNetwork zomb = collision.gameObject.GetComponent("zombiespawnbehaviourNetwork") as zombiespawnbehaviourNetwork;
 		if (zomb == null)
 			print ("zombie null");
 		else

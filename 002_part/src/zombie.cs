@@ -64,10 +64,9 @@ public class zombie : character {
 		base.deathEffect();
 		collider.enabled = false;
 		dead = true;
-		int randanim;
 		// RandomRange with integers excludes the upper bound, so 1 to 3 picks one of three
 		// animations.
-		randanim = UnityEngine.Random.RandomRange(1, 4);
+		int randanim = UnityEngine.Random.RandomRange(1, 4);
 		rendererzombie.material.mainTexture = textdead;
 		switch (randanim)
 		{
@@ -81,9 +80,8 @@ public class zombie : character {
 			meshchar.animation.Play("death3");
 			break;
 		}
-		int randeoil;
 		// Spawns prefaboeil about half the time.
-		randeoil = Random.Range(0, 2);
+		int randeoil = Random.Range(0, 2);
 		if (randeoil == 0)
 		Instantiate(prefaboeil, transform.position, Quaternion.identity);
 		// The body stays for 3 seconds before reset returns it to the pool.
@@ -162,8 +160,7 @@ public class zombie : character {
 		// A new hit animation starts only when none is playing, so rapid hits do not restart it.
 		if (!meshchar.animation.IsPlaying("hit") && !meshchar.animation.IsPlaying("hit2") && !meshchar.animation.IsPlaying("hit3"))
 		{
-			int idhit;
-			idhit = UnityEngine.Random.RandomRange(1, 4);
+			int idhit = UnityEngine.Random.RandomRange(1, 4);
 			switch(idhit)
 			{
 				case 1:
