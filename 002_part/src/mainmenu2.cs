@@ -107,7 +107,7 @@ public class mainmenu2 : MonoBehaviour {
 	private bool hasputip;
 	
 	public mainmenu2() {
-		this.nextposonslider = new Vector3(((float)(0)), ((float)(0)), ((float)(0)));
+		this.nextposonslider = new Vector3(0, 0, 0);
 		this.ipToConnect = "192.168.0.1";
 	}
 	
@@ -115,11 +115,11 @@ public class mainmenu2 : MonoBehaviour {
 		Debug.Log("starting main menu 2");
 		this.posinislider = this.slider.transform.localPosition;
 		this.nextposonslider = this.slider.transform.localPosition;
-		this.setMainMenu(System.Convert.ToBoolean(1));
+		this.setMainMenu(true);
 		this.unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		// The current Android activity is stored for the UDP client plugin created in
 		// setMenuLanJoin.
-		this.activity = ((AndroidJavaObject)(unityPlayer) ).GetStatic<AndroidJavaObject>("currentActivity");
+		this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		this.hasputip = false;
 	}
 	
@@ -130,49 +130,43 @@ public class mainmenu2 : MonoBehaviour {
 	/// </summary>
 	public virtual void  setMainMenu ( bool isActive  )  {
 		this.mainmenu = isActive;
-		Debug.Log((("set main menu ") + (isActive)));
+		Debug.Log("set main menu " + isActive);
 		menuboutonvar m = null;
 		this.textHeyzap.enabled = isActive;
 		this.textHeyzapLeaderboard.enabled = isActive;
 		if (isActive) {
 			m = ((menuboutonvar)this.textSolo.GetComponent("menuboutonvar") );
-			float soloX = m.startx;
 			Vector3 soloPos = m.transform.position;
-			soloPos.x = soloX;
-			(((Component)(m))).transform.position = soloPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			soloPos.x = m.startx;
+			m.transform.position = soloPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textMulti.GetComponent("menuboutonvar") );
-			float multiX = m.startx;
 			Vector3 multiPos = m.transform.position;
-			multiPos.x = multiX;
-			(((Component)(m))).transform.position = multiPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			multiPos.x = m.startx;
+			m.transform.position = multiPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textOption.GetComponent("menuboutonvar") );
-			float optionX = m.startx;
 			Vector3 optionPos = m.transform.position;
-			optionPos.x = optionX;
-			(((Component)(m))).transform.position = optionPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			optionPos.x = m.startx;
+			m.transform.position = optionPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 		}
 		else {
 			m = ((menuboutonvar)this.textSolo.GetComponent("menuboutonvar") );
-			float soloX = m.endx;
 			Vector3 soloPos = m.transform.position;
-			soloPos.x = soloX;
-			(((Component)(m))).transform.position = soloPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			soloPos.x = m.endx;
+			m.transform.position = soloPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textMulti.GetComponent("menuboutonvar") );
-			float multiX = m.endx;
 			Vector3 multiPos = m.transform.position;
-			multiPos.x = multiX;
-			(((Component)(m))).transform.position = multiPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			multiPos.x = m.endx;
+			m.transform.position = multiPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textOption.GetComponent("menuboutonvar") );
-			float optionX = m.endx;
 			Vector3 optionPos = m.transform.position;
-			optionPos.x = optionX;
-			(((Component)(m))).transform.position = optionPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			optionPos.x = m.endx;
+			m.transform.position = optionPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
 		}
 	}
 	
@@ -185,12 +179,12 @@ public class mainmenu2 : MonoBehaviour {
 			Debug.Log("creating udpclient");
 			// Each entry into the join screen creates a new client on port 24000, and hasputip is
 			// reset so the next server found fills the field again.
-			this.plugin = new AndroidJavaObject("com.galvarex.battletank.ClientUdp", this.activity, 24000, System.Convert.ToBoolean(1));
+			this.plugin = new AndroidJavaObject("com.galvarex.battletank.ClientUdp", this.activity, 24000, true);
 		}
 		else {
 			// Leaving the join screen stops the client. The plugin reference is kept, so Update
 			// could poll a stopped client if it were read later.
-			if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.plugin, null))) {
+			if (this.plugin == null) {
 			}
 			else {
 				this.plugin.Call("stop");
@@ -206,58 +200,54 @@ public class mainmenu2 : MonoBehaviour {
 	
 	public virtual void  setMenuOption ( bool isActive  )  {
 		this.menuoption = isActive;
-		Debug.Log((("set setMenuOption ") + (isActive)));
+		Debug.Log("set setMenuOption " + isActive);
 		menuboutonvar m = null;
 		if (isActive) {
 			m = ((menuboutonvar)this.textSon.GetComponent("menuboutonvar") );
-			float sonX = m.startx;
 			Vector3 sonPos = m.transform.position;
-			sonPos.x = sonX;
-			(((Component)(m))).transform.position = sonPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			sonPos.x = m.startx;
+			m.transform.position = sonPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 			// The texture reflects the saved setting, because the toggle handler in Update decides
 			// on/off by comparing against textureNormal.
-			if (System.Convert.ToBoolean(staticvar.hasSound)) {
+			if (staticvar.hasSound) {
 				this.textSon.texture = m.textureNormal;
 			}
 			else {
 				this.textSon.texture = m.textureClignote;
 			}
 			m = ((menuboutonvar)this.textMusic.GetComponent("menuboutonvar") );
-			float musicX = m.startx;
 			Vector3 musicPos = m.transform.position;
-			musicPos.x = musicX;
-			(((Component)(m))).transform.position = musicPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
-			if (System.Convert.ToBoolean(staticvar.hasMusic)) {
+			musicPos.x = m.startx;
+			m.transform.position = musicPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
+			if (staticvar.hasMusic) {
 				this.textMusic.texture = m.textureNormal;
-				(((Component)(((Component)(this.GetComponent(typeof(AudioSource)) as AudioSource)))) ).audio.mute = false;
+				(this.GetComponent(typeof(AudioSource)) as AudioSource).audio.mute = false;
 			}
 			else {
 				this.textMusic.texture = m.textureClignote;
-				(((Component)(((Component)(this.GetComponent(typeof(AudioSource)) as AudioSource)))) ).audio.mute = true;
+				(this.GetComponent(typeof(AudioSource)) as AudioSource).audio.mute = true;
 			}
 		}
 		else {
 			m = ((menuboutonvar)this.textSon.GetComponent("menuboutonvar") );
-			float sonX = m.endx;
 			Vector3 sonPos = m.transform.position;
-			sonPos.x = sonX;
-			(((Component)(m))).transform.position = sonPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
-			if (System.Convert.ToBoolean(staticvar.hasSound)) {
+			sonPos.x = m.endx;
+			m.transform.position = sonPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
+			if (staticvar.hasSound) {
 				this.textSon.texture = m.textureNormal;
 			}
 			else {
 				this.textSon.texture = m.textureClignote;
 			}
 			m = ((menuboutonvar)this.textMusic.GetComponent("menuboutonvar") );
-			float musicX = m.endx;
 			Vector3 musicPos = m.transform.position;
-			musicPos.x = musicX;
-			(((Component)(m))).transform.position = musicPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
-			if (System.Convert.ToBoolean(staticvar.hasMusic)) {
+			musicPos.x = m.endx;
+			m.transform.position = musicPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
+			if (staticvar.hasMusic) {
 				this.textMusic.texture = m.textureNormal;
 			}
 			else {
@@ -276,7 +266,7 @@ public class mainmenu2 : MonoBehaviour {
 		this.buttonright.enabled = isActive;
 		// Starting at index 0 is why the left arrow begins disabled.
 		this.currPerso = 0;
-		this.buttonleft.enabled = System.Convert.ToBoolean(0);
+		this.buttonleft.enabled = false;
 		this.backgroundchooseperso.enabled = isActive;
 		this.slider.transform.localPosition = this.posinislider;
 		this.nextposonslider = this.slider.transform.localPosition;
@@ -309,14 +299,14 @@ public class mainmenu2 : MonoBehaviour {
 		this.textLevelName.enabled = isActive;
 		this.buttonright.enabled = isActive;
 		this.currChooseLevel = 0;
-		this.buttonleft.enabled = System.Convert.ToBoolean(0);
-		if (System.Convert.ToBoolean(isActive)) {
-			this.previewlevel[System.Convert.ToInt32(0)].enabled = isActive;
+		this.buttonleft.enabled = false;
+		if (isActive) {
+			this.previewlevel[0].enabled = isActive;
 			// PlayerPrefs keys are numbered from 1, so level index 0 reads "survivalscorelvl1". A
 			// result of -1 means no score has been saved.
-			int survivalscorelvl1 = (int)PlayerPrefs.GetInt(((("survivalscorelvl") + ((1 + this.currChooseLevel)))), -(1));
+			int bestScore = PlayerPrefs.GetInt("survivalscorelvl" + (1 + this.currChooseLevel), -1);
 			this.textLevelName.text = this.levelName[this.currChooseLevel];
-			if (System.Convert.ToBoolean(((survivalscorelvl1 != -(1))))) this.textStatsLevel.text = String.Format("Best Score: {0}", survivalscorelvl1);
+			if (bestScore != -1) this.textStatsLevel.text = String.Format("Best Score: {0}", bestScore);
 			else this.textStatsLevel.text = "Best Score: no record";
 		}
 		else {
@@ -334,47 +324,41 @@ public class mainmenu2 : MonoBehaviour {
 		this.menumode = isActive;
 		// The log text is the same as in setMenuOption, even though this method drives the mode
 		// menu.
-		Debug.Log((("set setMenuOption ") + (isActive)));
+		Debug.Log("set setMenuOption " + isActive);
 		menuboutonvar m = null;
 		if (isActive) {
 			m = ((menuboutonvar)this.textSurvival.GetComponent("menuboutonvar") );
-			float survivalX = m.startx;
 			Vector3 survivalPos = m.transform.position;
-			survivalPos.x = survivalX;
-			(((Component)(m))).transform.position = survivalPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			survivalPos.x = m.startx;
+			m.transform.position = survivalPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textResistance.GetComponent("menuboutonvar") );
-			float resistanceX = m.startx;
 			Vector3 resistancePos = m.transform.position;
-			resistancePos.x = resistanceX;
-			(((Component)(m))).transform.position = resistancePos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			resistancePos.x = m.startx;
+			m.transform.position = resistancePos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textTranzit.GetComponent("menuboutonvar") );
-			float tranzitX = m.startx;
 			Vector3 tranzitPos = m.transform.position;
-			tranzitPos.x = tranzitX;
-			(((Component)(m))).transform.position = tranzitPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.endx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			tranzitPos.x = m.startx;
+			m.transform.position = tranzitPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.endx, m.transform.position.y, 0), 2);
 		}
 		else {
 			m = ((menuboutonvar)this.textSurvival.GetComponent("menuboutonvar") );
-			float survivalX = m.endx;
 			Vector3 survivalPos = m.transform.position;
-			survivalPos.x = survivalX;
-			(((Component)(m))).transform.position = survivalPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			survivalPos.x = m.endx;
+			m.transform.position = survivalPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textResistance.GetComponent("menuboutonvar") );
-			float resistanceX = m.endx;
 			Vector3 resistancePos = m.transform.position;
-			resistancePos.x = resistanceX;
-			(((Component)(m))).transform.position = resistancePos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			resistancePos.x = m.endx;
+			m.transform.position = resistancePos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
 			m = ((menuboutonvar)this.textTranzit.GetComponent("menuboutonvar") );
-			float tranzitX = m.endx;
 			Vector3 tranzitPos = m.transform.position;
-			tranzitPos.x = tranzitX;
-			(((Component)(m))).transform.position = tranzitPos;
-			iTween.MoveTo(((Component)(((Component)(m)))).gameObject, new Vector3(m.startx, ((Component)(((Component)(m))) ).transform.position.y, 0), 2);
+			tranzitPos.x = m.endx;
+			m.transform.position = tranzitPos;
+			iTween.MoveTo(m.gameObject, new Vector3(m.startx, m.transform.position.y, 0), 2);
 		}
 	}
 	
@@ -382,20 +366,20 @@ public class mainmenu2 : MonoBehaviour {
 		// GUI.TextField has to be redrawn on every OnGUI pass to stay visible. It is 300×60 px,
 		// centred horizontally and placed a quarter of the screen height above the middle. Input
 		// is limited to 15 characters, enough for a dotted IPv4 address such as 255.255.255.255.
-		if (System.Convert.ToBoolean(this.menulanjoin)) this.ipToConnect = GUI.TextField(new Rect(((float)((Screen.width / 2) - 150)), Screen.height / 2 - 0.25f * Screen.height, ((float)300), ((float)60)), this.ipToConnect, 15, this.guiStyle);
+		if (this.menulanjoin) this.ipToConnect = GUI.TextField(new Rect(Screen.width / 2 - 150, Screen.height / 2 - 0.25f * Screen.height, 300, 60), this.ipToConnect, 15, this.guiStyle);
 	}
 	
 	public virtual void  Update () {
 		// Polls the UDP client every frame. Only the first server found fills the address field;
 		// hasputip blocks later results from overwriting an address the user has typed.
-		if (System.Convert.ToBoolean(this.menulanjoin)) {
-			if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.plugin, null))) {
+		if (this.menulanjoin) {
+			if (this.plugin == null) {
 			}
 			else {
 				// A null result means no server has been seen yet.
-				string officialaddr = ((string)plugin.Call<string>("getFirst"));
-				if ((Boo.Lang.Runtime.RuntimeServices.NotEqualityOperator(officialaddr, ((string)null))) && (!(this.hasputip))) {
-					Debug.Log((("found ok data: ") + ((string)this.plugin.Call<string>("getFirstData"))));
+				string officialaddr = plugin.Call<string>("getFirst");
+				if (officialaddr != null && !this.hasputip) {
+					Debug.Log("found ok data: " + this.plugin.Call<string>("getFirstData"));
 					this.ipToConnect = officialaddr;
 					this.hasputip = true;
 					this.textLanJoinHelp.text = "Connect to:(found server,you can connect to it)";
@@ -404,29 +388,29 @@ public class mainmenu2 : MonoBehaviour {
 		}
 		// Exactly one menu flag is expected to be true, and the else-chain checks them in a fixed
 		// order. A pending switch is handled before any input on that frame.
-		if (System.Convert.ToBoolean(this.mainmenu)) {
-			if ((this.endswitchmenu)) {
+		if (this.mainmenu) {
+			if (this.endswitchmenu) {
 				this.endswitchmenu = false;
 				this.setMainMenu(false);
 				// In the main menu, whichmenu 1 opens options, 2 opens the mode menu and 3 opens
 				// LAN. Any other value just hides the main menu.
-				int nextMenu = (int)this.whichmenu;
-				if (Convert.ToInt32(1) == nextMenu) {
-					this.setMenuOption(System.Convert.ToBoolean(1));
+				int nextMenu = this.whichmenu;
+				if (nextMenu == 1) {
+					this.setMenuOption(true);
 				}
 				else {
-					if (Convert.ToInt32(2) == nextMenu) {
-						this.setMenuMode(System.Convert.ToBoolean(1));
+					if (nextMenu == 2) {
+						this.setMenuMode(true);
 					}
 					else {
-						if (Convert.ToInt32(3) == nextMenu) {
-							this.setMenuLan(System.Convert.ToBoolean(1));
+						if (nextMenu == 3) {
+							this.setMenuLan(true);
 						}
 					}
 				}
 			}
 			else {
-				if ((this.flickering)) {
+				if (this.flickering) {
 				}
 				else {
 					if (Input.GetKeyUp(KeyCode.Escape)) {
@@ -436,29 +420,29 @@ public class mainmenu2 : MonoBehaviour {
 						// These are separate ifs rather than else-ifs, so overlapping hit areas
 						// would start more than one coroutine. The last one to finish sets
 						// whichmenu.
-						if ((Input.GetKeyUp("mouse 0"))) {
-							if (((GUIElement)(((GUIElement)(this.textSolo)))).HitTest(Input.mousePosition)) {
+						if (Input.GetKeyUp("mouse 0")) {
+							if (this.textSolo.HitTest(Input.mousePosition)) {
 								this.endswitchmenu = false;
 								this.whichmenu = 2;
 								this.StartCoroutine(this.coroutineMenu(this.textSolo));
 							}
-							if (((GUIElement)(((GUIElement)(this.textMulti)))).HitTest(Input.mousePosition)) {
+							if (this.textMulti.HitTest(Input.mousePosition)) {
 								// Unlike the Solo and Option branches, endswitchmenu is not
 								// cleared here before the coroutine starts.
 								this.whichmenu = 3;
 								this.StartCoroutine(this.coroutineMenu(this.textMulti));
 							}
-							if (((GUIElement)(((GUIElement)(this.textOption)))).HitTest(Input.mousePosition)) {
+							if (this.textOption.HitTest(Input.mousePosition)) {
 								this.endswitchmenu = false;
 								this.whichmenu = 1;
 								this.StartCoroutine(this.coroutineMenu(this.textOption));
 							}
 							// The enabled check matters because HitTest still reports hits on a
 							// hidden GUITexture, and setMainMenu(false) hides these two buttons.
-							if (((GUIElement)(((GUIElement)(this.textHeyzap)))).HitTest(Input.mousePosition) && this.textHeyzap.enabled) {
+							if (this.textHeyzap.HitTest(Input.mousePosition) && this.textHeyzap.enabled) {
 								HeyzapLib.checkin();
 							}
-							if (((GUIElement)(((GUIElement)(this.textHeyzapLeaderboard)))).HitTest(Input.mousePosition) && this.textHeyzapLeaderboard.enabled) {
+							if (this.textHeyzapLeaderboard.HitTest(Input.mousePosition) && this.textHeyzapLeaderboard.enabled) {
 								HeyzapLib.showLeaderboards();
 							}
 						}
@@ -467,58 +451,58 @@ public class mainmenu2 : MonoBehaviour {
 			}
 		}
 		else {
-			if (System.Convert.ToBoolean(this.menulan)) {
+			if (this.menulan) {
 				if (Input.GetKeyUp(KeyCode.Escape)) {
 					this.setMenuLan(false);
-					this.setMainMenu(System.Convert.ToBoolean(1));
+					this.setMainMenu(true);
 				}
 				else {
-					if ((Input.GetKeyUp("mouse 0"))) {
-						if (((GUIElement)(((GUIElement)(this.textLanJoin)))).HitTest(Input.mousePosition)) {
+					if (Input.GetKeyUp("mouse 0")) {
+						if (this.textLanJoin.HitTest(Input.mousePosition)) {
 							staticvar.isServer = false;
 							this.setMenuLan(false);
-							this.setMenuLanJoin(System.Convert.ToBoolean(1));
+							this.setMenuLanJoin(true);
 						}
-						if (((GUIElement)(((GUIElement)(this.textLanCreate)))).HitTest(Input.mousePosition)) {
+						if (this.textLanCreate.HitTest(Input.mousePosition)) {
 							staticvar.isServer = true;
 							// Hosting and joining both load scene index 2; staticvar.isServer
 							// tells that scene which role to take.
-							Application.LoadLevel(System.Convert.ToInt32(2));
+							Application.LoadLevel(2);
 						}
 					}
 				}
 			}
 			else {
-				if (System.Convert.ToBoolean(this.menulanjoin)) {
+				if (this.menulanjoin) {
 					if (Input.GetKeyUp(KeyCode.Escape)) {
 						this.setMenuLanJoin(false);
-						this.setMenuLan(System.Convert.ToBoolean(1));
+						this.setMenuLan(true);
 					}
 					else {
-						if (((Input.GetKeyUp("mouse 0")) && ((GUIElement)(((GUIElement)(this.textLanJoinGo)))).HitTest(Input.mousePosition))) {
+						if (Input.GetKeyUp("mouse 0") && this.textLanJoinGo.HitTest(Input.mousePosition)) {
 							staticvar.isServer = false;
 							// The address is copied into static state so that it survives the
 							// scene load.
 							staticvar.ipConnect = this.ipToConnect;
 							this.setMenuLanJoin(false);
-							Application.LoadLevel(System.Convert.ToInt32(2));
+							Application.LoadLevel(2);
 						}
 					}
 				}
 				else {
-					if (System.Convert.ToBoolean(this.menuoption)) {
+					if (this.menuoption) {
 						if (Input.GetKeyUp(KeyCode.Escape)) {
 							this.setMenuOption(false);
-							this.setMainMenu(System.Convert.ToBoolean(1));
+							this.setMainMenu(true);
 						}
 						else {
-							if ((Input.GetKeyUp("mouse 0"))) {
+							if (Input.GetKeyUp("mouse 0")) {
 								menuboutonvar m = null;
-								if (((GUIElement)(((GUIElement)(this.textSon)))).HitTest(Input.mousePosition)) {
+								if (this.textSon.HitTest(Input.mousePosition)) {
 									m = ((menuboutonvar)this.textSon.GetComponent("menuboutonvar") );
 									// The on/off state is inferred from the current texture, so
 									// the texture and staticvar.hasSound must always stay in sync.
-									if ((this.textSon.texture == m.textureNormal)) {
+									if (this.textSon.texture == m.textureNormal) {
 										this.textSon.texture = m.textureClignote;
 										staticvar.hasSound = false;
 									}
@@ -527,44 +511,44 @@ public class mainmenu2 : MonoBehaviour {
 										staticvar.hasSound = true;
 									}
 								}
-								if (((GUIElement)(((GUIElement)(this.textMusic)))).HitTest(Input.mousePosition)) {
+								if (this.textMusic.HitTest(Input.mousePosition)) {
 									m = ((menuboutonvar)this.textMusic.GetComponent("menuboutonvar") );
-									if ((this.textMusic.texture == m.textureNormal)) {
+									if (this.textMusic.texture == m.textureNormal) {
 										this.textMusic.texture = m.textureClignote;
 										staticvar.hasMusic = false;
-										(((Component)(((Component)(this.GetComponent(typeof(AudioSource)) as AudioSource)))) ).audio.mute = System.Convert.ToBoolean(1);
+										(this.GetComponent(typeof(AudioSource)) as AudioSource).audio.mute = true;
 									}
 									else {
 										this.textMusic.texture = m.textureNormal;
 										staticvar.hasMusic = true;
-										(((Component)(((Component)(this.GetComponent(typeof(AudioSource)) as AudioSource)))) ).audio.mute = false;
+										(this.GetComponent(typeof(AudioSource)) as AudioSource).audio.mute = false;
 									}
 								}
 							}
 						}
 					}
 					else {
-						if (System.Convert.ToBoolean(this.menumode)) {
-							if ((this.endswitchmenu)) {
+						if (this.menumode) {
+							if (this.endswitchmenu) {
 								this.endswitchmenu = false;
 								this.setMenuMode(false);
-								int nextMenu = (int)this.whichmenu;
-								if (Convert.ToInt32(1) == nextMenu) {
+								int nextMenu = this.whichmenu;
+								if (nextMenu == 1) {
 									// whichmenu 1 here means Survival, which leads to character
 									// selection. No other mode is handled.
-									this.setMenuPerso(System.Convert.ToBoolean(1));
+									this.setMenuPerso(true);
 								}
 							}
 							else {
-								if ((this.flickering)) {
+								if (this.flickering) {
 								}
 								else {
 									if (Input.GetKeyUp(KeyCode.Escape)) {
 										this.setMenuMode(false);
-										this.setMainMenu(System.Convert.ToBoolean(1));
+										this.setMainMenu(true);
 									}
 									else {
-										if (((Input.GetKeyUp("mouse 0")) && ((GUIElement)(((GUIElement)(this.textSurvival)))).HitTest(Input.mousePosition))) {
+										if (Input.GetKeyUp("mouse 0") && this.textSurvival.HitTest(Input.mousePosition)) {
 											menuboutonvar m = ((menuboutonvar)this.textSurvival.GetComponent("menuboutonvar") );
 											this.StartCoroutine(this.coroutineMenu(this.textSurvival));
 											this.endswitchmenu = false;
@@ -575,26 +559,26 @@ public class mainmenu2 : MonoBehaviour {
 							}
 						}
 						else {
-							if (System.Convert.ToBoolean(this.menuperso)) {
+							if (this.menuperso) {
 								if (Input.GetKeyUp(KeyCode.Escape)) {
 									this.setMenuPerso(false);
-									this.setMenuMode(System.Convert.ToBoolean(1));
+									this.setMenuMode(true);
 								}
 								else {
-									if ((Input.GetKeyUp("mouse 0"))) {
-										if (((GUIElement)(((GUIElement)(this.choosePerso)))).HitTest(Input.mousePosition)) {
+									if (Input.GetKeyUp("mouse 0")) {
+										if (this.choosePerso.HitTest(Input.mousePosition)) {
 											this.choosenPerso = this.currPerso;
 											this.setMenuPerso(false);
-											this.setMenuLevel(System.Convert.ToBoolean(1));
+											this.setMenuLevel(true);
 										}
-										if (((GUIElement)(((GUIElement)(this.buttonright)))).HitTest(Input.mousePosition) && this.buttonright.enabled) {
+										if (this.buttonright.HitTest(Input.mousePosition) && this.buttonright.enabled) {
 											Debug.Log("hiht button right");
 											this.currPerso++;
 											// The right arrow is disabled on the last character;
 											// with 3 characters, that happens when currPerso
 											// reaches 2.
-											if (System.Convert.ToBoolean((((1 + this.currPerso) == this.perso.Length)))) this.buttonright.enabled = System.Convert.ToBoolean(0);
-											this.buttonleft.enabled = System.Convert.ToBoolean(1);
+											if (1 + this.currPerso == this.perso.Length) this.buttonright.enabled = false;
+											this.buttonleft.enabled = true;
 											// Snapping to the previous target first means a click
 											// during a running tween still ends on a multiple of
 											// 70 from the start position.
@@ -602,71 +586,69 @@ public class mainmenu2 : MonoBehaviour {
 											// Each character sits 70 local units further left
 											// along the slider.
 											this.nextposonslider = this.slider.transform.localPosition - new Vector3(70, 0, 0);
-											iTween.MoveTo(this.slider, iTween.Hash("position", this.nextposonslider, "islocal", System.Convert.ToBoolean(1), "time", 1));
+											iTween.MoveTo(this.slider, iTween.Hash("position", this.nextposonslider, "islocal", true, "time", 1));
 										}
-										if (((GUIElement)(((GUIElement)(this.buttonleft)))).HitTest(Input.mousePosition) && this.buttonleft.enabled) {
+										if (this.buttonleft.HitTest(Input.mousePosition) && this.buttonleft.enabled) {
 											Debug.Log("hiht button left");
 											this.currPerso--;
-											if (System.Convert.ToBoolean((this.currPerso == 0))) this.buttonleft.enabled = System.Convert.ToBoolean(0);
-											this.buttonright.enabled = System.Convert.ToBoolean(1);
+											if (this.currPerso == 0) this.buttonleft.enabled = false;
+											this.buttonright.enabled = true;
 											this.slider.transform.localPosition = this.nextposonslider;
 											this.nextposonslider = this.slider.transform.localPosition + new Vector3(70, 0, 0);
-											iTween.MoveTo(this.slider, iTween.Hash("position", this.nextposonslider, "islocal", System.Convert.ToBoolean(1), "time", 1));
+											iTween.MoveTo(this.slider, iTween.Hash("position", this.nextposonslider, "islocal", true, "time", 1));
 										}
 									}
 								}
 							}
 							else {
-								if (System.Convert.ToBoolean(this.menulevel)) {
+								if (this.menulevel) {
 									if (Input.GetKeyUp(KeyCode.Escape)) {
 										this.setMenuLevel(false);
-										this.setMenuPerso(System.Convert.ToBoolean(1));
+										this.setMenuPerso(true);
 									}
 									else {
-										if ((Input.GetKeyUp("mouse 0"))) {
+										if (Input.GetKeyUp("mouse 0")) {
 											// Scene index is level index plus 1; for example,
 											// level 0 loads scene 1. Scene 0 is not a level here.
-											if (((GUIElement)(((GUIElement)(this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)])))).HitTest(Input.mousePosition)) {
+											if (this.previewlevel[this.currChooseLevel].HitTest(Input.mousePosition)) {
 												staticvar.choosenPerso = this.choosenPerso;
 												Application.LoadLevel(1 + this.currChooseLevel);
 											}
-											if (((GUIElement)(((GUIElement)(this.buttonright)))).HitTest(Input.mousePosition) && this.buttonright.enabled) {
+											if (this.buttonright.HitTest(Input.mousePosition) && this.buttonright.enabled) {
 												Debug.Log("hiht button right");
 												this.currChooseLevel++;
 												// With 4 previews, the right arrow is disabled when
 												// currChooseLevel reaches 3.
-												if (System.Convert.ToBoolean((((1 + this.currChooseLevel) == this.previewlevel.Length)))) this.buttonright.enabled = System.Convert.ToBoolean(0);
-												this.buttonleft.enabled = System.Convert.ToBoolean(1);
-												this.previewlevel[System.Convert.ToInt32(this.currChooseLevel - 1)].enabled = System.Convert.ToBoolean(0);
-												this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)].enabled = System.Convert.ToBoolean(1);
+												if (1 + this.currChooseLevel == this.previewlevel.Length) this.buttonright.enabled = false;
+												this.buttonleft.enabled = true;
+												this.previewlevel[this.currChooseLevel - 1].enabled = false;
+												this.previewlevel[this.currChooseLevel].enabled = true;
 												// The new preview starts one unit to the right,
 												// which is off-screen in viewport coordinates, and
 												// slides to the centre at (0.5, 0.5).
-												float previewX = (((this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)].transform.position.x + 1)));
-												Vector3 previewPos = (((this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)].transform.position)));
-												previewPos.x = previewX;
-												(((Component)(this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)]))).transform.position = previewPos;
-												iTween.MoveTo(((Component)(this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)])).gameObject, new Vector3(0.5f, 0.5f, 0F), 1);
-												int bestScore = (int)PlayerPrefs.GetInt(((("survivalscorelvl") + ((1 + this.currChooseLevel)))), -(1));
-												this.textLevelName.text = this.levelName[System.Convert.ToInt32(this.currChooseLevel)];
-												if (System.Convert.ToBoolean(((bestScore != -(1))))) this.textStatsLevel.text = String.Format("Best Score: {0}", bestScore);
+												Vector3 previewPos = this.previewlevel[this.currChooseLevel].transform.position;
+												previewPos.x = this.previewlevel[this.currChooseLevel].transform.position.x + 1;
+												this.previewlevel[this.currChooseLevel].transform.position = previewPos;
+												iTween.MoveTo(this.previewlevel[this.currChooseLevel].gameObject, new Vector3(0.5f, 0.5f, 0), 1);
+												int bestScore = PlayerPrefs.GetInt("survivalscorelvl" + (1 + this.currChooseLevel), -1);
+												this.textLevelName.text = this.levelName[this.currChooseLevel];
+												if (bestScore != -1) this.textStatsLevel.text = String.Format("Best Score: {0}", bestScore);
 												else this.textStatsLevel.text = "Best Score: no record";
 											}
-											if (((GUIElement)(((GUIElement)(this.buttonleft)))).HitTest(Input.mousePosition) && this.buttonleft.enabled) {
+											if (this.buttonleft.HitTest(Input.mousePosition) && this.buttonleft.enabled) {
 												Debug.Log("hiht button left");
 												this.currChooseLevel--;
-												if (System.Convert.ToBoolean((this.currChooseLevel == 0))) this.buttonleft.enabled = System.Convert.ToBoolean(0);
-												this.buttonright.enabled = System.Convert.ToBoolean(1);
-												this.previewlevel[System.Convert.ToInt32(1 + this.currChooseLevel)].enabled = System.Convert.ToBoolean(0);
-												this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)].enabled = System.Convert.ToBoolean(1);
-												float previewX = (((this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)].transform.position.x + 1)));
-												Vector3 previewPos = (((this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)].transform.position)));
-												previewPos.x = previewX;
-												(((Component)(this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)]))).transform.position = previewPos;
-												iTween.MoveTo(((Component)(this.previewlevel[System.Convert.ToInt32(this.currChooseLevel)])).gameObject, new Vector3(0.5f, 0.5f, 0F), 1);
-												int bestScore = (int)PlayerPrefs.GetInt(((("survivalscorelvl") + ((1 + this.currChooseLevel)))), -(1));
-												this.textLevelName.text = this.levelName[System.Convert.ToInt32(this.currChooseLevel)];
-												if (System.Convert.ToBoolean(((bestScore != -(1))))) this.textStatsLevel.text = String.Format("Best Score: {0}", bestScore);
+												if (this.currChooseLevel == 0) this.buttonleft.enabled = false;
+												this.buttonright.enabled = true;
+												this.previewlevel[1 + this.currChooseLevel].enabled = false;
+												this.previewlevel[this.currChooseLevel].enabled = true;
+												Vector3 previewPos = this.previewlevel[this.currChooseLevel].transform.position;
+												previewPos.x = this.previewlevel[this.currChooseLevel].transform.position.x + 1;
+												this.previewlevel[this.currChooseLevel].transform.position = previewPos;
+												iTween.MoveTo(this.previewlevel[this.currChooseLevel].gameObject, new Vector3(0.5f, 0.5f, 0), 1);
+												int bestScore = PlayerPrefs.GetInt("survivalscorelvl" + (1 + this.currChooseLevel), -1);
+												this.textLevelName.text = this.levelName[this.currChooseLevel];
+												if (bestScore != -1) this.textStatsLevel.text = String.Format("Best Score: {0}", bestScore);
 												else this.textStatsLevel.text = "Best Score: no record";
 											}
 										}
@@ -687,24 +669,24 @@ public class mainmenu2 : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator  coroutineMenu ( GUITexture bouton  )  {
 		this.flickering = true;
-		menuboutonvar tmp = ((menuboutonvar)(((Component)(bouton)).GetComponent("menuboutonvar") ));
-		Texture textureclignote = tmp.textureClignote;
-		Texture texturenormal = tmp.textureNormal;
-		if (System.Convert.ToBoolean(staticvar.hasSound)) {
+		menuboutonvar m = (menuboutonvar)bouton.GetComponent("menuboutonvar");
+		Texture textureclignote = m.textureClignote;
+		Texture texturenormal = m.textureNormal;
+		if (staticvar.hasSound) {
 			this.bip.Play();
 		}
 		// Each pass takes 0.15 s, 0.1 s blinking and 0.05 s normal, so two passes give about 0.3 s
 		// before the switch.
 		for (int i = 0; i < 2; i++) {
 			bouton.texture = textureclignote;
-			yield return new WaitForSeconds(System.Convert.ToSingle(0.1));
+			yield return new WaitForSeconds(0.1f);
 			bouton.texture = texturenormal;
-			yield return new WaitForSeconds(System.Convert.ToSingle(0.05));
+			yield return new WaitForSeconds(0.05f);
 		}
 		this.flickering = false;
 		// Set only after the blink ends; Update reads it along with whichmenu to pick the next
 		// menu.
-		this.endswitchmenu = System.Convert.ToBoolean(1);
+		this.endswitchmenu = true;
 	}
 	
 }
