@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Three-step menu: main screen, then character choice, then level choice. Exactly one of ca,
+/// Three-step menu: main screen, then character choice, then level choice. Exactly one of menumain,
 /// menuperso and menulevel is true at a time.
 /// </summary>
 [Serializable]
@@ -30,7 +30,7 @@ public class mainmenu : MonoBehaviour
 
 	private int currChooseLevel;
 
-	private bool ca;
+	private bool menumain;
 
 	private bool menuperso;
 
@@ -50,7 +50,7 @@ public class mainmenu : MonoBehaviour
 
 	public virtual void setMainMenu(bool isActive)
 	{
-		ca = isActive;
+		menumain = isActive;
 		textplay.enabled = isActive;
 	}
 
@@ -67,13 +67,9 @@ public class mainmenu : MonoBehaviour
 		buttonleft.enabled = false;
 		if (!isActive)
 		{
-			int num = 0;
-			GameObject[] array = perso;
-			int length = array.Length;
-			while (num < length)
+			foreach (GameObject p in perso)
 			{
-				array[num].renderer.enabled = isActive;
-				num++;
+				p.renderer.enabled = isActive;
 			}
 		}
 		else
@@ -92,16 +88,12 @@ public class mainmenu : MonoBehaviour
 		buttonright.enabled = isActive;
 		currChooseLevel = 0;
 		buttonleft.enabled = false;
-		int num;
+		int bestScore;
 		if (!isActive)
 		{
-			int num2 = 0;
-			GUITexture[] array = previewlevel;
-			int length = array.Length;
-			while (num2 < length)
+			foreach (GUITexture preview in previewlevel)
 			{
-				array[num2].enabled = isActive;
-				num2++;
+				preview.enabled = isActive;
 			}
 		}
 		else
@@ -110,11 +102,11 @@ public class mainmenu : MonoBehaviour
 			// Best scores are saved per level under "survivalscorelvl" plus the level index
 			// counted from 1, and -1 means no record. Scene indices also start at 1, because scene
 			// 0 is this menu.
-			num = PlayerPrefs.GetInt("survivalscorelvl" + (1 + currChooseLevel), -1);
+			bestScore = PlayerPrefs.GetInt("survivalscorelvl" + (1 + currChooseLevel), -1);
 			textLevelName.text = levelName[currChooseLevel];
-			if (num != -1)
+			if (bestScore != -1)
 			{
-				textStatsLevel.text = string.Format("Best Score: {0}", num);
+				textStatsLevel.text = string.Format("Best Score: {0}", bestScore);
 			}
 			else
 			{
@@ -134,7 +126,7 @@ public class mainmenu : MonoBehaviour
 		// steps back one menu or quits from the main screen.
 		if (Input.GetKeyUp("mouse 0") || Input.GetKeyUp(KeyCode.Escape))
 		{
-			if (ca)
+			if (menumain)
 			{
 				if (textplay.HitTest(Input.mousePosition))
 				{
@@ -230,17 +222,15 @@ public class mainmenu : MonoBehaviour
 						previewlevel[currChooseLevel].enabled = true;
 						// The preview starts 1 unit to the right of where it stands, then tweens
 						// to the screen centre (0.5, 0.5).
-						float num = previewlevel[currChooseLevel].transform.position.x + 1f;
-						Vector3 vector = previewlevel[currChooseLevel].transform.position;
-						vector.x = num;
-						Vector3 x = vector;
-						previewlevel[currChooseLevel].transform.position = x;
+						Vector3 previewPos = previewlevel[currChooseLevel].transform.position;
+						previewPos.x = previewlevel[currChooseLevel].transform.position.x + 1f;
+						previewlevel[currChooseLevel].transform.position = previewPos;
 						iTween.MoveTo(previewlevel[currChooseLevel].gameObject, new Vector3(0.5f, 0.5f, 0), 1f);
-						int num3 = PlayerPrefs.GetInt("survivalscorelvl" + (1 + currChooseLevel), -1);
+						int bestScore = PlayerPrefs.GetInt("survivalscorelvl" + (1 + currChooseLevel), -1);
 						textLevelName.text = levelName[currChooseLevel];
-						if (num3 != -1)
+						if (bestScore != -1)
 						{
-							textStatsLevel.text = string.Format("Best Score: {0}", num3);
+							textStatsLevel.text = string.Format("Best Score: {0}", bestScore);
 						}
 						else
 						{
@@ -258,17 +248,15 @@ public class mainmenu : MonoBehaviour
 						buttonright.enabled = true;
 						previewlevel[currChooseLevel + 1].enabled = false;
 						previewlevel[currChooseLevel].enabled = true;
-						float num2 = previewlevel[currChooseLevel].transform.position.x + 1f;
-						Vector3 vector2 = previewlevel[currChooseLevel].transform.position;
-						vector2.x = num2;
-						Vector3 x2 = vector2;
-						previewlevel[currChooseLevel].transform.position = x2;
+						Vector3 previewPos = previewlevel[currChooseLevel].transform.position;
+						previewPos.x = previewlevel[currChooseLevel].transform.position.x + 1f;
+						previewlevel[currChooseLevel].transform.position = previewPos;
 						iTween.MoveTo(previewlevel[currChooseLevel].gameObject, new Vector3(0.5f, 0.5f, 0), 1f);
-						int num4 = PlayerPrefs.GetInt("survivalscorelvl" + (1 + currChooseLevel), -1);
+						int bestScore = PlayerPrefs.GetInt("survivalscorelvl" + (1 + currChooseLevel), -1);
 						textLevelName.text = levelName[currChooseLevel];
-						if (num4 != -1)
+						if (bestScore != -1)
 						{
-							textStatsLevel.text = string.Format("Best Score: {0}", num4);
+							textStatsLevel.text = string.Format("Best Score: {0}", bestScore);
 						}
 						else
 						{
