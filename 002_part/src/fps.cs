@@ -13,7 +13,7 @@ public class fps : UnityEngine.MonoBehaviour
 	
 	public fps.option PerSecond;
 	
-	private int az;
+	private int displayedFps;
 	
 	private int fpsCount;
 	
@@ -30,9 +30,9 @@ public class fps : UnityEngine.MonoBehaviour
 	public fps ()
 	{
 		PerSecond = fps.option.PerSecond;
-		duration = 00.1F;
+		duration = 0.1f;
 		// Measured as a real second: scaled deltaTime sums to timeScale after one unscaled second.
-		width = (UnityEngine.Screen.width - 100);
+		width = UnityEngine.Screen.width - 100;
 		height = 10;
 	}
 	
@@ -42,25 +42,25 @@ public class fps : UnityEngine.MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		if ((PerSecond == fps.option.PerSecond)) {
+		if (PerSecond == fps.option.PerSecond) {
 			sec += UnityEngine.Time.deltaTime;
-			if ((sec >= 1 * UnityEngine.Time.timeScale)) {
+			if (sec >= 1 * UnityEngine.Time.timeScale) {
 				sec = 0;
-				az = fpsCount;
+				displayedFps = fpsCount;
 				fpsCount = 0;
 			}
 			fpsCount++;
 		} else {
 			// Every duration seconds, estimates fps as how many copies of the latest deltaTime fit
 			// in one second; 0.02 gives 50.
-			if ((lastTime >= duration)) {
+			if (lastTime >= duration) {
 				fpsCount = 0;
 				sec = 0;
-				for (; (sec < 1 * UnityEngine.Time.timeScale); ) {
+				while (sec < 1 * UnityEngine.Time.timeScale) {
 					sec += UnityEngine.Time.deltaTime;
 					fpsCount++;
 				}
-				az = fpsCount;
+				displayedFps = fpsCount;
 				lastTime = 0;
 			} else {
 				lastTime += UnityEngine.Time.deltaTime;
@@ -70,6 +70,6 @@ public class fps : UnityEngine.MonoBehaviour
 	
 	public virtual void OnGUI ()
 	{
-		UnityEngine.GUI.Label(new UnityEngine.Rect((UnityEngine.Screen.width - 100), 10, 100, 100), ("fps: " + az));
+		UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width - 100, 10, 100, 100), "fps: " + displayedFps);
 	}
 }
