@@ -10,13 +10,13 @@ public class landiscovery : MonoBehaviour {
 	/// Only the host announces itself on the LAN. A client removes this object right away.
 	/// </summary>
 	public virtual void Start() {
-		AndroidJavaClass activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = activity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         if(staticvar.isServer)
         {
         	Debug.Log("creating udpserver");
         	// The plugin gets the current activity and announces on port 24000.
-        	plugin = new AndroidJavaObject("com.galvarex.battletank.ServerUdp", jo, 24000, 1);
+        	plugin = new AndroidJavaObject("com.galvarex.battletank.ServerUdp", activity, 24000, 1);
         }else
       	{
       		Debug.Log("destroying udpserver");
