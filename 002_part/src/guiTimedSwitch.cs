@@ -48,13 +48,11 @@ public class guiTimedSwitch : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator switchtexturecoroutine ()
 	{
-		int i;
-		for (i = 0; (i < maxtick); ) {
+		for (int i = 0; i < maxtick; i++) {
 			base.guiTexture.texture = textureclignote;
 			yield return new UnityEngine.WaitForSeconds(delayShow);
 			base.guiTexture.texture = texturenormal;
 			yield return new UnityEngine.WaitForSeconds(delayBetween);
-			i++;
 		}
 		cango = true;
 	}
