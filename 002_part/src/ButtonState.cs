@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
 
 [Serializable]
 public class ButtonState : MonoBehaviour
@@ -26,7 +25,7 @@ public class ButtonState : MonoBehaviour
     /// </summary>
     public virtual bool isTouched()
     {
-        return !((int)state == 0);
+        return state != 0;
     }
 
     public virtual void setTouched()

@@ -16,9 +16,9 @@ public class soundMute : MonoBehaviour {
 	public virtual void Awake()
 	{
 		
-		print("music " + (staticvar.hasMusic));
-		if (!(staticvar.hasMusic))
-		(audio as AudioSource).mute = true;
+		print("music " + staticvar.hasMusic);
+		if (!staticvar.hasMusic)
+		audio.mute = true;
 		
 	}
 	

@@ -19,7 +19,7 @@ public class staticvar : MonoBehaviour {
 	/// Default network port and role; clients read isServer to decide whether climb triggers stay.
 	/// </summary>
 	[System.NonSerialized]
-	public static	int		portServer = (int)25000;
+	public static	int		portServer = 25000;
 	[System.NonSerialized]
 	public static	bool	isServer = true;
 	[System.NonSerialized]
