@@ -10,11 +10,11 @@ public class cameraOrthoTransparent : UnityEngine.MonoBehaviour
 		base.camera.transparencySortMode = UnityEngine.TransparencySortMode.Orthographic;
 		UnityEngine.GameObject camsettings = UnityEngine.GameObject.Find("camerasettings");
 		// Without a "camerasettings" object, this camera keeps its own settings and positions.
-		if ((camsettings != null)) {
+		if (camsettings != null) {
 			base.camera.cullingMask = camsettings.camera.cullingMask;
 			base.camera.fieldOfView = camsettings.camera.fieldOfView;
 			base.camera.clearFlags = camsettings.camera.clearFlags;
-			UnityEngine.GameObject parentcam = ((UnityEngine.GameObject)((UnityEngine.Component)base.transform.parent).gameObject);
+			UnityEngine.GameObject parentcam = base.transform.parent.gameObject;
 			// Depth of the settings object in the parent camera's local space. This camera and
 			// both slide markers are moved to that depth.
 			float objletzpos = parentcam.transform.InverseTransformPoint(camsettings.transform.position).z;

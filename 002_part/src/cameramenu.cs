@@ -22,7 +22,7 @@ public class cameramenu : UnityEngine.MonoBehaviour
 		// leg lasts 10 seconds.
 		if (!((base.transform.position - target.transform.position).magnitude >= 1.0F)) {
 			curr++;
-			if ((curr == pos.Length)) {
+			if (curr == pos.Length) {
 				curr = 0;
 			}
 			target = pos[curr];

@@ -29,10 +29,10 @@ public class cutbar : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Start ()
 	{
-		pixelheight = (UnityEngine.Screen.height * percentheight);
-		pixelwidth = (UnityEngine.Screen.width * percentwidth);
-		starty = (UnityEngine.Screen.height * percentstarty);
-		startx = (UnityEngine.Screen.width * percentstartx);
+		pixelheight = UnityEngine.Screen.height * percentheight;
+		pixelwidth = UnityEngine.Screen.width * percentwidth;
+		starty = UnityEngine.Screen.height * percentstarty;
+		startx = UnityEngine.Screen.width * percentstartx;
 		percenthealth = 1.0F;
 	}
 	
@@ -40,6 +40,6 @@ public class cutbar : UnityEngine.MonoBehaviour
 	{
 		// Width and the texture's u range both scale by percenthealth, so the bar is cropped, not
 		// squashed. For example, 0.5 shows the left half.
-		UnityEngine.GUI.DrawTextureWithTexCoords(new UnityEngine.Rect(startx, starty, (pixelwidth * percenthealth), pixelheight), texture, new UnityEngine.Rect(0.0F, 0.0F, percenthealth, 1.0F));
+		UnityEngine.GUI.DrawTextureWithTexCoords(new UnityEngine.Rect(startx, starty, pixelwidth * percenthealth, pixelheight), texture, new UnityEngine.Rect(0.0F, 0.0F, percenthealth, 1.0F));
 	}
 }

@@ -7,7 +7,7 @@ public class fade : UnityEngine.MonoBehaviour
 	
 	public float acc;
 	
-	public System.Boolean fadein;
+	public bool fadein;
 	
 	public virtual void Start ()
 	{
@@ -21,14 +21,14 @@ public class fade : UnityEngine.MonoBehaviour
 	{
 		if (fadein) {
 			UnityEngine.Color color = base.renderer.material.color;
-			color.a = (1 - UnityEngine.Mathf.Clamp((acc / speed), 0.0F, 1.0F));
+			color.a = 1 - UnityEngine.Mathf.Clamp(acc / speed, 0.0F, 1.0F);
 			base.renderer.material.color = color;
 		} else {
 			UnityEngine.Color color = base.renderer.material.color;
-			color.a = UnityEngine.Mathf.Clamp((acc / speed), 0.0F, 1.0F);
+			color.a = UnityEngine.Mathf.Clamp(acc / speed, 0.0F, 1.0F);
 			base.renderer.material.color = color;
 		}
-		if ((acc > speed)) {
+		if (acc > speed) {
 			base.enabled = false;
 			base.renderer.enabled = false;
 		}
