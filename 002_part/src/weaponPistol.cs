@@ -51,16 +51,16 @@ public class weaponPistol : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typePistol = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgPistol = (float)90;
+	private static	float			baseDmgPistol = 90f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimePistol = (float)0.5;
+	private static	float			baseReloadtimePistol = 0.5f;
 	[System.NonSerialized]
-	private static	int				baseMunitionPistol = (int)30;
+	private static	int				baseMunitionPistol = 30;
 	[System.NonSerialized]
-	private static	int				basePiercePistol = (int)1;
+	private static	int				basePiercePistol = 1;
 	[System.NonSerialized]
-	private static	float			baseDistancePistol = (float)50;
+	private static	float			baseDistancePistol = 50f;
 	[System.NonSerialized]
-	private static	int				handtypePistol = (int)1;
+	private static	int				handtypePistol = 1;
 	
 }

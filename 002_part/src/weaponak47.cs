@@ -50,16 +50,16 @@ public class weaponak47 : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeAK47 = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgAK47 = (float)40;
+	private static	float			baseDmgAK47 = 40f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeAK47 = (float)0.15;
+	private static	float			baseReloadtimeAK47 = 0.15f;
 	[System.NonSerialized]
-	private static	int				baseMunitionAK47 = (int)90;
+	private static	int				baseMunitionAK47 = 90;
 	[System.NonSerialized]
-	private static	int				basePierceAK47 = (int)1;
+	private static	int				basePierceAK47 = 1;
 	[System.NonSerialized]
-	private static	float			baseDistanceAK47 = (float)50;
+	private static	float			baseDistanceAK47 = 50f;
 	[System.NonSerialized]
-	private static	int				handtypeAK47 = (int)2;
+	private static	int				handtypeAK47 = 2;
 	
 }

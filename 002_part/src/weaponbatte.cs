@@ -45,19 +45,19 @@ public class weaponbatte : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeBatte = TypeWeapon.cac;
 	[System.NonSerialized]
-	private static	float			baseDmgBatte = (float)50;
+	private static	float			baseDmgBatte = 50f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeBatte = (float)0.8;
+	private static	float			baseReloadtimeBatte = 0.8f;
 	/// <summary>
 	/// getBaseMunition is not overridden, so this class reports 0 even though it starts with 12.
 	/// </summary>
 	[System.NonSerialized]
-	private static	int				baseMunitionBatte = (int)12;
+	private static	int				baseMunitionBatte = 12;
 	[System.NonSerialized]
-	private static	int				basePierceBatte = (int)2;
+	private static	int				basePierceBatte = 2;
 	[System.NonSerialized]
-	private static	float			baseDistanceBatte = (float)15;
+	private static	float			baseDistanceBatte = 15f;
 	[System.NonSerialized]
-	private static	int				handtypeBatte = (int)1;
+	private static	int				handtypeBatte = 1;
 	
 }

@@ -50,16 +50,16 @@ public class weaponbigpistol : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeBigPistol = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgBigPistol = (float)100;
+	private static	float			baseDmgBigPistol = 100f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeBigPistol = (float)0.7;
+	private static	float			baseReloadtimeBigPistol = 0.7f;
 	[System.NonSerialized]
-	private static	int				baseMunitionBigPistol = (int)30;
+	private static	int				baseMunitionBigPistol = 30;
 	[System.NonSerialized]
-	private static	int				basePierceBigPistol = (int)2;
+	private static	int				basePierceBigPistol = 2;
 	[System.NonSerialized]
-	private static	float			baseDistanceBigPistol = (float)50;
+	private static	float			baseDistanceBigPistol = 50f;
 	[System.NonSerialized]
-	private static	int				handtypeBigPistol = (int)1;
+	private static	int				handtypeBigPistol = 1;
 	
 }

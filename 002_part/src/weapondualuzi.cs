@@ -48,16 +48,16 @@ public class weapondualuzi : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typedualuzi = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgdualuzi = (float)40;
+	private static	float			baseDmgdualuzi = 40f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimedualuzi = (float)0.06;
+	private static	float			baseReloadtimedualuzi = 0.06f;
 	[System.NonSerialized]
-	private static	int				baseMunitiondualuzi = (int)180;
+	private static	int				baseMunitiondualuzi = 180;
 	[System.NonSerialized]
-	private static	int				basePiercedualuzi = (int)1;
+	private static	int				basePiercedualuzi = 1;
 	[System.NonSerialized]
-	private static	float			baseDistancedualuzi = (float)50;
+	private static	float			baseDistancedualuzi = 50f;
 	[System.NonSerialized]
-	private static	int				handtypedualuzi = (int)3;
+	private static	int				handtypedualuzi = 3;
 	
 }

@@ -48,16 +48,16 @@ public class weaponf47 : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typef47 = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgf47 = (float)50;
+	private static	float			baseDmgf47 = 50f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimef47 = (float)0.12;
+	private static	float			baseReloadtimef47 = 0.12f;
 	[System.NonSerialized]
-	private static	int				baseMunitionf47 = (int)150;
+	private static	int				baseMunitionf47 = 150;
 	[System.NonSerialized]
-	private static	int				basePiercef47 = (int)1;
+	private static	int				basePiercef47 = 1;
 	[System.NonSerialized]
-	private static	float			baseDistancef47 = (float)50;
+	private static	float			baseDistancef47 = 50f;
 	[System.NonSerialized]
-	private static	int				handtypef47 = (int)2;
+	private static	int				handtypef47 = 2;
 	
 }

@@ -17,7 +17,7 @@ public class weaponflash : MonoBehaviour {
 	/// </summary>
 	public virtual void Start()
 	{
-		timer = new timer((float)100);
+		timer = new timer(100f);
 		enabled = false;
 		renderer.enabled = false;
 	}

@@ -47,19 +47,19 @@ public class weaponfusil : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeFusil = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgFusil = (float)50;
+	private static	float			baseDmgFusil = 50f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeFusil = (float)0.5;
+	private static	float			baseReloadtimeFusil = 0.5f;
 	[System.NonSerialized]
-	private static	int				baseMunitionFusil = (int)20;
+	private static	int				baseMunitionFusil = 20;
 	/// <summary>
 	/// Damage 50 every 0.5 s, with 20 rounds.
 	/// </summary>
 	[System.NonSerialized]
-	private static	int				basePierceFusil = (int)3;
+	private static	int				basePierceFusil = 3;
 	[System.NonSerialized]
-	private static	float			baseDistanceFusil = (float)50;
+	private static	float			baseDistanceFusil = 50f;
 	[System.NonSerialized]
-	private static	int				handtypeFusil = (int)2;
+	private static	int				handtypeFusil = 2;
 	
 }

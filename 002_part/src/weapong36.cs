@@ -48,16 +48,16 @@ public class weapong36 : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeG36 = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgG36 = (float)50;
+	private static	float			baseDmgG36 = 50f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeG36 = (float)0.12;
+	private static	float			baseReloadtimeG36 = 0.12f;
 	[System.NonSerialized]
-	private static	int				baseMunitionG36 = (int)150;
+	private static	int				baseMunitionG36 = 150;
 	[System.NonSerialized]
-	private static	int				basePierceG36 = (int)1;
+	private static	int				basePierceG36 = 1;
 	[System.NonSerialized]
-	private static	float			baseDistanceG36 = (float)50;
+	private static	float			baseDistanceG36 = 50f;
 	[System.NonSerialized]
-	private static	int				handtypeG36 = (int)2;
+	private static	int				handtypeG36 = 2;
 	
 }

@@ -48,16 +48,16 @@ public class weapongatling : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeGatling = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgGatling = (float)40;
+	private static	float			baseDmgGatling = 40f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeGatling = (float)0.1;
+	private static	float			baseReloadtimeGatling = 0.1f;
 	[System.NonSerialized]
-	private static	int				baseMunitionGatling = (int)320;
+	private static	int				baseMunitionGatling = 320;
 	[System.NonSerialized]
-	private static	int				basePierceGatling = (int)2;
+	private static	int				basePierceGatling = 2;
 	[System.NonSerialized]
-	private static	float			baseDistanceGatling = (float)50;
+	private static	float			baseDistanceGatling = 50f;
 	[System.NonSerialized]
-	private static	int				handtypeGatling = (int)2;
+	private static	int				handtypeGatling = 2;
 	
 }

@@ -48,16 +48,16 @@ public class weaponuzi : weapon {
 	[System.NonSerialized]
 	private static	TypeWeapon		typeUzi = TypeWeapon.balle;
 	[System.NonSerialized]
-	private static	float			baseDmgUzi = (float)30;
+	private static	float			baseDmgUzi = 30f;
 	[System.NonSerialized]
-	private static	float			baseReloadtimeUzi = (float)0.07;
+	private static	float			baseReloadtimeUzi = 0.07f;
 	[System.NonSerialized]
-	private static	int				baseMunitionUzi = (int)180;
+	private static	int				baseMunitionUzi = 180;
 	[System.NonSerialized]
-	private static	int				basePierceUzi = (int)1;
+	private static	int				basePierceUzi = 1;
 	[System.NonSerialized]
-	private static	float			baseDistanceUzi = (float)50;
+	private static	float			baseDistanceUzi = 50f;
 	[System.NonSerialized]
-	private static	int				handtypeUzi = (int)1;
+	private static	int				handtypeUzi = 1;
 	
 }
