@@ -17,7 +17,7 @@ public class character : UnityEngine.MonoBehaviour
 	
 	public timer timerhit = new timer(1.5F, false);
 	
-	public System.Boolean isHit;
+	public bool isHit;
 	
 	public System.Collections.Generic.List<sangBleedDebut> listesang;
 	
@@ -37,7 +37,7 @@ public class character : UnityEngine.MonoBehaviour
 		// basespeed keeps the starting speed before anything else changes speed.
 		basespeed = speed;
 		listesang = new System.Collections.Generic.List<sangBleedDebut>();
-		meshchar = ((UnityEngine.Transform)(base.transform.FindChild("meshchar")));
+		meshchar = base.transform.FindChild("meshchar");
 	}
 	
 	public virtual void addBleed (sangBleedDebut bleed)
@@ -63,7 +63,7 @@ public class character : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void deathEffect ()
 	{
-		((UnityEngine.Component)particleBlood.instance).transform.position = (base.transform.position + new UnityEngine.Vector3(0, 8, 0));
+		particleBlood.instance.transform.position = base.transform.position + new UnityEngine.Vector3(0, 8, 0);
 		particleBlood.instance.Play();
 		foreach (sangBleedDebut sang in listesang) {
 			sang.stopBleeding();
@@ -76,7 +76,7 @@ public class character : UnityEngine.MonoBehaviour
 	public virtual void regen (float health)
 	{
 		this.health += health;
-		if ((this.health > maxhealth)) {
+		if (this.health > maxhealth) {
 			this.health = maxhealth;
 		}
 	}
@@ -95,7 +95,7 @@ public class character : UnityEngine.MonoBehaviour
 			return;
 		}
 		health -= rawDamage;
-		if ((health <= 0)) {
+		if (health <= 0) {
 			deathEffect();
 			deathMessage();
 		}
@@ -110,7 +110,7 @@ public class character : UnityEngine.MonoBehaviour
 			return;
 		}
 		health -= rawDamage;
-		if ((health <= 0)) {
+		if (health <= 0) {
 			deathEffect();
 			deathMessage();
 		}
