@@ -9,9 +9,9 @@ public class bullet : UnityEngine.MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		UnityEngine.Debug.Log((("right " + base.transform.right) as object));
+		UnityEngine.Debug.Log("right " + base.transform.right);
 		// Bullets heading toward negative x mirror their z scale to match the travel direction.
-		if ((base.transform.right.x < 0)) {
+		if (base.transform.right.x < 0) {
 			UnityEngine.Vector3 scale = base.transform.localScale;
 			scale.z = -scale.z;
 			base.transform.localScale = scale;
@@ -22,21 +22,21 @@ public class bullet : UnityEngine.MonoBehaviour
 	{
 		// Moves along its own right axis in world space, speed units per second, keeping the
 		// heading it had at spawn.
-		base.transform.Translate(((base.transform.right * UnityEngine.Time.deltaTime) * speed), UnityEngine.Space.World);
+		base.transform.Translate(base.transform.right * UnityEngine.Time.deltaTime * speed, UnityEngine.Space.World);
 	}
 	
 	public virtual void OnCollisionEnter (UnityEngine.Collision hit)
 	{
 		dmg = 12;
-		if ((hit.gameObject.layer == 12)) {
-			character perso = ((character)(hit.transform.GetComponent("character") as character));
-			if ((perso != null)) {
+		if (hit.gameObject.layer == 12) {
+			character perso = hit.transform.GetComponent("character") as character;
+			if (perso != null) {
 				perso.doDamage(dmg);
 			} else {
-				UnityEngine.Debug.Log((("hit object character null") as object));
+				UnityEngine.Debug.Log("hit object character null");
 			}
 		}
 		// Destroyed on any collision, whether or not a character was hit.
-		UnityEngine.Object.Destroy((base.transform as UnityEngine.Component).gameObject);
+		UnityEngine.Object.Destroy(base.transform.gameObject);
 	}
 }
