@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -564,7 +563,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 				meshPerso.localScale = localScale2;
 			}
 		}
-		if (!RuntimeServices.EqualityOperator(weapon, null))
+		if (weapon != null)
 		{
 			switch (weapon.getHandType())
 			{
@@ -1081,15 +1080,9 @@ public class playerStateNetwork : character, actionObject, movableObject
 		{
 			return;
 		}
-		foreach (object listener in (IEnumerable)listeListener)
+		foreach (CharacterListener listener in listeListener)
 		{
-			object item = listener;
-			if (!(item is CharacterListener))
-			{
-				item = RuntimeServices.Coerce(item, typeof(CharacterListener));
-			}
-			CharacterListener characterListener = (CharacterListener)item;
-			characterListener.characterDied(this);
+			listener.characterDied(this);
 		}
 	}
 
