@@ -345,7 +345,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 		Debug.Log("switchweapon " + networkView.isMine);
 		// Picking up the weapon already held only refills ammo by its base amount; renderers,
 		// timers and flash are left as they are.
-		if (weapon.getWeaponId().Equals(which))
+		if (weapon.getWeaponId() == which)
 		{
 			weapon.addMunition(weapon.getBaseMunition());
 		}
@@ -519,10 +519,9 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// </summary>
 	public virtual void bonusDamageAdd()
 	{
-		playerStateNetwork obj = this;
 		bonusdamage = 2;
 		bonusdamagecount++;
-		StartCoroutine(obj.bonusDamageCoroutine());
+		StartCoroutine(bonusDamageCoroutine());
 	}
 
 	private IEnumerator bonusDamageCoroutine()
@@ -539,7 +538,7 @@ public class playerStateNetwork : character, actionObject, movableObject
 
 	public virtual void OnDrawGizmos()
 	{
-		Gizmos.DrawLine(transform.position, transform.TransformPoint((float)dir * new Vector3(weapon.getDistance(), 0f, 0f)));
+		Gizmos.DrawLine(transform.position, transform.TransformPoint(dir * new Vector3(weapon.getDistance(), 0f, 0f)));
 	}
 
 	public virtual void Update()
@@ -985,43 +984,43 @@ public class playerStateNetwork : character, actionObject, movableObject
 
 	public virtual void doActionRaycast(weapon weapon)
 	{
-		RaycastHit[] array = null;
-		float d = 10f;
+		RaycastHit[] hits = null;
+		float offsetforraycast = 10f;
 		// Origin is pulled back 10 units behind the player (opposite dir) so targets overlapping
 		// the player are still hit; range is extended by the same 10 to keep the reach past the
 		// player equal to getDistance(). Layer mask 4096 is bit 12 only.
-		array = Physics.RaycastAll(transform.TransformPoint((float)(-dir) * d, 0f, 0f), transform.TransformDirection(Vector3.right * dir), weapon.getDistance() + 10f, 4096);
+		hits = Physics.RaycastAll(transform.TransformPoint(-dir * offsetforraycast, 0f, 0f), transform.TransformDirection(Vector3.right * dir), weapon.getDistance() + offsetforraycast, 4096);
 		// RaycastAll returns hits in no set order, so they are sorted nearest-first by x distance
 		// from the player; pierce counting below relies on this order.
-		Array.Sort(array, delegate(RaycastHit x, RaycastHit y)
+		Array.Sort(hits, delegate(RaycastHit x, RaycastHit y)
 		{
 			return Math.Sign(Comparison(x, y));
 		});
-		int num2 = 0;
-		for (int i = 0; i < array.Length; i++)
+		int nbhit = 0;
+		for (int i = 0; i < hits.Length; i++)
 		{
 			// Stops once getPierce() targets are damaged; a pierce of 0 never matches after the
 			// first increment, so it would hit every target in line.
-			if (num2 == weapon.getPierce())
+			if (nbhit == weapon.getPierce())
 			{
 				break;
 			}
 			// Hits behind the player (from the pulled-back origin) are skipped and do not count
 			// toward pierce.
-			if ((dir == -1 && array[i].transform.position.x > transform.position.x) || (dir == 1 && array[i].transform.position.x < transform.position.x))
+			if ((dir == -1 && hits[i].transform.position.x > transform.position.x) || (dir == 1 && hits[i].transform.position.x < transform.position.x))
 			{
 				continue;
 			}
-			character character = array[i].transform.GetComponent("character") as character;
+			character character = hits[i].transform.GetComponent("character") as character;
 			// Assumes every hit on this layer carries a character component; damage is doubled
 			// while the damage bonus is active (2 instead of 1).
-			character.doDamage(weapon.getDmg() * bonusdamage, array[i].point);
+			character.doDamage(weapon.getDmg() * bonusdamage, hits[i].point);
 			if (weapon.getType() == TypeWeapon.cac)
 			{
 				// Only melee hits push the target back.
 				character.knockback();
 			}
-			num2++;
+			nbhit++;
 		}
 	}
 
@@ -1030,9 +1029,9 @@ public class playerStateNetwork : character, actionObject, movableObject
 	/// </summary>
 	public virtual float Comparison(RaycastHit x, RaycastHit y)
 	{
-		float num = Mathf.Abs(x.transform.position.x - transform.position.x);
-		float num2 = Mathf.Abs(y.transform.position.x - transform.position.x);
-		return num - num2;
+		float xd = Mathf.Abs(x.transform.position.x - transform.position.x);
+		float yd = Mathf.Abs(y.transform.position.x - transform.position.x);
+		return xd - yd;
 	}
 
 	public override void doDamage(float rawDamage)
@@ -1050,12 +1049,12 @@ public class playerStateNetwork : character, actionObject, movableObject
 		{
 			// Health can fall below zero, so the ratio is floored at 0 for the bar; e.g. -20/100
 			// shows 0.
-			float num = health / maxhealth;
-			if (num < 0f)
+			float currhealthepourcent = health / maxhealth;
+			if (currhealthepourcent < 0f)
 			{
-				num = 0f;
+				currhealthepourcent = 0f;
 			}
-			healthbar.setHealth(num);
+			healthbar.setHealth(currhealthepourcent);
 			timerhit.resetTimer();
 			isHit = true;
 			// While hit, speed is halved until timerhit finishes in Update, which restores
@@ -1067,8 +1066,8 @@ public class playerStateNetwork : character, actionObject, movableObject
 	public override void regen(float health)
 	{
 		base.regen(health);
-		float num = this.health / maxhealth;
-		healthbar.setHealth(num);
+		float currhealthepourcent = this.health / maxhealth;
+		healthbar.setHealth(currhealthepourcent);
 	}
 
 	/// <summary>
