@@ -148,27 +148,27 @@ public class playerStateNetwork : character, actionObject, movableObject
 
 	public virtual void Init()
 	{
-		GameObject gameObject = GameObject.Find("bulletparticleleft");
-		GameObject gameObject2 = GameObject.Find("bulletparticleright");
+		GameObject bulletleft = GameObject.Find("bulletparticleleft");
+		GameObject bulletright = GameObject.Find("bulletparticleright");
 		// The scene holds one pair of shell emitters, which the owner takes; each remote copy
 		// clones its own pair so shells show on every character.
 		if (!networkView.isMine)
 		{
-			gameObject = (GameObject)UnityEngine.Object.Instantiate(gameObject);
-			gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject2);
+			bulletleft = (GameObject)UnityEngine.Object.Instantiate(bulletleft);
+			bulletright = (GameObject)UnityEngine.Object.Instantiate(bulletright);
 		}
-		gameObject.transform.parent = transform.Find("bulletparticleleftpos");
-		gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject2.transform.parent = transform.Find("bulletparticlerightpos");
-		gameObject2.transform.localPosition = new Vector3(0f, 0f, 0f);
-		gameObject2.transform.localRotation = Quaternion.identity;
+		bulletleft.transform.parent = transform.Find("bulletparticleleftpos");
+		bulletleft.transform.localPosition = new Vector3(0f, 0f, 0f);
+		bulletleft.transform.localRotation = Quaternion.identity;
+		bulletright.transform.parent = transform.Find("bulletparticlerightpos");
+		bulletright.transform.localPosition = new Vector3(0f, 0f, 0f);
+		bulletright.transform.localRotation = Quaternion.identity;
 		leftdualarticlebulletpos1 = transform.Find("bulletparticleleftpos").transform;
 		leftdualarticlebulletpos2 = transform.Find("bulletparticleleftpos2").transform;
 		rightdualarticlebulletpos1 = transform.Find("bulletparticlerightpos").transform;
 		rightdualarticlebulletpos2 = transform.Find("bulletparticlerightpos2").transform;
-		particleBulletShellLeft = (ParticleSystem)gameObject.GetComponent(typeof(ParticleSystem));
-		particleBulletShellRight = (ParticleSystem)gameObject2.GetComponent(typeof(ParticleSystem));
+		particleBulletShellLeft = (ParticleSystem)bulletleft.GetComponent(typeof(ParticleSystem));
+		particleBulletShellRight = (ParticleSystem)bulletright.GetComponent(typeof(ParticleSystem));
 		meshPerso = transform.FindChild("perso");
 		meshchar = meshPerso.FindChild("meshchar");
 		soundManager = transform.FindChild("son").gameObject.GetComponents<AudioSource>();
@@ -182,8 +182,8 @@ public class playerStateNetwork : character, actionObject, movableObject
 		health = 100;
 		scaleinit = meshPerso.localScale.x;
 		spawnBullet = GameObject.Find("m145spawn").transform;
-		GameObject gameObject3 = transform.Find("fireflash").gameObject;
-		flash = gameObject3.GetComponent("weaponflash") as weaponflash;
+		GameObject fireflash = transform.Find("fireflash").gameObject;
+		flash = fireflash.GetComponent("weaponflash") as weaponflash;
 		weaponcac = new weaponbatte();
 		// Melee model renderer is found by "perso" plus the melee weapon name in this player's own
 		// right hand, matching the naming used in DoSwitchWeapon.
@@ -293,39 +293,39 @@ public class playerStateNetwork : character, actionObject, movableObject
 		{
 			if (weapon.getHandType() != 3)
 			{
-				Transform transform = null;
+				Transform weaponholder = null;
 				if (weapon.getHandType() == 2)
 				{
-					transform = brasgauche;
+					weaponholder = brasgauche;
 				}
 				else
 				{
-					transform = maindroite;
+					weaponholder = maindroite;
 				}
-				if (transform == null)
+				if (weaponholder == null)
 				{
 					Debug.Log("wtf");
 				}
-				if (transform.Find("perso" + weapon.getWeaponName()) == null)
+				if (weaponholder.Find("perso" + weapon.getWeaponName()) == null)
 				{
 					Debug.Log("wtf2");
 				}
-				GameObject gameObject = transform.Find("perso" + weapon.getWeaponName() + "/posfireflash" + weapon.getWeaponName()).gameObject;
-				flash.transform.parent = gameObject.transform.parent;
-				flash.transform.localPosition = gameObject.transform.localPosition;
-				flash.transform.localRotation = gameObject.transform.localRotation;
-				flash.transform.localScale = gameObject.transform.localScale;
+				GameObject pos = weaponholder.Find("perso" + weapon.getWeaponName() + "/posfireflash" + weapon.getWeaponName()).gameObject;
+				flash.transform.parent = pos.transform.parent;
+				flash.transform.localPosition = pos.transform.localPosition;
+				flash.transform.localRotation = pos.transform.localRotation;
+				flash.transform.localScale = pos.transform.localScale;
 			}
 			else
 			{
-				GameObject gameObject2 = maindroite.Find("perso" + weapon.getWeaponName() + "1/posfireflash" + weapon.getWeaponName() + "1").gameObject;
-				GameObject gameObject3 = brasgauche.Find("perso" + weapon.getWeaponName() + "2/posfireflash" + weapon.getWeaponName() + "2").gameObject;
-				flashpos1 = gameObject2.transform;
-				flashpos2 = gameObject3.transform;
-				flash.transform.parent = gameObject2.transform.parent;
-				flash.transform.localPosition = gameObject2.transform.localPosition;
-				flash.transform.localRotation = gameObject2.transform.localRotation;
-				flash.transform.localScale = gameObject2.transform.localScale;
+				GameObject flash1 = maindroite.Find("perso" + weapon.getWeaponName() + "1/posfireflash" + weapon.getWeaponName() + "1").gameObject;
+				GameObject flash2 = brasgauche.Find("perso" + weapon.getWeaponName() + "2/posfireflash" + weapon.getWeaponName() + "2").gameObject;
+				flashpos1 = flash1.transform;
+				flashpos2 = flash2.transform;
+				flash.transform.parent = flash1.transform.parent;
+				flash.transform.localPosition = flash1.transform.localPosition;
+				flash.transform.localRotation = flash1.transform.localRotation;
+				flash.transform.localScale = flash1.transform.localScale;
 			}
 		}
 	}
@@ -405,25 +405,25 @@ public class playerStateNetwork : character, actionObject, movableObject
 				particleBulletShellLeft.transform.parent = leftdualarticlebulletpos1;
 				particleBulletShellLeft.transform.localPosition = new Vector3(0f, 0f, 0f);
 				particleBulletShellLeft.transform.localRotation = Quaternion.identity;
-				Transform transform = null;
+				Transform weaponholder = null;
 				if (weapon.getHandType() == 2)
 				{
-					transform = brasgauche;
+					weaponholder = brasgauche;
 				}
 				else
 				{
-					transform = maindroite;
+					weaponholder = maindroite;
 				}
 
-				if (transform == null)
+				if (weaponholder == null)
 				{
 					Debug.Log("wtf");
 				}
-				if (transform.Find("perso" + weapon.getWeaponName()) == null)
+				if (weaponholder.Find("perso" + weapon.getWeaponName()) == null)
 				{
 					Debug.Log("wtf2");
 				}
-				GameObject gameObject = transform.Find("perso" + weapon.getWeaponName()).gameObject;
+				GameObject weaponmodel = weaponholder.Find("perso" + weapon.getWeaponName()).gameObject;
 				// Hiding the previous models before showing the new ones keeps exactly one weapon
 				// set visible.
 				if (lastWeapon != null)
@@ -434,15 +434,15 @@ public class playerStateNetwork : character, actionObject, movableObject
 				{
 					lastWeapon2.renderer.enabled = false;
 				}
-				lastWeapon = gameObject;
+				lastWeapon = weaponmodel;
 				lastWeapon2 = null;
-				rendererweapon = gameObject.renderer;
+				rendererweapon = weaponmodel.renderer;
 				rendererweapon.enabled = true;
 			}
 			else
 			{
-				GameObject gameObject2 = maindroite.Find("perso" + weapon.getWeaponName() + "1").gameObject;
-				GameObject gameObject3 = brasgauche.Find("perso" + weapon.getWeaponName() + "2").gameObject;
+				GameObject weaponmodel1 = maindroite.Find("perso" + weapon.getWeaponName() + "1").gameObject;
+				GameObject weaponmodel2 = brasgauche.Find("perso" + weapon.getWeaponName() + "2").gameObject;
 				if (lastWeapon != null)
 				{
 					lastWeapon.renderer.enabled = false;
@@ -451,11 +451,11 @@ public class playerStateNetwork : character, actionObject, movableObject
 				{
 					lastWeapon2.renderer.enabled = false;
 				}
-				lastWeapon = gameObject2;
-				lastWeapon2 = gameObject3;
-				rendererweapon = gameObject2.renderer;
+				lastWeapon = weaponmodel1;
+				lastWeapon2 = weaponmodel2;
+				rendererweapon = weaponmodel1.renderer;
 				rendererweapon.enabled = true;
-				rendererweapon2 = gameObject3.renderer;
+				rendererweapon2 = weaponmodel2.renderer;
 				rendererweapon2.enabled = true;
 				timerswitchflash.setTimeout(weapon.getReloadTime() / 2f);
 			}
