@@ -549,16 +549,14 @@ public class playerStateNetwork : character, actionObject, movableObject
 		{
 			if (dir == -1)
 			{
-				float x = scaleinit;
 				Vector3 localScale = meshPerso.localScale;
-				localScale.x = x;
+				localScale.x = scaleinit;
 				meshPerso.localScale = localScale;
 			}
 			else
 			{
-				float x = 0f - scaleinit;
 				Vector3 localScale2 = meshPerso.localScale;
-				localScale2.x = x;
+				localScale2.x = 0f - scaleinit;
 				meshPerso.localScale = localScale2;
 			}
 		}
@@ -622,43 +620,37 @@ public class playerStateNetwork : character, actionObject, movableObject
 			{
 				// Local owner moves at speed units per second along dir, then clamps to the level
 				// bounds read in Init; e.g. speed 5 over 0.02 s moves 0.1 units.
-				float x = base.transform.position.x + Time.deltaTime * speed * (float)dir;
 				Vector3 position = base.transform.position;
-				position.x = x;
+				position.x = base.transform.position.x + Time.deltaTime * speed * dir;
 				base.transform.position = position;
 				if (base.transform.position.x > limitesup)
 				{
-					float x2 = limitesup;
 					Vector3 position2 = base.transform.position;
-					position2.x = x2;
+					position2.x = limitesup;
 					base.transform.position = position2;
 				}
 				else if (base.transform.position.x < limiteinf)
 				{
-					float x3 = limiteinf;
 					Vector3 position3 = base.transform.position;
-					position3.x = x3;
+					position3.x = limiteinf;
 					base.transform.position = position3;
 				}
 			}
 			else if (networkinterpolate.shouldExtrapolate)
 			{
-				float x4 = base.transform.position.x + Time.deltaTime * speed * (float)dir;
 				Vector3 position4 = base.transform.position;
-				position4.x = x4;
+				position4.x = base.transform.position.x + Time.deltaTime * speed * dir;
 				base.transform.position = position4;
 				if (base.transform.position.x > limitesup)
 				{
-					float x5 = limitesup;
 					Vector3 position5 = base.transform.position;
-					position5.x = x5;
+					position5.x = limitesup;
 					base.transform.position = position5;
 				}
 				else if (base.transform.position.x < limiteinf)
 				{
-					float x6 = limiteinf;
 					Vector3 position6 = base.transform.position;
-					position6.x = x6;
+					position6.x = limiteinf;
 					base.transform.position = position6;
 				}
 			}
@@ -1120,9 +1112,8 @@ public class playerStateNetwork : character, actionObject, movableObject
 		if (!dead)
 		{
 			isMoving = true;
-			float x = scaleinit;
 			Vector3 localScale = meshPerso.localScale;
-			localScale.x = x;
+			localScale.x = scaleinit;
 			meshPerso.localScale = localScale;
 			dir = -1;
 			iTween.MoveTo(camobj, iTween.Hash("position", camslideleft.transform.localPosition, "islocal", true, "time", 1));
@@ -1134,9 +1125,8 @@ public class playerStateNetwork : character, actionObject, movableObject
 		if (!dead)
 		{
 			isMoving = true;
-			float x = 0f - scaleinit;
 			Vector3 localScale = meshPerso.localScale;
-			localScale.x = x;
+			localScale.x = 0f - scaleinit;
 			meshPerso.localScale = localScale;
 			dir = 1;
 			iTween.MoveTo(camobj, iTween.Hash("position", camslideright.transform.localPosition, "islocal", true, "time", 1));
