@@ -310,7 +310,7 @@ public class playerState : character, actionObject, movableObject
 				particleBulletShellLeft.transform.localRotation = Quaternion.identity;
 				
 				//getting the weapon
-				GameObject wepaper = GameObject.Find("perso"+weapon.getWeaponName()); 
+				GameObject weaponmodel = GameObject.Find("perso"+weapon.getWeaponName()); 
 				
 				
 				
@@ -320,17 +320,17 @@ public class playerState : character, actionObject, movableObject
 				if(lastWeapon2 != null)
 					lastWeapon2.renderer.enabled = false;
 					
-				lastWeapon = wepaper;
+				lastWeapon = weaponmodel;
 				lastWeapon2 = null;
 					
-				rendererweapon = wepaper.renderer;
+				rendererweapon = weaponmodel.renderer;
 				rendererweapon.enabled = true;
 			}
 			else
 			{
 				//getting the weapon dual
-				GameObject ap1 = GameObject.Find("perso"+weapon.getWeaponName()+"1"); 
-				GameObject ap2  = GameObject.Find("perso"+weapon.getWeaponName()+"2");
+				GameObject weaponmodel1 = GameObject.Find("perso"+weapon.getWeaponName()+"1"); 
+				GameObject weaponmodel2  = GameObject.Find("perso"+weapon.getWeaponName()+"2");
 			
 				
 				
@@ -340,13 +340,13 @@ public class playerState : character, actionObject, movableObject
 				if(lastWeapon2 != null)
 					lastWeapon2.renderer.enabled = false;		
 				
-				lastWeapon = ap1;
-				lastWeapon2 = ap2;
+				lastWeapon = weaponmodel1;
+				lastWeapon2 = weaponmodel2;
 				
 					
-				rendererweapon = ap1.renderer;
+				rendererweapon = weaponmodel1.renderer;
 				rendererweapon.enabled = true;
-				rendererweapon2 = ap2.renderer;
+				rendererweapon2 = weaponmodel2.renderer;
 				rendererweapon2.enabled = true;
 				
 				// Sets how often the dual flash changes hands: half of the new weapon's reload
@@ -794,19 +794,19 @@ public class playerState : character, actionObject, movableObject
 		{
 		
 		//1 raycast devant
-		RaycastHit[] mydistance = null;
+		RaycastHit[] hits = null;
 		//creer les raycast par script
 		
 		float offsetforraycast = 10;
 			
 		//puis on en rajoute pour chaque element
-		mydistance = Physics.RaycastAll(transform.TransformPoint(-dir*offsetforraycast, 0, 0),transform.TransformDirection(Vector3.right*dir),weapon.getDistance() + offsetforraycast, 1<<12);
+		hits = Physics.RaycastAll(transform.TransformPoint(-dir*offsetforraycast, 0, 0),transform.TransformDirection(Vector3.right*dir),weapon.getDistance() + offsetforraycast, 1<<12);
 	
 		
 			
 		
 		//triée par distance
-		System.Array.Sort(mydistance, (x, y) => System.Math.Sign(Comparison(x, y)));
+		System.Array.Sort(hits, (x, y) => System.Math.Sign(Comparison(x, y)));
 		var piercemineur = 0;
 		
 		
@@ -814,7 +814,7 @@ public class playerState : character, actionObject, movableObject
 		
 		
 		//on regarde l hit tel que hit
-		for(int i = 0; i < mydistance.Length; i++)
+		for(int i = 0; i < hits.Length; i++)
 		{
 			
 			// Stops after getPierce() enemies have been damaged; with a pierce of 2, the third and
@@ -824,8 +824,8 @@ public class playerState : character, actionObject, movableObject
 				return;
 			else
 			
-			if(dir == -1 && mydistance[i].transform.position.x  > transform.position.x ||
-				dir == 1 && mydistance[i].transform.position.x < transform.position.x )
+			if(dir == -1 && hits[i].transform.position.x  > transform.position.x ||
+				dir == 1 && hits[i].transform.position.x < transform.position.x )
 				continue; //next enemy
 			
 			//check damage mvt  ( the same than the particle the blood)
@@ -840,10 +840,10 @@ public class playerState : character, actionObject, movableObject
 			// The blood point is moved randomly along the enemy's up axis and stored in the
 			// enemy's local space, so the child object made next keeps the blood attached as the
 			// enemy moves.
-			Vector3 contactvect = mydistance[i].transform.InverseTransformPoint(mydistance[i].point - mydistance[i].transform.up *Random.RandomRange(-2,2));
+			Vector3 contactvect = hits[i].transform.InverseTransformPoint(hits[i].point - hits[i].transform.up *Random.RandomRange(-2,2));
 			
 			GameObject positioninparentobj = new GameObject(); 
-			positioninparentobj.transform.parent = mydistance[i].transform;
+			positioninparentobj.transform.parent = hits[i].transform;
 			positioninparentobj.transform.localPosition = contactvect;
 			
 			sang.follow = positioninparentobj.transform;
@@ -861,7 +861,7 @@ public class playerState : character, actionObject, movableObject
 				
 			// Damage and knockback are applied even when the pool had no blood object; only the
 			// bleed is skipped in that case.
-			character enemycontacted = mydistance[i].transform.GetComponent("character") as character; 
+			character enemycontacted = hits[i].transform.GetComponent("character") as character; 
 			if(sang!=null)
 			enemycontacted.addBleed(sang);
 			// bonusdamage is 1 normally and 2 for ten seconds after bonusDamageAdd, so a 10 damage
