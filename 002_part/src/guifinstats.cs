@@ -44,47 +44,33 @@ public class guifinstats : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		float a = boutonmenu.transform.position.x;
-		float num = -0.5f;
-		Vector3 vector = boutonmenu.transform.position;
-		vector.x = num;
-		Vector3 x = vector;
-		boutonmenu.transform.position = x;
-		iTween.MoveTo(boutonmenu.gameObject, new Vector3(a, boutonmenu.transform.position.y, boutonmenu.transform.position.z), 2f);
-		a = boutonreplay.transform.position.x;
-		float num2 = 1.5f;
-		Vector3 vector2 = boutonreplay.transform.position;
-		vector2.x = num2;
-		Vector3 x2 = vector2;
-		boutonreplay.transform.position = x2;
-		iTween.MoveTo(boutonreplay.gameObject, new Vector3(a, boutonreplay.transform.position.y, boutonreplay.transform.position.z), 2f);
-		a = boutonsubmit.transform.position.x;
-		float num3 = -0.5f;
-		Vector3 vector3 = boutonsubmit.transform.position;
-		vector3.x = num3;
-		Vector3 x3 = vector3;
-		boutonsubmit.transform.position = x3;
-		iTween.MoveTo(boutonsubmit.gameObject, new Vector3(a, boutonsubmit.transform.position.y, boutonsubmit.transform.position.z), 2f);
-		float num4 = 1.5f;
-		Vector3 vector4 = textkill.transform.position;
-		vector4.x = num4;
-		Vector3 x4 = vector4;
-		textkill.transform.position = x4;
-		float num5 = 1.5f;
-		Vector3 vector5 = textcombokill.transform.position;
-		vector5.x = num5;
-		Vector3 x5 = vector5;
-		textcombokill.transform.position = x5;
-		float num6 = 1.5f;
-		Vector3 vector6 = texttime.transform.position;
-		vector6.x = num6;
-		Vector3 x6 = vector6;
-		texttime.transform.position = x6;
-		float num7 = 1.5f;
-		Vector3 vector7 = textscore.transform.position;
-		vector7.x = num7;
-		Vector3 x7 = vector7;
-		textscore.transform.position = x7;
+		float scenex = boutonmenu.transform.position.x;
+		Vector3 pos = boutonmenu.transform.position;
+		pos.x = -0.5f;
+		boutonmenu.transform.position = pos;
+		iTween.MoveTo(boutonmenu.gameObject, new Vector3(scenex, boutonmenu.transform.position.y, boutonmenu.transform.position.z), 2f);
+		scenex = boutonreplay.transform.position.x;
+		pos = boutonreplay.transform.position;
+		pos.x = 1.5f;
+		boutonreplay.transform.position = pos;
+		iTween.MoveTo(boutonreplay.gameObject, new Vector3(scenex, boutonreplay.transform.position.y, boutonreplay.transform.position.z), 2f);
+		scenex = boutonsubmit.transform.position.x;
+		pos = boutonsubmit.transform.position;
+		pos.x = -0.5f;
+		boutonsubmit.transform.position = pos;
+		iTween.MoveTo(boutonsubmit.gameObject, new Vector3(scenex, boutonsubmit.transform.position.y, boutonsubmit.transform.position.z), 2f);
+		pos = textkill.transform.position;
+		pos.x = 1.5f;
+		textkill.transform.position = pos;
+		pos = textcombokill.transform.position;
+		pos.x = 1.5f;
+		textcombokill.transform.position = pos;
+		pos = texttime.transform.position;
+		pos.x = 1.5f;
+		texttime.transform.position = pos;
+		pos = textscore.transform.position;
+		pos.x = 1.5f;
+		textscore.transform.position = pos;
 		// Stat lines slide in one per second, after a one-second delay, in the order kill, combo,
 		// time, score.
 		StartCoroutine(animationtextCoroutine());
@@ -117,12 +103,10 @@ public class guifinstats : MonoBehaviour
 	/// </summary>
 	public virtual void moveText(GameObject texte)
 	{
-		float x = aligntextx;
-		Vector3 vector = texte.transform.position;
-		vector.x = 1.5f;
-		Vector3 x2 = vector;
-		texte.transform.position = x2;
-		iTween.MoveTo(texte, new Vector3(x, texte.transform.position.y, texte.transform.position.z), 2f);
+		Vector3 pos = texte.transform.position;
+		pos.x = 1.5f;
+		texte.transform.position = pos;
+		iTween.MoveTo(texte, new Vector3(aligntextx, texte.transform.position.y, texte.transform.position.z), 2f);
 		if (staticvar.hasSound)
 		{
 			son.Play();
@@ -147,11 +131,10 @@ public class guifinstats : MonoBehaviour
 		// second scene load.
 		if (!flickering)
 		{
-			int num = Input.touchCount;
-			int num2 = 0;
-			while (num2 < num)
+			int touchCount = Input.touchCount;
+			for (int i = 0; i < touchCount; i++)
 			{
-				Touch touch = Input.GetTouch(num2);
+				Touch touch = Input.GetTouch(i);
 				if (touch.phase == TouchPhase.Ended)
 				{
 					if (boutonmenu.HitTest(touch.position))
@@ -174,15 +157,14 @@ public class guifinstats : MonoBehaviour
 						StartCoroutine(coroutineMenu(boutonsubmit));
 					}
 				}
-				num2++;
 			}
 		}
 	}
 
 	public virtual void movebutton(GUITexture bouton)
 	{
-		menuboutonvar menuboutonvar = bouton.GetComponent("menuboutonvar") as menuboutonvar;
-		iTween.MoveTo(menuboutonvar.gameObject, new Vector3(menuboutonvar.startx, menuboutonvar.transform.position.y, 0f), 10f);
+		menuboutonvar menubtvar = bouton.GetComponent("menuboutonvar") as menuboutonvar;
+		iTween.MoveTo(menubtvar.gameObject, new Vector3(menubtvar.startx, menubtvar.transform.position.y, 0f), 10f);
 	}
 
 	/// <summary>
@@ -205,14 +187,12 @@ public class guifinstats : MonoBehaviour
 		{
 			bip.Play();
 		}
-		int i = 0;
-		while (i < 2)
+		for (int i = 0; i < 2; i++)
 		{
 			bouton.texture = textureclignote;
 			yield return new WaitForSeconds(0.1f);
 			bouton.texture = texturenormal;
 			yield return new WaitForSeconds(0.05f);
-			i++;
 		}
 		yield return new WaitForSeconds(2f);
 		flickering = false;
@@ -228,23 +208,23 @@ public class guifinstats : MonoBehaviour
 		}
 		else
 		{
-			string text = null;
+			string leaderboard = null;
 			int loadedLevel = Application.loadedLevel;
 			// Each game scene index has its own leaderboard key. Scenes other than 1 to 3 submit
 			// with a null key.
 			if (loadedLevel == 1)
 			{
-				text = "fiG";
+				leaderboard = "fiG";
 			}
 			else if (loadedLevel == 2)
 			{
-				text = "fg4";
+				leaderboard = "fg4";
 			}
 			else if (loadedLevel == 3)
 			{
-				text = "f8M";
+				leaderboard = "f8M";
 			}
-			HeyzapLib.submitScore(textscore.text, textscore.text + " points", text);
+			HeyzapLib.submitScore(textscore.text, textscore.text + " points", leaderboard);
 		}
 	}
 }
