@@ -26,27 +26,23 @@ public class guipause : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		Time.timeScale = 0f;
-		menuboutonvar menuboutonvar = boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
-		float num = menuboutonvar.endx;
-		float x = menuboutonvar.startx;
-		Vector3 vector = boutonmenu.transform.position;
-		vector.x = x;
-		Vector3 x2 = vector;
-		boutonmenu.transform.position = x2;
-		Debug.Log("bouton menu " + num + " " + boutonmenu.transform.position.x);
+		menuboutonvar menubtvar = boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
+		float endx = menubtvar.endx;
+		Vector3 pos = boutonmenu.transform.position;
+		pos.x = menubtvar.startx;
+		boutonmenu.transform.position = pos;
+		Debug.Log("bouton menu " + endx + " " + boutonmenu.transform.position.x);
 		// Any tween left over from an earlier pause is stopped, so the slide always starts again
 		// from startx.
 		iTween.Stop(boutonmenu.gameObject);
-		iTween.MoveTo(boutonmenu.gameObject, iTween.Hash("position", new Vector3(num, boutonmenu.transform.position.y, boutonmenu.transform.position.z), "ignoretimescale", true, "time", 2));
-		menuboutonvar = (boutonresume.GetComponent("menuboutonvar") as menuboutonvar);
-		num = menuboutonvar.endx;
-		float x3 = menuboutonvar.startx;
-		Vector3 vector2 = boutonresume.transform.position;
-		vector2.x = x3;
-		Vector3 x4 = vector2;
-		boutonresume.transform.position = x4;
+		iTween.MoveTo(boutonmenu.gameObject, iTween.Hash("position", new Vector3(endx, boutonmenu.transform.position.y, boutonmenu.transform.position.z), "ignoretimescale", true, "time", 2));
+		menubtvar = boutonresume.GetComponent("menuboutonvar") as menuboutonvar;
+		endx = menubtvar.endx;
+		pos = boutonresume.transform.position;
+		pos.x = menubtvar.startx;
+		boutonresume.transform.position = pos;
 		iTween.Stop(boutonresume.gameObject);
-		iTween.MoveTo(boutonresume.gameObject, iTween.Hash("position", new Vector3(num, boutonresume.transform.position.y, boutonresume.transform.position.z), "ignoretimescale", true, "time", 2));
+		iTween.MoveTo(boutonresume.gameObject, iTween.Hash("position", new Vector3(endx, boutonresume.transform.position.y, boutonresume.transform.position.z), "ignoretimescale", true, "time", 2));
 	}
 
 	/// <summary>
@@ -63,28 +59,26 @@ public class guipause : MonoBehaviour
 	{
 		if (!flickering)
 		{
-			int num = Input.touchCount;
-			int num2 = 0;
-			while (num2 < num)
+			int touchCount = Input.touchCount;
+			for (int i = 0; i < touchCount; i++)
 			{
-				Touch touch = Input.GetTouch(num2);
+				Touch touch = Input.GetTouch(i);
 				if (touch.phase == TouchPhase.Ended && !flickering)
 				{
-					menuboutonvar menuboutonvar = null;
+					menuboutonvar menubtvar = null;
 					if (boutonmenu.HitTest(touch.position))
 					{
 						StartCoroutine(coroutineMenu(boutonmenu));
-						menuboutonvar = (boutonresume.GetComponent("menuboutonvar") as menuboutonvar);
-						iTween.MoveTo(menuboutonvar.gameObject, iTween.Hash("position", new Vector3(menuboutonvar.startx, menuboutonvar.transform.position.y, 0f), "ignoretimescale", true, "time", 10));
+						menubtvar = boutonresume.GetComponent("menuboutonvar") as menuboutonvar;
+						iTween.MoveTo(menubtvar.gameObject, iTween.Hash("position", new Vector3(menubtvar.startx, menubtvar.transform.position.y, 0f), "ignoretimescale", true, "time", 10));
 					}
 					else if (boutonresume.HitTest(touch.position))
 					{
 						StartCoroutine(coroutineMenu(boutonresume));
-						menuboutonvar = (boutonmenu.GetComponent("menuboutonvar") as menuboutonvar);
-						iTween.MoveTo(menuboutonvar.gameObject, iTween.Hash("position", new Vector3(menuboutonvar.startx, menuboutonvar.transform.position.y, 0f), "ignoretimescale", true, "time", 10));
+						menubtvar = boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
+						iTween.MoveTo(menubtvar.gameObject, iTween.Hash("position", new Vector3(menubtvar.startx, menubtvar.transform.position.y, 0f), "ignoretimescale", true, "time", 10));
 					}
 				}
-				num2++;
 			}
 		}
 	}
@@ -104,12 +98,10 @@ public class guipause : MonoBehaviour
 		{
 			bip.Play();
 		}
-		int i = 0;
-		while (i < 2)
+		for (int i = 0; i < 2; i++)
 		{
 			bouton.texture = textureclignote;
-			float pauseEndTime;
-			pauseEndTime = Time.realtimeSinceStartup + 0.1f;
+			float pauseEndTime = Time.realtimeSinceStartup + 0.1f;
 			while (Time.realtimeSinceStartup < pauseEndTime)
 			{
 				yield return 0;
@@ -120,10 +112,8 @@ public class guipause : MonoBehaviour
 			{
 				yield return 0;
 			}
-			i++;
 		}
-		float pauseEndTime2;
-		pauseEndTime2 = Time.realtimeSinceStartup + 1f;
+		float pauseEndTime2 = Time.realtimeSinceStartup + 1f;
 		while (Time.realtimeSinceStartup < pauseEndTime2)
 		{
 			yield return 0;
@@ -140,8 +130,8 @@ public class guipause : MonoBehaviour
 		{
 			// Resume turns touch input back on, hides the pause backdrop and deactivates this
 			// object, which calls OnDisable.
-			ScreenTouchSolo component = GameObject.Find("GUI").GetComponent("ScreenTouchSolo") as ScreenTouchSolo;
-			component.enabled = true;
+			ScreenTouchSolo screentouch = GameObject.Find("GUI").GetComponent("ScreenTouchSolo") as ScreenTouchSolo;
+			screentouch.enabled = true;
 			Time.timeScale = 1f;
 			GameObject.Find("planepause").renderer.enabled = false;
 			gameObject.SetActiveRecursively(false);
