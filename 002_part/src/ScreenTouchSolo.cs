@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using Boo.Lang;
 
 /// zone de touche virtuelle
 /// gère une zone ou une personne peut toucher l'écran
