@@ -13,7 +13,7 @@ public class caisseFall : UnityEngine.MonoBehaviour
 	public virtual void Update ()
 	{
 		// Falls at a fixed 10 units per second until the first collision disables this component.
-		base.transform.Translate(0, (-10 * UnityEngine.Time.deltaTime), 0);
+		base.transform.Translate(0, -10 * UnityEngine.Time.deltaTime, 0);
 	}
 	
 	public virtual void OnCollisionEnter (UnityEngine.Collision collision)
@@ -53,6 +53,6 @@ public class caisseFall : UnityEngine.MonoBehaviour
 		foreach (caisseListener listener in listeListener) {
 			listener.caissePickedUp(this);
 		}
-		UnityEngine.Object.Destroy((base.transform as UnityEngine.Component).gameObject);
+		UnityEngine.Object.Destroy(base.gameObject);
 	}
 }

@@ -19,7 +19,7 @@ public class fireanim : UnityEngine.MonoBehaviour
 	{
 		if (this.timer.isDone()) {
 			UnityEngine.Vector3 scale = base.transform.localScale;
-			scale.x = (scale.x * -1);
+			scale.x = scale.x * -1;
 			base.transform.localScale = scale;
 			this.timer.resetTimer();
 		}
