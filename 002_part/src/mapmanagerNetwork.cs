@@ -123,8 +123,8 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 		limiteinf = GameObject.Find("limiteinf").transform;
 		limitesup = GameObject.Find("limitesup").transform;
 		
-		foreach(GameObject a in zombies.Keys){
-			Debug.Log("cc " + a.name);
+		foreach(GameObject zombieObject in zombies.Keys){
+			Debug.Log("cc " + zombieObject.name);
 		}
 	}
 
@@ -177,16 +177,16 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 	 */
 	[RPC]
 	public virtual void starto(){
-		ScreenTouchNetwork a = GameObject.Find("GUInetwork").GetComponent("ScreenTouchNetwork") as ScreenTouchNetwork;
-	    a.enabled = true;
-		ExitAtStart b = GameObject.Find("GUInetwork").GetComponent("ExitAtStart") as ExitAtStart;
-		Destroy(b);
+		ScreenTouchNetwork screentouch = GameObject.Find("GUInetwork").GetComponent("ScreenTouchNetwork") as ScreenTouchNetwork;
+	    screentouch.enabled = true;
+		ExitAtStart exitatstart = GameObject.Find("GUInetwork").GetComponent("ExitAtStart") as ExitAtStart;
+		Destroy(exitatstart);
 		GameObject.Find("textStartGame").guiText.enabled = false;
 		// Update does nothing until this flag is set, which means timers and spawns start only
 		// when the match starts.
 		hasStarted = true;
-		timerniveau c = GameObject.Find("timerniveau").GetComponent("timerniveau") as timerniveau;
-		c.enabled = true;
+		timerniveau timerniv = GameObject.Find("timerniveau").GetComponent("timerniveau") as timerniveau;
+		timerniv.enabled = true;
 	}
 	public virtual void instantiateNapalm(){
 		Vector3 pos = playerStateNetwork.player.transform.FindChild("perso").position + new Vector3(0, 5, 0);
@@ -198,12 +198,11 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 	public virtual void useBonus(){
 		// Bonus 1 is napalm, 2 is armour, 3 switches to weapon 10. Any other value does nothing,
 		// but it still clears the bonus and hides the button.
-		int tmp = currentbonus;
-		if(tmp == 1)
+		if(currentbonus == 1)
 			instantiateNapalm();
-		else if(tmp == 2){
+		else if(currentbonus == 2){
 			playerStateNetwork.player.bonusArmure();
-		}else if(tmp == 3)
+		}else if(currentbonus == 3)
 			playerStateNetwork.player.switchWeapon(10);
 		currentbonus = 0;
 		boutonbonus.enabled = false;
@@ -258,22 +257,22 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 	}
 
 	public virtual void checkGameEnd(){
-		bool b = true;
+		bool alldead = true;
 		// The game ends only when every player in playerList is dead; players gone with an earlier
 		// level or a left peer stay in the list, destroyed, and do not count. If the list is empty,
 		// it ends at once.
-		foreach(playerStateNetwork a in playerStateNetwork.playerList){
-			if(a != null && !a.dead){
-				b = false;
+		foreach(playerStateNetwork playerstate in playerStateNetwork.playerList){
+			if(playerstate != null && !playerstate.dead){
+				alldead = false;
 				break;
 			}
 		}
-		if(b){
-			timerniveau tmp = GameObject.Find("timerniveau").GetComponent("timerniveau") as timerniveau;
-		    tmp.stop();
+		if(alldead){
+			timerniveau timerniv = GameObject.Find("timerniveau").GetComponent("timerniveau") as timerniveau;
+		    timerniv.stop();
 			// The server's totals and level time are sent to every client, so all end screens show
 			// the same score.
-			networkView.RPC("endGameRPC", RPCMode.All, overallpoint, nbkillzombietotalmulti, tmp.getmin(), tmp.getsec());
+			networkView.RPC("endGameRPC", RPCMode.All, overallpoint, nbkillzombietotalmulti, timerniv.getmin(), timerniv.getsec());
 
 		}
 	}
@@ -284,8 +283,8 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 		nbkillzombietotalmulti = kill;
 		endTimeMin = timemin;
 		endTimeSec = timesec;
-		gamestartendnetwork a = GameObject.Find("fadingplane").GetComponent("gamestartendnetwork") as gamestartendnetwork;
-		a.end();
+		gamestartendnetwork fading = GameObject.Find("fadingplane").GetComponent("gamestartendnetwork") as gamestartendnetwork;
+		fading.end();
 	}
 	//Method called from the character class of zombie, after dying. 
 	public virtual void characterDied(character characterEvent){
@@ -426,7 +425,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 
 	public virtual IEnumerator spawnzombieNetwork(){
 		Vector3 pos = new Vector3();
-		int r = new int();
+		int r = 0;
 		// The boss only spawns once timerboss has run out and no zombie with idChar 5 is alive;
 		// characterDied resets timerboss and clears bossalive when that zombie dies.
 		if(timerboss.isDone() && nbZombie[5] == 0){
@@ -507,7 +506,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 			if(timerfastzombie.isDone()){
 				counttimerfastzombie++;
 				Debug.Log("spawn fast zombie");
-				int maxfast = new int();
+				int maxfast;
 				// From the third fast zombie cycle on, each cycle spawns 3 fast zombies instead of
 				// 2.
 				if(counttimerfastzombie > 2)
@@ -567,7 +566,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 	}
 	public virtual IEnumerator spawnzombie(){
 		Vector3 pos = new Vector3();
-		int r = new int();
+		int r = 0;
 		int maxjumpzombie = 3;
 		if(counttimerfastzombie > 5){
 			// Integer division: the jump zombie cap grows by one every two fast zombie cycles past
@@ -634,7 +633,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 		if(timerfastzombie.isDone()){
 			counttimerfastzombie++;
 			Debug.Log("spawn fast zombie");
-			int maxfast = new int();
+			int maxfast;
 			if(counttimerfastzombie > 2)
 				maxfast = 3;
 			else
