@@ -21,24 +21,22 @@ public class guipausenetwork : MonoBehaviour {
 	/// </summary>
 	public virtual void OnEnable () {
 	//put the gui out of the screen
-	menuboutonvar tmp=boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
-	float d=tmp.endx;
-	float b=tmp.startx;
+	menuboutonvar menubtvar=boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
+	float endx=menubtvar.endx;
 	Vector3 pos = boutonmenu.transform.position;
-	pos.x=b;
+	pos.x=menubtvar.startx;
 	boutonmenu.transform.position=pos;
-	Debug.Log("bouton menu "+d+" "+boutonmenu.transform.position.x);
+	Debug.Log("bouton menu "+endx+" "+boutonmenu.transform.position.x);
 	// Any earlier tween on the button is stopped so it does not compete with the new one.
 	iTween.Stop(boutonmenu.gameObject);
-	iTween.MoveTo(boutonmenu.gameObject,iTween.Hash("position",new Vector3(d,boutonmenu.transform.position.y,boutonmenu.transform.position.z),"ignoretimescale",true,"time",2));//for menu function
-	tmp=boutonresume.GetComponent("menuboutonvar") as menuboutonvar;
-	d=tmp.endx;
+	iTween.MoveTo(boutonmenu.gameObject,iTween.Hash("position",new Vector3(endx,boutonmenu.transform.position.y,boutonmenu.transform.position.z),"ignoretimescale",true,"time",2));//for menu function
+	menubtvar=boutonresume.GetComponent("menuboutonvar") as menuboutonvar;
+	endx=menubtvar.endx;
 	 pos = boutonresume.transform.position;
-	float c=tmp.startx;
-	pos.x=c;
+	pos.x=menubtvar.startx;
 	boutonresume.transform.position=pos;
 	iTween.Stop(boutonresume.gameObject);
-	iTween.MoveTo(boutonresume.gameObject,iTween.Hash("position",new Vector3(d,boutonresume.transform.position.y,boutonresume.transform.position.z),"ignoretimescale",true,"time",2));//for resume function
+	iTween.MoveTo(boutonresume.gameObject,iTween.Hash("position",new Vector3(endx,boutonresume.transform.position.y,boutonresume.transform.position.z),"ignoretimescale",true,"time",2));//for resume function
 	
 }
 	
@@ -58,22 +56,22 @@ public class guipausenetwork : MonoBehaviour {
    	int numTouches = Input.touchCount;
 	for (int i = 0; i < numTouches; i++) {
 		Touch touch = Input.GetTouch(i);	
-		menuboutonvar tmp=null;
+		menuboutonvar menubtvar=null;
 		if (touch.phase ==  TouchPhase.Ended && !flickering) {
 			if(boutonmenu.HitTest(touch.position))
 			{
 				StartCoroutine(coroutineMenu(boutonmenu));
-				tmp=boutonresume.GetComponent("menuboutonvar") as menuboutonvar;
+				menubtvar=boutonresume.GetComponent("menuboutonvar") as menuboutonvar;
 				// The button that was not chosen slides back to startx.
-				iTween.MoveTo(boutonresume.gameObject,iTween.Hash("position",new Vector3(tmp.startx,tmp.transform.position.y,0),"ignoretimescale",true,"time",10));
+				iTween.MoveTo(boutonresume.gameObject,iTween.Hash("position",new Vector3(menubtvar.startx,menubtvar.transform.position.y,0),"ignoretimescale",true,"time",10));
 				
 				
 			}else if(boutonresume.HitTest(touch.position))
 			{
 				
 				StartCoroutine(coroutineMenu(boutonresume));
-				tmp=boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
-				iTween.MoveTo(boutonmenu.gameObject,iTween.Hash("position",new Vector3(tmp.startx,tmp.transform.position.y,0),"ignoretimescale",true,"time",10));
+				menubtvar=boutonmenu.GetComponent("menuboutonvar") as menuboutonvar;
+				iTween.MoveTo(boutonmenu.gameObject,iTween.Hash("position",new Vector3(menubtvar.startx,menubtvar.transform.position.y,0),"ignoretimescale",true,"time",10));
 			}
 		
 		}
@@ -90,10 +88,10 @@ public class guipausenetwork : MonoBehaviour {
  	public virtual IEnumerator coroutineMenu(GUITexture bouton)// pause re-implementation that do flicker
  	{
 		flickering=true;
-		menuboutonvar tmp=bouton.GetComponent("menuboutonvar") as menuboutonvar;
-		Texture textureclignote=tmp.textureClignote;
- 	 	Texture texturenormal=tmp.textureNormal;
- 	 	iTween.MoveTo(tmp.gameObject,iTween.Hash("position",new Vector3(tmp.startx,tmp.transform.position.y,0),"ignoretimescale",true,"time",10));
+		menuboutonvar menubtvar=bouton.GetComponent("menuboutonvar") as menuboutonvar;
+		Texture textureclignote=menubtvar.textureClignote;
+ 	 	Texture texturenormal=menubtvar.textureNormal;
+ 	 	iTween.MoveTo(menubtvar.gameObject,iTween.Hash("position",new Vector3(menubtvar.startx,menubtvar.transform.position.y,0),"ignoretimescale",true,"time",10));
  	 	
  	 	float pauseEndTime;
  	 	if(staticvar.hasSound)
