@@ -26,11 +26,11 @@ public class guifin : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void setStats (string nbkill, string nbcombokill, string time, string score, string bestScore)
 	{
-		((UnityEngine.GUIText)textkill).text = nbkill;
-		((UnityEngine.GUIText)textcombokill).text = nbcombokill;
-		((UnityEngine.GUIText)texttime).text = time;
-		((UnityEngine.GUIText)textscore).text = score;
-		((UnityEngine.GUIText)textbestscore).text = bestScore;
+		textkill.text = nbkill;
+		textcombokill.text = nbcombokill;
+		texttime.text = time;
+		textscore.text = score;
+		textbestscore.text = bestScore;
 	}
 	
 	/// <summary>
@@ -39,9 +39,9 @@ public class guifin : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Update ()
 	{
-		int i = UnityEngine.Input.touchCount;
-		for (int j = 0; (j < i); j++) {
-			UnityEngine.Touch t = UnityEngine.Input.GetTouch(j);
+		int touchCount = UnityEngine.Input.touchCount;
+		for (int i = 0; i < touchCount; i++) {
+			UnityEngine.Touch t = UnityEngine.Input.GetTouch(i);
 			if (t.phase == UnityEngine.TouchPhase.Ended) {
 				if (boutonmenu.HitTest(t.position)) {
 					UnityEngine.Application.LoadLevel(0);
