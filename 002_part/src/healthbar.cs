@@ -55,11 +55,9 @@ public class healthbar : MonoBehaviour
 				currentPercent = decreaseTo;
 				guiTexture.color = usedcolor;
 			}
-			float width = basewidth * currentPercent;
 			Rect pixelInset = guiTexture.pixelInset;
-			pixelInset.width = width;
-			Rect pixelInset2 = pixelInset;
-			guiTexture.pixelInset = pixelInset2;
+			pixelInset.width = basewidth * currentPercent;
+			guiTexture.pixelInset = pixelInset;
 			timerflicker.updateTimer(Time.deltaTime);
 		}
 	}

@@ -14,11 +14,10 @@ public class playerspawnmanager : MonoBehaviour {
 	
 	public virtual void Awake()
 	{
-		Transform clone;
 		// The prefab array is indexed by the chosen character, so it must hold an entry for every
 		// value staticvar.choosenPerso can take.
-		clone = (Instantiate(prefab[staticvar.choosenPerso], transform.position, Quaternion.identity) as Transform);
-		(clone.gameObject).name = "Player";
+		Transform clone = Instantiate(prefab[staticvar.choosenPerso], transform.position, Quaternion.identity) as Transform;
+		clone.gameObject.name = "Player";
 		
 	}
 	
