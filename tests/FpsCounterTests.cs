@@ -1,4 +1,4 @@
-// The fps counter of 001_part (FpsCounter) is the level's counter (fps) under another name: both
+// The fps counter FpsCounter is the level's counter (fps) under another name: both
 // count the frames of one real second (50 at the fixed step, 51 where the float sum of the steps
 // falls just short of a second), or estimate from one frame in the per-duration mode.
 using System.Linq;
