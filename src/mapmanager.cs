@@ -434,7 +434,7 @@ public class mapmanager : MonoBehaviour, CharacterListener, caisseListener {
 					gf.transform.position = pos;
 					gf.transform.rotation = Quaternion.identity;
 					
-					global::zombie zombiegf = gf.GetComponent("zombie") as global::zombie;
+					zombie zombiegf = gf.GetComponent("zombie") as zombie;
 					zombiegf.setStats(30,2,350,2);
 					zombiegf.addListening(this);
 				}
@@ -473,10 +473,10 @@ public class mapmanager : MonoBehaviour, CharacterListener, caisseListener {
 			g.transform.position = pos;
 			g.transform.rotation = Quaternion.identity;
 			
-			character zombie = g.GetComponent("character") as character;
+			character zombiecharacter = g.GetComponent("character") as character;
 			
 			zombies[g] = g;
-			zombie.addListening(this);
+			zombiecharacter.addListening(this);
 			
 			yield return new WaitForSeconds(0.2f);
 		}

@@ -587,7 +587,7 @@ public class mapmanagerNetwork : MonoBehaviour, CharacterListener, caisseListene
 				if(gf != null){
 					gf.transform.position = pos;
 					gf.transform.rotation = Quaternion.identity;
-					global::zombie zombiegf = gf.GetComponent("zombie") as global::zombie;
+					zombie zombiegf = gf.GetComponent("zombie") as zombie;
 					zombiegf.setStats(30, 2, 350, 2);
 					zombiegf.addListening(this);
 				}
