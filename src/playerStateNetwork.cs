@@ -258,24 +258,24 @@ public class playerStateNetwork : character, actionObject, movableObject
 		if (stream.isWriting)
 		{
 			// dir only holds -1 or 1, so narrowing to short loses nothing.
-			short value = (short)dir;
-			bool value2 = isMoving;
-			bool value3 = shouldfire;
-			stream.Serialize(ref value);
-			stream.Serialize(ref value2);
-			stream.Serialize(ref value3);
+			short dirvalue = (short)dir;
+			bool moving = isMoving;
+			bool firing = shouldfire;
+			stream.Serialize(ref dirvalue);
+			stream.Serialize(ref moving);
+			stream.Serialize(ref firing);
 		}
 		else
 		{
-			short value = default(short);
-			bool value2 = default(bool);
-			bool value3 = default(bool);
-			stream.Serialize(ref value);
-			stream.Serialize(ref value2);
-			stream.Serialize(ref value3);
-			dir = value;
-			isMoving = value2;
-			shouldfire = value3;
+			short dirvalue = 0;
+			bool moving = false;
+			bool firing = false;
+			stream.Serialize(ref dirvalue);
+			stream.Serialize(ref moving);
+			stream.Serialize(ref firing);
+			dir = dirvalue;
+			isMoving = moving;
+			shouldfire = firing;
 		}
 	}
 
