@@ -36,10 +36,10 @@ public class firenapalmgroundNetwork : MonoBehaviour {
 			if(networkView.isMine&&tick.isDone())
 			{
 			//do damage to player
-			RaycastHit[] caseraycast =Physics.RaycastAll (center-new Vector3(10+radius/2,0,0), new Vector3(1, 0, 0), radius+10, 2 << 11) ;
-			for (int i =0; i<caseraycast.Length;i++) { 
-				character letest=caseraycast[i].transform.GetComponent("character") as character;
-				letest.doDamage(70);
+			RaycastHit[] hits =Physics.RaycastAll (center-new Vector3(10+radius/2,0,0), new Vector3(1, 0, 0), radius+10, 2 << 11) ;
+			for (int i =0; i<hits.Length;i++) { 
+				character perso=hits[i].transform.GetComponent("character") as character;
+				perso.doDamage(70);
 			}
 			
 			tick.resetTimer();

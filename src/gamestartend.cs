@@ -48,7 +48,7 @@ public class gamestartend : UnityEngine.MonoBehaviour
 				string zombiekilltext = "" + mpmanager.getKillZombie();
 				string combokilltext = "" + mpmanager.getKillCombo();
 				int scorearrondi = mpmanager.getScore();
-				string scorearrondi2 = "" + scorearrondi;
+				string scoretext = "" + scorearrondi;
 				int levelId = UnityEngine.Application.loadedLevel;
 				bool isBest = false;
 				// -1 means no best score is saved yet. Keys are suffixed with the loaded scene
@@ -67,11 +67,11 @@ public class gamestartend : UnityEngine.MonoBehaviour
 				// Read back after saving, so it equals this run's score when isBest; otherwise the
 				// text is empty.
 				int bestScore = UnityEngine.PlayerPrefs.GetInt("survivalscorelvl" + levelId, -1);
-				string bestScore2 = null;
+				string bestScoretext = null;
 				if (isBest) {
-					bestScore2 = "" + bestScore;
+					bestScoretext = "" + bestScore;
 				} else {
-					bestScore2 = string.Empty;
+					bestScoretext = string.Empty;
 				}
 				// Destroy takes effect at frame end. guiend is created after this list, so it is
 				// not included.
@@ -83,7 +83,7 @@ public class gamestartend : UnityEngine.MonoBehaviour
 				}
 				UnityEngine.Transform guiend = UnityEngine.Object.Instantiate(prefabguiend, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.Transform;
 				guifinstats guifinstatsscript = guiend.GetComponent("guifinstats") as guifinstats;
-				guifinstatsscript.setStats(zombiekilltext, combokilltext, timerniveautext, scorearrondi2, bestScore2);
+				guifinstatsscript.setStats(zombiekilltext, combokilltext, timerniveautext, scoretext, bestScoretext);
 			}
 		}
 		acc += UnityEngine.Time.deltaTime;

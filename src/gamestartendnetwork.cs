@@ -85,8 +85,8 @@ public class gamestartendnetwork : MonoBehaviour {
 						Destroy(allGameObjects[i]);
 				}
 				Transform guiend=(Transform)Instantiate(prefabguiend, new Vector3(0,0,0),Quaternion.identity);
-				guifinstats guiendstast=guiend.GetComponent("guifinstats") as guifinstats;
-				guiendstast.setStats(killZombie,killCombo,time,scoreString,scoreH);// change texts to value
+				guifinstats guiendstats=guiend.GetComponent("guifinstats") as guifinstats;
+				guiendstats.setStats(killZombie,killCombo,time,scoreString,scoreH);// change texts to value
 				
 			}
 		}
