@@ -264,12 +264,12 @@ public class LanTests
 			game.host.Do("wait 9.5"); // the crates have landed
 			caisseFallNetwork[] crates = UnityEngine.Object.FindObjectsOfType(typeof(caisseFallNetwork)).Cast<caisseFallNetwork>().ToArray();
 			// The host asks before the client's request, already sent, is read; then the other way round.
-			game.join.Do(Game.Tap(crates[0].gameObject));
+			game.join.Do(Game.Tap(crates[0].gameObject), "show").Until("[show]");
 			Thread.Sleep(500);
 			crates[0].askForCaisse();
 			game.host.Do("wait 1");
 			Assert.Equal(crates[0].getType(), playerStateNetwork.player.weapon.getWeaponId());
-			game.join.Do(Game.Tap(crates[1].gameObject));
+			game.join.Do(Game.Tap(crates[1].gameObject), "show").Until("[show]");
 			Thread.Sleep(500);
 			game.host.Do("frames 1");
 			crates[1].askForCaisse();
