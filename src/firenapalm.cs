@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 [System.Serializable]
 public class firenapalm : UnityEngine.MonoBehaviour
@@ -14,8 +15,7 @@ public class firenapalm : UnityEngine.MonoBehaviour
 	public virtual void OnCollisionEnter (UnityEngine.Collision hit)
 	{
 		// Children are unparented before the destroy so they outlive this object.
-		foreach (object child in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>(base.transform))) {
-			UnityEngine.Transform t = child as UnityEngine.Transform;
+		foreach (UnityEngine.Transform t in base.transform.Cast<UnityEngine.Transform>().ToArray()) {
 			t.parent = null;
 		}
 		UnityEngine.Object.Destroy(base.gameObject);
